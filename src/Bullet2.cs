@@ -1,0 +1,87 @@
+using System.Collections;
+using UnityEngine;
+using DG.Tweening;
+
+public class Bullet2 : MonoBehaviour
+{
+  private Rigidbody2D _rigibody;
+  private bool firsttrigger;
+
+  public GameObject EffectExplore;
+  public float Speed;
+  public int levelBonus;
+  private Transform m_transform;
+  private int totaltrigger;
+  [HideInInspector]
+  public int Damage = 20;
+  private Vector3 endValue;
+  void Awake()
+  {
+    m_transform = transform;
+    // Awake runs before OnEnable zeroes the scale, so this keeps the prefab scale as the grow
+    // target.
+    endValue = m_transform.localScale;
+    DontDestroyOnLoad(gameObject);
+    _rigibody = GetComponent<Rigidbody2D>();
+  }
+void Start(){
+ // Start runs once per instance, so pooled reuses keep this damage.
+ Damage = ShipManager.CollectionShip[ShipManager.SelectedShip].BasePower + levelBonus;
+}
+ private void OnEnable()
+  {
+    totaltrigger = 3;
+    firsttrigger = true;
+    m_transform.localScale = Vector3.zero;
+    m_transform.DOScale(endValue, 0.35f);
+    StartCoroutine(setVelccity());
+  }
+  IEnumerator setVelccity()
+  {
+    yield return new WaitForSeconds(.1f);
+    _rigibody.velocity = m_transform.up * Speed;
+
+
+
+  }
+  private void OnDisable()
+  {
+    // Stop the grow tween so it does not keep scaling a pooled, inactive bullet.
+    m_transform.DOKill();
+    m_transform.localScale = Vector3.zero;
+    StopAllCoroutines();
+  }
+  private void LifeTime()
+  {
+    SimplePool.Despawn(this.gameObject);
+  }
+  private void OnTriggerEnter2D(Collider2D chicken)
+  {
+    // Passes at counts 3, 2, 1 and 0, so four hits land; at -1 later contacts are ignored.
+    if (chicken.CompareTag(Tags.chicken) && totaltrigger >= 0)
+    {
+      totaltrigger--;
+      firsttrigger = false;
+      chicken.GetComponent<Enemy>().DecreaseHealth(Damage);
+      SimplePool.Spawn(EffectExplore, m_transform.position, Quaternion.identity);
+
+    }
+    else if (chicken.CompareTag(Tags.Enemy) && totaltrigger >= 0)
+    {
+      totaltrigger--;
+      firsttrigger = false;
+      var manga = chicken.GetComponent<MediumEnemyManager>();
+      manga.DecreaseHealth(Damage);
+      SimplePool.Spawn(EffectExplore, m_transform.position, Quaternion.identity);
+    }
+    else if (chicken.CompareTag(Tags.Boss) && totaltrigger >= 0)
+    {
+      totaltrigger--;
+      firsttrigger = false;
+      var pig = chicken.GetComponent<HealthBossManager>();
+      pig.DecreaseHealthBoss(Damage);
+      SimplePool.Spawn(EffectExplore, m_transform.position, Quaternion.identity);
+    }
+  }
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Member order sets integer values 0 to 2; reordering renumbers them.
+/// </summary>
+public enum EnemyType
+{
+	mBugGeneral,
+	Bunker,
+	mBug4
+}
