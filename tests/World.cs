@@ -1,0 +1,67 @@
+// Each test starts from a fresh world: the engine stand-in reset, the game's static fields back to the
+// values they had before the first test, PlayerPrefs in memory, and the start's scenes registered.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class World
+{
+    static Dictionary<FieldInfo, object> initial;
+
+    /// <summary>What the game and the stand-ins wrote to standard output during this test.</summary>
+    protected readonly StringWriter Log = new StringWriter();
+
+    protected World()
+    {
+        Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+        if (initial == null)
+        {
+            initial = typeof(Player).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition)
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => Copy(f.GetValue(null)));
+        }
+        foreach (KeyValuePair<FieldInfo, object> field in initial)
+        {
+            field.Key.SetValue(null, Copy(field.Value));
+        }
+        Console.SetOut(Log);
+        Session.Start(null);
+    }
+
+    static object Copy(object value)
+    {
+        if (value is Array array)
+        {
+            return array.Clone();
+        }
+        if (value is IList list && value.GetType().IsGenericType)
+        {
+            return Activator.CreateInstance(value.GetType(), list);
+        }
+        return value;
+    }
+
+    /// <summary>Does input lines as the start reads them.</summary>
+    protected static void Do(params string[] lines)
+    {
+        foreach (string line in lines)
+        {
+            Session.Do(line);
+        }
+    }
+
+    /// <summary>The first object of that name in the scene, active or not.</summary>
+    protected static GameObject Obj(string name)
+    {
+        return Host.Objects.First(o => o.name == name);
+    }
+}
