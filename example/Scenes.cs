@@ -9,6 +9,7 @@ public static partial class Scenes
     public static void Register()
     {
         Host.AddScene("Loading", Loading);
+        for (int n = 1; n <= 29; n++) { int level = n; Host.AddScene("level" + level, () => Level(level)); }
     }
 
     /// <summary>Build index 0: the game's loader (TestCrash, active: its Start loads "Home") and the

@@ -831,6 +831,21 @@ public class LevelManager : MonoBehaviour
             {
                 ListWaveOrbit[CurrentWave].Boardtrigger.SetActive(true);
             }
+            // The settled formations of this sub-wave go on to their second stage.
+            foreach (OrbitData orbit in Wave[CurrentWave].ListOrbit)
+            {
+                if (orbit.miniwave == currentMiniWave && orbit.orbitclass.MainOrbit.loops != -1 && !orbit.orbitclass.autoDestroy)
+                {
+                    foreach (GameObject enemy in orbit.enemyInOrbit)
+                    {
+                        Enemy e = enemy.GetComponent<Enemy>();
+                        if (enemy.activeSelf && e != null && e._Orbit == orbit.orbitclass)
+                        {
+                            e.AdditionMoving1();
+                        }
+                    }
+                }
+            }
         }
     }
 
