@@ -1,11 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Member order sets integer values 0 to 2; reordering renumbers them.
+/// Member order sets integer values 0 to 3; reordering renumbers them.
 /// </summary>
 public enum EnemyType
 {
 	mBugGeneral,
 	Bunker,
-	mBug4
+	mBug4,
+	mBug6
 }
