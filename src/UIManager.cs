@@ -11,8 +11,8 @@ public class UIManager : MonoBehaviour
     public GameObject menuPause2, menuLose2;
 
     /// <summary>
-    /// ShowMenu and HideMenu read these static fields, and nothing in this class ever assigns them,
-    /// so both throw unless they are set before either is called.
+    /// ShowMenu and HideMenu read these static fields; Start copies the Inspector's menuPause2 and
+    /// menuLose2 into them.
     /// </summary>
     private static GameObject menuPause, menuLose;
     public GameObject loadingobject;
@@ -51,7 +51,7 @@ public class UIManager : MonoBehaviour
     [SerializeField]
     GameObject MenuRestart;
 
-    public AdMob _admob;
+    public AdmobManager _admob;
 
 
     void Start()
@@ -59,6 +59,8 @@ public class UIManager : MonoBehaviour
         // A scene can be loaded while a menu still has the time scale at 0 or 0.1, so each scene
         // sets it back to 1 on start.
         Time.timeScale = 1;
+        menuPause = menuPause2;
+        menuLose = menuLose2;
 
         // Only the home scene holds the settings menu, so the other scenes skip reading its saved
         // state.
@@ -228,7 +230,7 @@ public class UIManager : MonoBehaviour
 
             PlayerPrefs.SetInt("SelectedMoveType", 0);
             // The change takes effect at once through TouchMore and is also saved so
-            // LoadSettingPrefs can restore the highlight later.
+            // LoadSettingPrefs can restore it later.
             ManagerGame.TouchMore = false;
 
             FireBaseLogEvent.LogEventNoParameter("SwitchToMoveType1");
@@ -282,6 +284,7 @@ public class UIManager : MonoBehaviour
             offMusicSetting.SetActive(false);
         }
 
+        ManagerGame.TouchMore = PlayerPrefs.GetInt("SelectedMoveType") == 1;
         // With no saved value this reads 0, so move type 1 is highlighted by default.
         if (PlayerPrefs.GetInt("SelectedMoveType") == 0)
         {
@@ -500,13 +503,13 @@ public class UIManager : MonoBehaviour
         {
             if (MenuWin.activeSelf && UnityEngine.Random.Range(0, 100) < 80)
             {
-                _admob.ShowFullBanner();
+                _admob.ShowInterstitial();
             }
 
 
             if (!MenuWin.activeSelf)
             {
-                _admob.ShowFullBanner();
+                _admob.ShowInterstitial();
             }
         }
     }
