@@ -24,7 +24,7 @@ public class CyanWeapon : MonoBehaviour{
     IEnumerator threadShoot() {
       // The interval is read once per enable, so a Speed change only applies after the weapon is
       // re-enabled. For example, Speed 5 gives 0.2 s between volleys.
-      interval = 1f / ShipManager.CollectionShip[0].Speed; 
+      interval = 1f / ShipManager.CollectionShip[ShipManager.SelectedShip].Speed; 
       // The cached wait object is reused on every normal volley.
       WaitForSeconds delay = new WaitForSeconds(interval);
       while (true) {

@@ -19,9 +19,9 @@ public class CyanWeapon2 : MonoBehaviour{
         StopAllCoroutines();
     }
     IEnumerator threadShoot() {
-      // The interval is read once per enable from ship 0's Speed. For example, Speed 4 gives 0.25
-      // s between volleys.
-      interval = 1f / ShipManager.CollectionShip[0].Speed; 
+      // The interval is read once per enable from the selected ship's Speed. For example, Speed 4
+      // gives 0.25 s between volleys.
+      interval = 1f / ShipManager.CollectionShip[ShipManager.SelectedShip].Speed; 
       WaitForSeconds delay = new WaitForSeconds(interval);
       while (true) {
           if (!Player.bSupperPower){

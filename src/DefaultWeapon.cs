@@ -48,7 +48,7 @@ public class DefaultWeapon : MonoBehaviour
         // effect only after the next enable. A Speed of 4 gives 0.25 s between shots. A Speed of
         // zero makes the interval infinite, so after the first shot the normal mode never fires
         // again.
-        interval = 1f / ShipManager.CollectionShip[0].Speed;
+        interval = 1f / ShipManager.CollectionShip[ShipManager.SelectedShip].Speed;
         // The wait object is cached and reused on every normal shot so that the loop does not
         // allocate each time.
         WaitForSeconds delay = new WaitForSeconds(interval);

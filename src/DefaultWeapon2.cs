@@ -39,7 +39,7 @@ public class DefaultWeapon2 : MonoBehaviour
 
         // Read once per enable. With Speed 5 the wait is 0.2 s. With Speed zero, normal firing
         // stops after the first shot.
-        interval = 1f / ShipManager.CollectionShip[0].Speed;
+        interval = 1f / ShipManager.CollectionShip[ShipManager.SelectedShip].Speed;
         WaitForSeconds delay = new WaitForSeconds(interval);
         while (true)
         {

@@ -851,7 +851,7 @@ public class Enemy : MonoBehaviour
 	[SerializeField]
 	private List<ParticleSystem> particleMeteor;
 
-	private bool movedone;
+	public bool movedone;
 
 	public bool isChildBoss;
 

@@ -28,9 +28,9 @@ public class GreenWeapon : MonoBehaviour
 
 	IEnumerator threadShoot()
 	{
-		// Reads the speed of ship 0, not the selected ship. Speed must be above zero; a speed of 5
-		// gives 0.2 s between volleys.
-		interval = 1.0f/ShipManager.CollectionShip[0].Speed;
+		// Reads the selected ship's speed, which must be above zero; a speed of 5 gives 0.2 s
+		// between volleys.
+		interval = 1.0f/ShipManager.CollectionShip[ShipManager.SelectedShip].Speed;
 		// Built once per enable, so a speed change takes effect only after the component is
 		// disabled and enabled again.
 		WaitForSeconds delay = new WaitForSeconds(interval);

@@ -819,7 +819,8 @@ public class LevelManager : MonoBehaviour
 
     /// <summary>
     /// Turns on the wave's board trigger once the number of stopped flyers reaches the cumulative
-    /// flying total for the sub-waves up to and including the current one.
+    /// flying total for the sub-waves up to and including the current one; then every enemy that
+    /// stopped at the end of its main path starts its second stage.
     /// </summary>
     public void ReportEnemyStopFly()
     {
@@ -830,6 +831,10 @@ public class LevelManager : MonoBehaviour
             if (ListWaveOrbit[CurrentWave].Boardtrigger != null)
             {
                 ListWaveOrbit[CurrentWave].Boardtrigger.SetActive(true);
+            }
+            foreach (GameObject enemy in GameObject.FindGameObjectsWithTag(Tags.chicken))
+            {
+                if (enemy.GetComponent<Enemy>().movedone) enemy.GetComponent<Enemy>().AdditionMoving1();
             }
         }
     }

@@ -31,7 +31,7 @@ public class WeaponPlasma : MonoBehaviour
     IEnumerator threadShoot()
     {
         // Computed once per enable. Example: Speed 5 gives 1/5 + 0.1 = 0.3 s between volleys.
-        interval = 1f / ShipManager.CollectionShip[0].Speed + .1f;
+        interval = 1f / ShipManager.CollectionShip[ShipManager.SelectedShip].Speed + .1f;
         // Reused for every normal volley; the super branch allocates a new wait each time.
         WaitForSeconds delay = new WaitForSeconds(interval);
         while (true)
