@@ -174,3 +174,9 @@ namespace UnityEngine
         public string text { get; }
     }
 }
+
+namespace UnityEngine.Tilemaps
+{
+    // a script imports this namespace and uses nothing from it
+    public class Tilemap : Component { }
+}
