@@ -48,7 +48,6 @@ namespace UnityEngine
             g.transform.localPosition = s.transform.localPosition;
             g.transform.localRotation = s.transform.localRotation;
             g.transform.localScale = s.transform.localScale;
-            if (s.transform is RectTransform rs) ((RectTransform)g.transform).sizeDelta = rs.sizeDelta;
             foreach (Component c in s.components)
             {
                 if (c is Transform || c.destroyed) continue;

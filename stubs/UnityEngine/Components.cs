@@ -7,9 +7,6 @@ namespace UnityEngine
     {
         internal int hash;
         public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
-        public int shortNameHash => hash;
-        public bool IsName(string name) => Animator.StringToHash(name) == hash;
     }
 
     public class Animator : Behaviour
@@ -50,11 +47,10 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) => bools[StringToHash(name)] = value;
         public void SetBool(int id, bool value) => bools[id] = value;
-        public bool GetBool(string name) => GetBool(StringToHash(name));
         public bool GetBool(int id) => bools.TryGetValue(id, out bool v) && v;
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
-            new AnimatorStateInfo { hash = state, normalizedTime = played / Length(state), length = Length(state) };
+            new AnimatorStateInfo { hash = state, normalizedTime = played / Length(state) };
 
         // host side: an animation event (SendMessage of method when state has played time seconds) and a state's length
         public void AddEvent(string stateName, float time, string method) => events.Add((StringToHash(stateName), time, method));
@@ -136,26 +132,18 @@ namespace UnityEngine
             public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
         }
 
-        public struct Particle
-        {
-            public Vector3 position;
-            public float remainingLifetime;
-        }
+        public struct Particle { }
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public Material material;
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
 
     public class LineRenderer : Renderer { }

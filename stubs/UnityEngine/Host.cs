@@ -108,12 +108,11 @@ namespace UnityEngine
         {
             internal readonly MonoBehaviour owner;
             internal readonly string method;
-            internal double due;
-            internal readonly float repeat;
+            internal readonly double due;
             internal bool cancelled;
-            internal Timer(MonoBehaviour owner, string method, float delay, float repeat)
+            internal Timer(MonoBehaviour owner, string method, float delay)
             {
-                this.owner = owner; this.method = method; due = Time.timeD + delay; this.repeat = repeat;
+                this.owner = owner; this.method = method; due = Time.timeD + delay;
             }
         }
 
@@ -201,7 +200,7 @@ namespace UnityEngine
             {
                 if (t.cancelled || t.owner.destroyed) { t.cancelled = true; continue; }
                 if (Time.timeD + 1e-6 < t.due) continue;
-                if (t.repeat > 0) t.due += t.repeat; else t.cancelled = true;
+                t.cancelled = true;
                 if (!Call(t.owner, t.method))
                     Console.WriteLine($"Trying to Invoke method: {t.owner.GetType().Name}.{t.method} couldn't be called.");
             }

@@ -8,11 +8,9 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; internal set; }
         public Vector2 position { get; internal set; }
         public Vector2 deltaPosition { get; internal set; }
         public TouchPhase phase { get; internal set; }
-        public int tapCount { get; internal set; }
     }
 
     public static class Input
@@ -43,9 +41,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && down;
         public static bool GetMouseButtonDown(int button) => button == 0 && down && !prevDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && !down && prevDown;
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key) && !prevKeys.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => !keys.Contains(key) && prevKeys.Contains(key);
 
         public static int touchCount => down || prevDown ? 1 : 0;
         public static Touch GetTouch(int index)
@@ -57,8 +53,7 @@ namespace UnityEngine
             {
                 position = pos,
                 deltaPosition = phase == TouchPhase.Began ? Vector2.zero : pos - prevPos,
-                phase = phase,
-                tapCount = 1
+                phase = phase
             };
         }
     }
@@ -67,18 +62,16 @@ namespace UnityEngine
     {
         public int width { get; set; }
         public int height { get; set; }
-        public int refreshRate { get; set; }
     }
 
     public static class Screen
     {
         public static int width { get; private set; } = 1080;
         public static int height { get; private set; } = 1920;
-        public static Resolution currentResolution => new Resolution { width = 1080, height = 1920, refreshRate = 60 };
-        public static bool fullScreen { get; set; } = true;
+        public static Resolution currentResolution => new Resolution { width = 1080, height = 1920 };
         public static void SetResolution(int width, int height, bool fullscreen)
         {
-            Screen.width = width; Screen.height = height; fullScreen = fullscreen;
+            Screen.width = width; Screen.height = height;
         }
         internal static void Reset() => SetResolution(1080, 1920, true);
     }
@@ -94,8 +87,6 @@ namespace UnityEngine
         public bool orthographic = true;
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public Color backgroundColor = Color.black;
 
         public static Camera main
         {

@@ -29,14 +29,8 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopAllCoroutines() => World.StopCoroutines(this);
 
-        public void Invoke(string methodName, float time) => World.invokes.Add(new World.Timer(this, methodName, time, 0f));
-        public void InvokeRepeating(string methodName, float time, float repeatRate) =>
-            World.invokes.Add(new World.Timer(this, methodName, time, repeatRate));
+        public void Invoke(string methodName, float time) => World.invokes.Add(new World.Timer(this, methodName, time));
         public void CancelInvoke() => World.invokes.ForEach(t => { if (t.owner == this) t.cancelled = true; });
-        public void CancelInvoke(string methodName) =>
-            World.invokes.ForEach(t => { if (t.owner == this && t.method == methodName) t.cancelled = true; });
-        public bool IsInvoking(string methodName) =>
-            World.invokes.Exists(t => t.owner == this && t.method == methodName && !t.cancelled);
     }
 
     public class YieldInstruction { }
@@ -125,6 +119,5 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
 }

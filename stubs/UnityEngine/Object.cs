@@ -12,7 +12,6 @@ namespace UnityEngine
         string _name;
 
         public virtual string name { get => _name; set => _name = value; }
-        public int GetInstanceID() => id;
 
         static bool Dead(Object o) => ReferenceEquals(o, null) || o.destroyed;
         public static bool operator ==(Object a, Object b)
@@ -155,7 +154,7 @@ namespace UnityEngine
             foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
             return null;
         }
-        public T[] GetComponents<T>()
+        internal T[] GetComponents<T>()
         {
             var list = new List<T>();
             foreach (Component c in components) if (c is T t && !c.destroyed) list.Add(t);
@@ -171,17 +170,9 @@ namespace UnityEngine
                 }
             return default;
         }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            foreach (GameObject g in Subtree())
-                if (includeInactive || g.activeInHierarchy) list.AddRange(g.GetComponents<T>());
-            return list.ToArray();
-        }
 
         public bool CompareTag(string tag) => this.tag == tag;
         public void SendMessage(string methodName) => World.SendMessage(this, methodName, null, false);
-        public void SendMessage(string methodName, object value) => World.SendMessage(this, methodName, value, true);
 
         public static GameObject Find(string name)
         {
@@ -216,11 +207,8 @@ namespace UnityEngine
         public bool CompareTag(string tag) => go.tag == tag;
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public void SendMessage(string methodName) => go.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component

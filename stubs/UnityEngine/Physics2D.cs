@@ -97,13 +97,13 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1f, 1f);
         internal override Vector2 Half => Scaled(size);
     }
 
     public class CapsuleCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1f, 1f);
         internal override Vector2 Half => Scaled(size);
     }
 
@@ -125,9 +125,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public GameObject gameObject => collider?.gameObject;
-        public Transform transform => collider?.transform;
-        public Rigidbody2D rigidbody => collider?.attachedRigidbody;
     }
 
     public class Rigidbody2D : Component
@@ -136,12 +133,9 @@ namespace UnityEngine
         public float angularVelocity { get; set; }
         public float gravityScale { get; set; } = 1f;
         public bool isKinematic { get; set; }
-        public float mass { get; set; } = 1f;
-        public bool simulated { get; set; } = true;
         Vector2 force;
         float torque;
 
-        public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
         public void AddForce(Vector2 f) => force += f;
         public void AddTorque(float t) => torque += t;
 
@@ -149,8 +143,8 @@ namespace UnityEngine
         {
             if (!isKinematic)
             {
-                velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
-                angularVelocity += torque / mass * Mathf.Rad2Deg * dt;
+                velocity += (Physics2D.gravity * gravityScale + force) * dt;
+                angularVelocity += torque * Mathf.Rad2Deg * dt;
             }
             force = Vector2.zero;
             torque = 0f;
@@ -163,10 +157,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider?.transform;
-        public Rigidbody2D rigidbody => collider?.attachedRigidbody;
         public static implicit operator bool(RaycastHit2D h) => h.collider != null;
     }
 
@@ -195,7 +185,7 @@ namespace UnityEngine
                 if (g.activeInHierarchy)
                 {
                     Rigidbody2D rb = g.GetComponent<Rigidbody2D>();
-                    if (rb != null && rb.simulated) rb.Step(dt);
+                    if (rb != null) rb.Step(dt);
                 }
 
             List<Collider2D> cols = Colliders();
@@ -253,7 +243,7 @@ namespace UnityEngine
                 if (z < -1e-4f || z > distance || z >= bestZ) continue;
                 best = c; bestZ = z;
             }
-            return best == null ? default : new RaycastHit2D { collider = best, point = ray.origin, distance = bestZ };
+            return best == null ? default : new RaycastHit2D { collider = best };
         }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
@@ -268,7 +258,7 @@ namespace UnityEngine
                 if (t < 0 || t > distance || t >= bestT) continue;
                 best = c; bestT = t;
             }
-            return best == null ? default : new RaycastHit2D { collider = best, point = origin + d * bestT, distance = bestT };
+            return best == null ? default : new RaycastHit2D { collider = best };
         }
     }
 

@@ -10,8 +10,6 @@ namespace UnityEngine.Events
     {
         List<Action> listeners = new List<Action>();
         public void AddListener(Action call) => listeners.Add(call);
-        public void RemoveListener(Action call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (Action a in listeners.ToArray()) a(); }
     }
 }
@@ -38,7 +36,6 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
     }
 
     public class Selectable : EventSystems.UIBehaviour
