@@ -13,15 +13,15 @@ public class PlayerWeapon_Laser : MonoBehaviour
 
     void OnEnable()
     {
-        SoundManager.Play(Tags.audio_laser);
         StartCoroutine(threadShoot());
+        SoundManager.Play(Tags.audio_laser);
     }
 
     void OnDisable()
     {
-        SoundManager.Stop(Tags.audio_laser);
         StopAllCoroutines();
         m_list.Clear();
+        SoundManager.Stop(Tags.audio_laser);
     }
 
     IEnumerator threadShoot()
