@@ -45,7 +45,7 @@ public static class SimplePool
 
     /// <summary>
     /// Switches a pooled instance off and keeps it for reuse; an object the pool did not make is
-    /// destroyed. An instance already back in its pool is left there once.
+    /// destroyed. Despawning an instance that is already back in its pool does nothing.
     /// </summary>
     public static void Despawn(GameObject obj)
     {
