@@ -81,7 +81,7 @@ namespace UnityEngine
                 bool engine = IsEngine(t);
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!engine && !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
                     if (!engine && !Serializable(f.FieldType)) continue;
                     f.SetValue(to, Copy(f.GetValue(from), map, depth));

@@ -34,7 +34,8 @@ namespace UnityEngine
             World.RunCoroutines(false);
             World.RunInvokes();
             Animator.AdvanceAll();
-            Tick?.Invoke();
+            try { Tick?.Invoke(); }
+            catch (Exception e) { World.LogException(e); }
             World.Each("LateUpdate");
             World.RunCoroutines(true);
             World.RunDestroys();
@@ -137,7 +138,7 @@ namespace UnityEngine
                 object r = m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { arg } : null);
                 if (r is IEnumerator e && !mb.destroyed) mb.StartCoroutine(e);
             }
-            catch (TargetInvocationException e) { LogException(e.InnerException); }
+            catch (Exception e) { LogException(e is TargetInvocationException t ? t.InnerException : e); }
             return true;
         }
 

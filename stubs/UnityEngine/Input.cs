@@ -76,9 +76,10 @@ namespace UnityEngine
         internal static void Reset() => SetResolution(1080, 1920, true);
     }
 
+    // a fixed phone (8 cores at 2 GHz), so that runs repeat on any machine
     public static class SystemInfo
     {
-        public static int processorCount => System.Environment.ProcessorCount;
+        public static int processorCount => 8;
         public static int processorFrequency => 2000;
     }
 

@@ -73,8 +73,11 @@ namespace UnityEngine
                 if (!moved)
                 {
                     stack.Pop();
-                    if (stack.Count == 0) { done = true; return; }
-                    continue;
+                    if (stack.Count > 0) continue;
+                    done = true;
+                    // a routine waiting on this one goes on in the same frame
+                    foreach (Coroutine co in World.coroutines.ToArray()) if (co.wait == this && !co.done) co.Step();
+                    return;
                 }
                 object y = top.Current;
                 frame = World.frame + 1;

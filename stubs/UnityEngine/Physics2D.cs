@@ -189,14 +189,18 @@ namespace UnityEngine
                 }
 
             List<Collider2D> cols = Colliders();
+            var bodies = cols.ConvertAll(c => c.attachedRigidbody);
+            var boxes = cols.ConvertAll(c => (c.Center, c.Half));
             var now = new Dictionary<(int, int), (Collider2D a, Collider2D b, bool trigger)>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
                 {
+                    var (ca, ha) = boxes[i];
+                    var (cb, hb) = boxes[j];
+                    if (Math.Abs(ca.x - cb.x) >= ha.x + hb.x || Math.Abs(ca.y - cb.y) >= ha.y + hb.y) continue;
                     Collider2D a = cols[i], b = cols[j];
-                    if (a.gameObject == b.gameObject) continue;
-                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if (ra != null && ra == rb) continue;
+                    Rigidbody2D ra = bodies[i], rb = bodies[j];
+                    if (a.gameObject == b.gameObject || ra != null && ra == rb) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (!trigger && !(ra != null && !ra.isKinematic || rb != null && !rb.isKinematic)) continue;
                     if (Collider2D.Overlap(a, b)) now[(Math.Min(a.id, b.id), Math.Max(a.id, b.id))] = (a, b, trigger);
