@@ -19,5 +19,6 @@ public static class Program
         while ((line = input.ReadLine()) != null && Session.Do(line))
         {
         }
+        UnityEngine.PlayerPrefs.Save();
     }
 }

@@ -73,7 +73,7 @@ public static partial class Scenes
         return Go(name, parent).AddComponent<Text>();
     }
 
-    static Button Btn(string name, GameObject parent, UnityEngine.Events.UnityAction onClick)
+    static Button Btn(string name, GameObject parent, System.Action onClick)
     {
         Button b = Go(name, parent).AddComponent<Button>();
         b.onClick.AddListener(onClick);

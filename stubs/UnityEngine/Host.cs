@@ -89,6 +89,12 @@ namespace UnityEngine
 
         public static void AddScene(string name, Action builder) => World.scenes.Add((name, builder));
 
+        /// <summary>Every object of the scenes, active or not (no prefabs): for the host's looks.</summary>
+        public static IEnumerable<GameObject> Objects
+        {
+            get { foreach (GameObject g in World.objects.ToArray()) if (!g.prefab && g) yield return g; }
+        }
+
         public static void Pointer(Vector2 screenPosition, bool pressed) => Input.SetPointer(screenPosition, pressed);
         public static void Key(KeyCode key, bool pressed) => Input.SetKey(key, pressed);
     }

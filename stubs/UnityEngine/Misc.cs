@@ -54,6 +54,14 @@ namespace UnityEngine
             return sb.ToString();
         }
 
+        /// <summary>For the host's look: every key and value, one a line, sorted by key.</summary>
+        public static string Dump()
+        {
+            var keys = new List<string>(values.Keys);
+            keys.Sort(StringComparer.Ordinal);
+            return string.Join("\n", keys.ConvertAll(k => k + " = " + values[k]));
+        }
+
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
