@@ -59,6 +59,11 @@ public abstract class World
         }
     }
 
+    protected static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + ", was " + actual);
+    }
+
     /// <summary>The first object of that name in the scene, active or not.</summary>
     protected static GameObject Obj(string name)
     {
