@@ -88,7 +88,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool mute;
         public bool loop;
-        public float volume = 1f;
 
         public void Play() { playing = true; startedAt = Time.unscaledTimeD; }
         public void Stop() => playing = false;
@@ -107,12 +106,11 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        bool playing;
         internal float startSize = 1f, startRotation;
 
-        public void Play() => playing = true;
-        public void Stop() => playing = false;
-        public bool isPlaying => playing && gameObject.activeInHierarchy;
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
         public MainModule main => new MainModule(this);
         public int GetTriggerParticles(ParticleSystemTriggerEventType type, List<Particle> particles) { particles.Clear(); return 0; }
         public void SetTriggerParticles(ParticleSystemTriggerEventType type, List<Particle> particles) { }

@@ -163,7 +163,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             foreach (GameObject g in Subtree())
-                if (includeInactive || g.activeInHierarchy || g == this)
+                if (includeInactive || g.activeInHierarchy)
                 {
                     T t = g.GetComponent<T>();
                     if (t != null) return t;
