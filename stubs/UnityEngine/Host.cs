@@ -77,8 +77,9 @@ namespace UnityEngine
             World.holding++;
             try { build(); }
             finally { World.holding--; }
-            if (World.holding == 0)
-                foreach (MonoBehaviour mb in World.behaviours.ToArray()) World.Activate(mb);
+            if (World.holding > 0) return;
+            foreach (MonoBehaviour mb in World.behaviours.ToArray()) World.Activate(mb);
+            World.RunDestroys(); // an object destroyed in its Awake gets no Start
         }
 
         public static GameObject Prefab(GameObject go)
