@@ -12,7 +12,7 @@ namespace UnityEngine
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         // clones src's tree; returns the map from every source object to its copy
-        internal static Dictionary<Object, Object> Clone(GameObject src, Transform parent, Vector3 position, Quaternion rotation)
+        internal static Dictionary<Object, Object> Clone(GameObject src, Vector3 position, Quaternion rotation)
         {
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             var pairs = new List<(Component from, Component to)>();
@@ -23,10 +23,8 @@ namespace UnityEngine
                 GameObject root = Make(src, map, pairs);
                 root.name = src.name + "(Clone)";
                 foreach (var (from, to) in pairs) CopyFields(from, to, map);
-                Transform t = root.transform;
-                if (parent != null) { t._parent = parent; parent.children.Add(t); }
-                t.position = position;
-                t.rotation = rotation;
+                root.transform.position = position;
+                root.transform.rotation = rotation;
             }
             finally { World.holding--; }
             var copy = (GameObject)map[src];

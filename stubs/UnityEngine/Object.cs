@@ -35,31 +35,12 @@ namespace UnityEngine
             t.gameObject.keep = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object
+        // a deep copy of original's GameObject tree (see Cloner), placed at position and rotation
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            Transform t = Root(original).transform;
-            return Clone(original, null, t.position, t.rotation);
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            Clone(original, null, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            Clone(original, parent, position, rotation);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            Transform t = Root(original).transform;
-            Vector3 p = parent != null ? parent.TransformPoint(t.localPosition) : t.localPosition;
-            Quaternion r = parent != null ? parent.rotation * t.localRotation : t.localRotation;
-            return Clone(original, parent, p, r);
-        }
-
-        static GameObject Root(Object o) =>
-            o as GameObject ?? (o as Component)?.gameObject ?? throw new ArgumentException("Instantiate: not a GameObject or Component");
-
-        static T Clone<T>(T original, Transform parent, Vector3 position, Quaternion rotation) where T : Object
-        {
-            GameObject src = Root(original);
-            var map = Cloner.Clone(src, parent, position, rotation);
-            return (T)map[original];
+            GameObject src = original as GameObject ?? (original as Component)?.gameObject
+                ?? throw new ArgumentException("Instantiate: not a GameObject or Component");
+            return (T)Cloner.Clone(src, position, rotation)[original];
         }
     }
 
