@@ -819,7 +819,8 @@ public class LevelManager : MonoBehaviour
 
     /// <summary>
     /// Turns on the wave's board trigger once the number of stopped flyers reaches the cumulative
-    /// flying total for the sub-waves up to and including the current one.
+    /// flying total for the sub-waves up to and including the current one; then every enemy that
+    /// stopped at the end of its main path starts its second stage.
     /// </summary>
     public void ReportEnemyStopFly()
     {
@@ -831,20 +832,9 @@ public class LevelManager : MonoBehaviour
             {
                 ListWaveOrbit[CurrentWave].Boardtrigger.SetActive(true);
             }
-            // The settled formations of this sub-wave go on to their second stage.
-            foreach (OrbitData orbit in Wave[CurrentWave].ListOrbit)
+            foreach (GameObject enemy in GameObject.FindGameObjectsWithTag(Tags.chicken))
             {
-                if (orbit.miniwave == currentMiniWave && orbit.orbitclass.MainOrbit.loops != -1 && !orbit.orbitclass.autoDestroy)
-                {
-                    foreach (GameObject enemy in orbit.enemyInOrbit)
-                    {
-                        Enemy e = enemy.GetComponent<Enemy>();
-                        if (enemy.activeSelf && e != null && e._Orbit == orbit.orbitclass)
-                        {
-                            e.AdditionMoving1();
-                        }
-                    }
-                }
+                if (enemy.GetComponent<Enemy>().movedone) enemy.GetComponent<Enemy>().AdditionMoving1();
             }
         }
     }
