@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using Utilities;
 
 public static partial class Scenes
 {
@@ -80,6 +81,7 @@ public static partial class Scenes
         GameObject banner = Go("WaveEffect", s.Canvas, false);
         banner.AddComponent<TextWaveController>();
         banner.AddComponent<Animator>().AddEvent("show", 2f, "InActive");
+        banner.AddComponent<DefaultState>().state = "show";
         s.Data.WaveEffect = banner;
         s.Data.txtCurrentWave = Go("CurrentWave", banner).AddComponent<Image>();
         s.Data.txtTotalWave = Go("TotalWave", banner).AddComponent<Image>();
@@ -197,11 +199,14 @@ public static partial class Scenes
         p.AddScoreEffect = Effect("AddScoreEffect");
 
         p.txtHealth = Label("txtHealth", s.Canvas);
+        p.txtHealth.text = "100";
         p.healthBar = Go("HealthBar", s.Canvas).AddComponent<Slider>();
         p.healthBar.maxValue = 100;
         p.healthBar.value = 100;
         p.txtCoin = Label("txtCoin", s.Canvas);
+        p.txtCoin.text = "0";
         p.txtScore = Label("txtScore", s.Canvas);
+        p.txtScore.text = "0";
         p._levelWeaponSprite = Blank("level");
         p.LevelWeapons = new Image[11];
         for (int i = 0; i < p.LevelWeapons.Length; i++)
@@ -222,7 +227,8 @@ public static partial class Scenes
     }
 
     /// <summary>The player's default weapon on every slot the weapons hook left empty: DefaultWeapon
-    /// firing Bullet1 (three tiers); the lightning slot is a prefab whose child 0 holds the controller.</summary>
+    /// firing Bullet1 (three tiers); the lightning slot is a prefab whose child 0 holds the controller
+    /// and its bolt, which reaches the enemies above the ship.</summary>
     static void DefaultSlots(AllWeapons w, GameObject ship)
     {
         GameObject audio = Host.Prefab(Go("ShootSound"));
@@ -242,7 +248,16 @@ public static partial class Scenes
         if (w.Lightning == null)
         {
             w.Lightning = Host.Prefab(Go("Lightning"));
-            Go("Thunder", w.Lightning, false).AddComponent<ThunderWeaponController>();
+            GameObject thunder = Go("Thunder", w.Lightning, false);
+            thunder.AddComponent<ThunderWeaponController>();
+            GameObject bolt = Go("Bolt", thunder);
+            BoxCollider2D reach = bolt.AddComponent<BoxCollider2D>();
+            reach.size = new Vector2(6, 10);
+            reach.offset = new Vector2(0, 5);
+            reach.isTrigger = true;
+            WeaponLightningBolt b = bolt.AddComponent<WeaponLightningBolt>();
+            b.defaultPos = Go("BoltDefault", bolt).transform;
+            b.EndPos = Go("BoltEnd", b.defaultPos.gameObject).transform;
         }
     }
 
@@ -286,7 +301,7 @@ public static partial class Scenes
         s.IAP.m_player = s.Player;
     }
 
-    static GameObject ShopItem(GameObject panel, string name, UnityEngine.Events.UnityAction buy)
+    static GameObject ShopItem(GameObject panel, string name, System.Action buy)
     {
         GameObject item = Go(name, panel);
         Label("Price" + name, Btn("Buy" + name, item, buy).gameObject);
@@ -313,7 +328,9 @@ public static partial class Scenes
         revive.black = Go("ReviveBlack", s.Canvas, false);
         p.DialogRevive.AddComponent<Animator>().AddEvent("Revivehide", 0.5f, "InActive");
         s.IAP.m_revive = revive;
-        s.UI._admob = Go("AdMob").AddComponent<AdMob>();
+        s.UI._admob = Go("AdmobManager").AddComponent<AdmobManager>();
+        s.UI._admob.m_player = p;
+        s.UI._admob.m_revive = revive;
     }
 
     /// <summary>A win/lose dialog's MenuController and its buttons map, shop, restart (named e.g.
@@ -434,9 +451,7 @@ public static partial class Scenes
 
     static Sprite Blank(string name)
     {
-        Sprite sprite = Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero);
-        sprite.name = name;
-        return sprite;
+        return new Sprite { name = name };
     }
 }
 
@@ -456,5 +471,17 @@ public class TouchArea : MonoBehaviour
         {
             player.GetTouchUp();
         }
+    }
+}
+
+/// <summary>Host side of an Animator's default state: each time its object is switched on, the state
+/// plays from its start, as Unity's animator does.</summary>
+public class DefaultState : MonoBehaviour
+{
+    public string state;
+
+    void OnEnable()
+    {
+        GetComponent<Animator>().Play(state, 0, 0f);
     }
 }
