@@ -43,6 +43,9 @@ public static partial class Scenes
         b.fire_point_normal1 = Point("FirePoint1", go, -0.45f, -0.8f);
         b.fire_point_normal2 = Point("FirePoint2", go, 0.45f, -0.8f);
         b.spawnChildPoint = Point("ChildPoint", go, 0, -0.6f);
+        // the children (enemy prefab 1) start with its Inspector health; wave enemies get theirs from EnemyType
+        Enemy child = s.Data.EnemyPrefabs[1].GetComponent<Enemy>();
+        child.Health = child.startHealth = 100;
 
         GameObject tail = Point("Tail", go, 0, -0.9f).gameObject;
         b._tailManager = tail.AddComponent<TailManager>();

@@ -294,6 +294,7 @@ public class BOOS_4_Manager : MonoBehaviour
             var enemyClass=m_enemy.GetComponent<Enemy>();
             enemyClass._levelmanager=m_levelmanager;
             enemyClass.isChildBoss=true;
+            enemyClass.Health=enemyClass.startHealth;
             enemyClass.FlyRandom();
             duration--;
             yield return new WaitForSeconds(0.5f);

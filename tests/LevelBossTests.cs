@@ -1,0 +1,288 @@
+// Boss fights (issue 12): the boss after the last wave, each boss's phases and the shots that hurt the
+// ship, the player's hits on the boss's bar, the boss's death and the win.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Utilities;
+using Xunit;
+
+public class LevelBossTests : World
+{
+    static Player Ship => Obj("Player").GetComponent<Player>();
+    static LevelData Data => Obj("Levelmanager").GetComponent<LevelData>();
+
+    /// <summary>Plays level n from its start and sweeps under the waves until the boss warning shows.</summary>
+    static GameObject ToWarning(int n)
+    {
+        LevelManager.SelectedLevel = n;
+        SceneManager.LoadScene("level" + n);
+        Do("wait 0.1", "click btnStart", "wait 1.5");
+        for (int i = 0; i < 200 && !Data.warningBoss.activeSelf; i++)
+        {
+            Do("drag " + (i % 5 - 2) + " -3.75", "wait 1");
+        }
+        return Data.prefab_boss;
+    }
+
+    /// <summary>... then lets the 3 s warning pass, so the boss comes in.</summary>
+    static HealthBossManager ToBoss(int n)
+    {
+        GameObject boss = ToWarning(n);
+        Fight(0, 3.5f);
+        return boss.GetComponent<HealthBossManager>();
+    }
+
+    /// <summary>Holds the finger so the ship stays at (x, -3) at full speed for the given seconds or until
+    /// done, keeping the ship alive with health items.</summary>
+    static void Fight(float x, float seconds, Func<bool> done = null)
+    {
+        Host.Pointer(Camera.main.WorldToScreenPoint(new Vector3(x, -3.75f, 0)), true);
+        for (float t = 0; t < seconds && (done == null || !done()); t += 1 / 60f)
+        {
+            if (Ship.healthBar.value < 60)
+            {
+                Heal();
+            }
+            Host.Frame();
+        }
+    }
+
+    /// <summary>Fights at x until a shot of that name hits the ship: it goes out on the ship as the ship's
+    /// health drops. Whether one did within the seconds.</summary>
+    static bool HitBy(string name, float x, float seconds)
+    {
+        bool hit = false;
+        List<GameObject> shots = null;
+        float health = 0;
+        Fight(x, seconds, () =>
+        {
+            hit = shots != null && Ship.healthBar.value < health && shots.Any(s => !s.activeSelf && (s.transform.position - Ship.transform.position).magnitude < 1);
+            shots = Active(name);
+            health = Ship.healthBar.value;
+            return hit;
+        });
+        return hit;
+    }
+
+    static List<GameObject> Active(string name)
+    {
+        return Host.Objects.Where(o => o.activeInHierarchy && o.name == name + "(Clone)").ToList();
+    }
+
+    static int Coins => Host.Objects.Count(o => o.activeInHierarchy && o.CompareTag(Tags.coin));
+
+    /// <summary>Drops five health items (+20 each) on the ship; it takes them at the next physics step.</summary>
+    static void Heal()
+    {
+        for (int i = 0; i < 5; i++)
+        {
+            SimplePool.Spawn(Data.ItemPrefabs[8], Ship.transform.position, Quaternion.identity);
+        }
+    }
+
+    /// <summary>Kills the boss with one hit and waits for the win.</summary>
+    static void Beat(HealthBossManager boss, int level)
+    {
+        boss.DecreaseHealthBoss(boss.Health + 1);
+        Fight(-2.4f, 12, () => Ship.DialogWin.activeSelf);
+        Assert.True(Ship.DialogWin.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("unlock" + (level + 1)));
+    }
+
+    [Fact]
+    public void BossComesAfterTheLastWaveAndAttacks()
+    {
+        GameObject boss = ToWarning(10);
+        Assert.False(boss.activeSelf);
+        Fight(0, 2.5f);
+        Assert.True(Data.warningBoss.activeSelf);
+        Assert.False(boss.activeSelf);
+        Fight(0, 1);
+        Assert.False(Data.warningBoss.activeSelf);
+        Assert.True(boss.activeSelf);
+        float y = boss.transform.position.y;
+        Assert.InRange(y, 2.5f, 8);
+        Fight(2.4f, 3);
+        Assert.InRange(boss.transform.position.y, 2.5f, y - 1);
+        Assert.Contains(Active("BulletEnemy"), b => b.transform.position.y < 2);
+    }
+
+    [Fact]
+    public void Boss4AddsTailShotsChildrenFlamesAndMissiles()
+    {
+        HealthBossManager boss = ToBoss(10);
+        GameObject mask = boss.transform.Find("HurtMask").gameObject;
+        int coins = Coins;
+        boss.DecreaseHealthBoss(boss.Health - 41000);
+        Assert.True(mask.activeSelf);
+        Assert.Equal(coins + 30, Coins);
+        Fight(2.4f, 0.2f, () => !mask.activeSelf);
+        Assert.False(mask.activeSelf);
+
+        // below 32000, 26000 and 22000 in one hit: a pass of its attacks brings all of them
+        boss.DecreaseHealthBoss(boss.Health - 21000);
+        Assert.Equal(coins + 120, Coins);
+        ParticleSystem flame = boss.transform.Find("FlameLeft/FlameLeftFire").GetComponent<ParticleSystem>();
+        Fight(2.4f, 8, () => Active("BulletEnemyV2_0").Any());
+        Assert.Equal(3, Active("BulletEnemyV2_0").Count);
+        Fight(2.4f, 12, () => flame.isPlaying);
+        // the children (enemy prefab 1, pooled from the waves) come with their health, not the last life's
+        List<Enemy> children = Host.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Enemy>()).Where(e => e != null && e.isChildBoss).ToList();
+        Assert.NotEmpty(children);
+        Assert.All(children, e => Assert.InRange(e.Health, 1, e.startHealth));
+        Assert.True(flame.isPlaying);
+        Fight(2.4f, 2.1f);
+        Assert.False(flame.isPlaying);
+        Fight(2.4f, 5, () => Active("MissileLeftShot").Any());
+        Assert.Single(Active("MissileLeftShot"));
+        Assert.True(HitBy("MissileLeftShot", 2.4f, 4));
+        Beat(boss, 10);
+    }
+
+    [Fact]
+    public void Boss4_3SwapsLasersForMissilesThenDashesWithRings()
+    {
+        HealthBossManager boss = ToBoss(20);
+        Fight(2.4f, 8, () => Active("BossLaserShot").Any());
+        Assert.Equal(Tags.bulletenemy2, Active("BossLaserShot")[0].tag);
+
+        boss.DecreaseHealthBoss(boss.Health - 41000);
+        Assert.True(HitBy("HomingMissile", 2.4f, 8));
+
+        boss.DecreaseHealthBoss(boss.Health - 29000);
+        Assert.True(boss.transform.Find("Electric").gameObject.activeSelf);
+        Fight(-2.4f, 8, () => Active("BulletAround").Count >= 12);
+        Assert.Equal(12, Active("BulletAround").Count);
+        Assert.Equal(-1, boss.transform.position.x, 0.05f);
+
+        boss.DecreaseHealthBoss(boss.Health - 19000);
+        Fight(-2.4f, 12, () => Active("RandomMissileLeft").Any());
+        Assert.NotEmpty(Active("RandomMissileRight"));
+        Beat(boss, 20);
+    }
+
+    [Fact]
+    public void Boss6ChangesGunsFiresItsUltraLaserAndDropsBombs()
+    {
+        HealthBossManager boss = ToBoss(25);
+        Transform b = boss.transform;
+        Assert.True(Obj("Boss6Health").activeSelf);
+        Fight(2.4f, 4);
+        Assert.True(b.Find("WaveWeapon0").gameObject.activeSelf && b.Find("HomingWeapon1").gameObject.activeSelf);
+        Assert.True(HitBy("WaveShot", 0, 10));
+
+        boss.DecreaseHealthBoss(boss.Health - 74000);
+        Assert.False(b.Find("WaveWeapon0").gameObject.activeSelf);
+        Assert.True(b.Find("Weapon2_0").gameObject.activeSelf && b.Find("DiffuseWeapon1").gameObject.activeSelf);
+        Assert.True(HitBy("DiffuseShot", 0, 10));
+
+        boss.DecreaseHealthBoss(boss.Health - 59000);
+        Assert.True(b.Find("EnergyLaser").gameObject.activeSelf);
+        Fight(2.4f, 4.5f);
+        boss.DecreaseHealthBoss(boss.Health - 49000);
+        GameObject laser = b.Find("UltraLaser").gameObject;
+        Fight(0, 6, () => laser.activeSelf);
+        Near(new Vector3(0, 3, 0), b.position);
+        Assert.False(b.Find("DiffuseWeapon1").gameObject.activeSelf);
+        Heal();
+        Host.Run(0.05f);
+        float health = Ship.healthBar.value;
+        Host.Run(0.1f);
+        Assert.InRange(health - Ship.healthBar.value, 18, 100);
+
+        Fight(2.4f, 7, () => !laser.activeSelf);
+        Assert.True(b.Find("HomingWeapon0").gameObject.activeSelf);
+        Assert.Equal(6, Active("Bom").Count);
+        Assert.Equal(Tags.bullet_torque_enemy, Active("Bom")[0].tag);
+        Fight(2.4f, 14, () => b.Find("DiffuseWeapon0").gameObject.activeSelf);
+        Assert.True(b.Find("DiffuseWeapon0").GetComponent<DiffuseWeapon_boss6>().bIncreasePower);
+        Beat(boss, 25);
+    }
+
+    [Fact]
+    public void Boss7TurnsItsCannonAndFliesNewOrbitsAsItWeakens()
+    {
+        HealthBossManager boss = ToBoss(29);
+        Transform b = boss.transform;
+        Assert.True(Obj("Boss7Health").activeSelf);
+        Assert.True(HitBy("CannonShot", 0, 10));
+        Assert.True(HitBy("Rocket7", 0, 10));
+
+        boss.DecreaseHealthBoss(boss.Health - 99000);
+        GameObject laser = b.Find("Cannon/CannonLaser").gameObject;
+        Fight(0, 10, () => laser.activeSelf);
+        Assert.True(laser.activeSelf);
+        Assert.Equal(Tags.laser_boss, laser.tag);
+        Fight(0, 0.5f, () => !laser.activeSelf);
+        Assert.False(laser.activeSelf);
+
+        boss.DecreaseHealthBoss(boss.Health - 79000);
+        ParticleSystem flame = b.Find("Flame0").GetComponent<ParticleSystem>();
+        Fight(2.4f, 3, () => flame.isPlaying);
+        Assert.True(flame.isPlaying);
+        Assert.True(HitBy("SpreadShot", 0, 10));
+
+        boss.DecreaseHealthBoss(boss.Health - 59000);
+        Fight(2.4f, 3);
+        Assert.True(b.position.y < 2.5f);
+        boss.DecreaseHealthBoss(boss.Health - 39000);
+        Fight(2.4f, 3);
+        Assert.True(b.position.x > 1);
+        Beat(boss, 29);
+    }
+
+    [Fact]
+    public void ShotsAndLightningLowerTheBossBar()
+    {
+        HealthBossManager boss = ToBoss(10);
+        int health = boss.Health;
+        Fight(0, 1);
+        Assert.InRange(boss.Health, 0, health - 1);
+        Assert.Equal(0, (health - boss.Health) % Obj("Bullet1(Clone)").GetComponent<Bullet1>().Damage);
+        Assert.Equal(boss.Health, boss.healthBar.value);
+
+        // the lightning pickup: its bolt reaches the boss through the boss points
+        SimplePool.Spawn(Data.ItemPrefabs[5], Ship.transform.position, Quaternion.identity);
+        Fight(0, 1);
+        ThunderWeaponController thunder = Host.Objects.First(o => o.activeInHierarchy && o.GetComponent<ThunderWeaponController>() != null).GetComponent<ThunderWeaponController>();
+        Assert.DoesNotContain(Active("Bullet1"), o => o.transform.position.y < 0);
+        health = boss.Health;
+        Fight(0, 1);
+        Assert.InRange(health - boss.Health, 10 * thunder.Damage, 20 * thunder.Damage);
+        Assert.Equal(0, (health - boss.Health) % thunder.Damage);
+        Assert.Equal(boss.Health, boss.healthBar.value);
+    }
+
+    [Fact]
+    public void DeadBossExplodesDropsCoinsSlowsTimeAndLeadsToTheWin()
+    {
+        HealthBossManager boss = ToBoss(10);
+        Transform cam = Camera.main.transform;
+        boss.DecreaseHealthBoss(boss.Health - 21000);
+        Fight(-2.4f, 1);
+        int coins = Coins;
+        int banked = PlayerPrefs.GetInt(Tags.prefs_total_coin);
+        boss.DecreaseHealthBoss(boss.Health + 1);
+        Assert.Equal(coins + 60, Coins);
+        Assert.Equal(0.2f, Time.timeScale);
+        Assert.Single(Active("BossSpark"));
+        Fight(-2.4f, 0.5f);
+        Assert.NotEqual(new Vector3(0, 0, -10), cam.position);
+        Fight(-2.4f, 0.6f);
+        Assert.Equal(1, Time.timeScale);
+        Fight(-2.4f, 1, () => Active("BossExplosion").Any());
+        Assert.Single(Active("BossExplosion"));
+        Fight(-2.4f, 3, () => !boss.gameObject.activeSelf);
+        Assert.False(boss.gameObject.activeSelf);
+        Near(new Vector3(0, 0, -10), cam.position);
+        Assert.False(Ship.DialogWin.activeSelf);
+        Fight(-2.4f, 8, () => Ship.DialogWin.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("unlock11"));
+        Fight(-2.4f, 6);
+        Assert.Equal(banked + int.Parse(Ship.txtTotalCoinWin.text), PlayerPrefs.GetInt(Tags.prefs_total_coin));
+    }
+}
+
+
