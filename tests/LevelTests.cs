@@ -104,4 +104,97 @@ public class LevelTests : World
         Assert.Single(Active(Tags.item));
         Assert.Equal(0, Manager.totalItemSpawn);
     }
+
+    [Fact]
+    public void WavesFlyTheirOrbitsAndFollowOneAnother()
+    {
+        Play(2);
+        Assert.StartsWith("Item_weap", Assert.Single(Active(Tags.item)).name);
+        Assert.Empty(Active(Tags.chicken));
+        Do("drag -3.3 -3.75", "wait 50");
+        Assert.Contains("active board trigger", Log.ToString());
+        List<GameObject> row = Active(Tags.chicken);
+        Assert.Equal(new[] { -2f, -1f, 0f, 1f, 2f }, row.Select(e => (float)Math.Round(e.transform.position.x)).OrderBy(x => x));
+        float[] y = row.Select(e => e.transform.position.y).ToArray();
+        Do("wait 1");
+        Assert.All(row, e => Assert.InRange(e.transform.position.y, 3.4f, 4f));
+        Assert.NotEqual(y, row.Select(e => e.transform.position.y).ToArray());
+        bool mixed = false;
+        Sweep(() =>
+        {
+            List<string> names = Active(Tags.chicken).Select(e => e.name).ToList();
+            mixed |= names.Contains("Enemy3(Clone)") && names.Contains("Enemy1(Clone)");
+            return names.Contains("Enemy1(Clone)");
+        });
+        Assert.False(mixed);
+        Assert.Equal(1, Manager.CurrentWave);
+        Assert.Equal("wave2", Obj("CurrentWave").GetComponent<Image>().sprite.name);
+        Assert.DoesNotContain(Active(Tags.chicken), e => e.name == "Enemy3(Clone)");
+    }
+
+    [Fact]
+    public void FlyingIntoCoinsAddsCoinsAndScore()
+    {
+        Play(1);
+        int[] units = { 4, 2, 1 }, points = { 15, 10, 5 };  // gold, silver, copper; 2 copper make a silver, 2 silver a gold
+        HashSet<int> taken = new HashSet<int>();
+        for (int i = 0; i < 6000 && taken.Count < 3; i++)
+        {
+            List<GameObject> coins = Active(Tags.coin).OrderBy(c => c.transform.position.y).ToList();
+            if (coins.Count == 0)
+            {
+                Do("drag " + (i % 5 - 2) + " -3.75");
+                continue;
+            }
+            List<GameObject> items = Active(Tags.item);
+            int score = int.Parse(Ship.txtScore.text), value = Value();
+            Host.Pointer(Camera.main.WorldToScreenPoint(coins[0].transform.position - new Vector3(0, 0.75f, 0)), true);
+            Host.Frame();
+            int[] types = coins.Where(c => !c.activeSelf && Vector2.Distance(c.transform.position, Ship.transform.position) < 1)
+                .Select(c => (int)c.GetComponent<Coins>().type).ToArray();
+            Assert.Equal(types.Sum(t => units[t]), Value() - value);
+            int eaten = items.Count(c => !c.activeSelf && Vector2.Distance(c.transform.position, Ship.transform.position) < 1);
+            Assert.Equal((types.Sum(t => points[t]) + 50 * eaten) % 100, (int.Parse(Ship.txtScore.text) - score) % 100);
+            Assert.Equal(Ship.goldCount.ToString(), Ship.txtCoin.text);
+            taken.UnionWith(types);
+        }
+        Assert.Equal(3, taken.Count);
+    }
+
+    static int Value()
+    {
+        return 4 * Ship.goldCount + 2 * Ship.silverCount + Ship.copperCount;
+    }
+
+    [Fact]
+    public void EnemyBodiesAndShotsHurtTheShipLessItsArmor()
+    {
+        Play(1);
+        GameObject enemy = Active(Tags.chicken)[0];
+        for (int i = 0; i < 120 && Ship.txtHealth.text == "100"; i++)
+        {
+            Hold(enemy.transform.position);
+        }
+        Assert.Equal("91", Ship.txtHealth.text);  // 10 x (1 - armor 0.1)
+        Assert.Equal(91f, Ship.healthBar.value);
+        GameObject shot = null;
+        for (int i = 0; i < 6000 && shot == null; i++)
+        {
+            Hold(new Vector3(3, -3));
+            shot = Active(Tags.bulletenemy).FirstOrDefault();
+        }
+        float damage = shot.GetComponent<BulletEnemy>().Damage;
+        for (int i = 0; i < 300 && Ship.txtHealth.text == "91"; i++)
+        {
+            Hold(new Vector3(shot.transform.position.x, -3));
+        }
+        Assert.Equal(((int)(91 - damage * 0.9f)).ToString(), Ship.txtHealth.text);
+    }
+
+    /// <summary>Keeps the finger where the ship comes to p, for one frame.</summary>
+    static void Hold(Vector3 p)
+    {
+        Host.Pointer(Camera.main.WorldToScreenPoint(p - new Vector3(0, 0.75f, 0)), true);
+        Host.Frame();
+    }
 }
