@@ -26,12 +26,12 @@ public class LevelTests : World
         return Host.Objects.Where(o => o.activeInHierarchy && o.CompareTag(tag)).ToList();
     }
 
-    /// <summary>Drags the ship to and fro under the formations until done (at most limit drags).</summary>
-    static void Sweep(Func<bool> done, int limit = 200)
+    /// <summary>Moves the finger to and fro, the ship under the formations, until done (at most limit frames).</summary>
+    static void Sweep(Func<bool> done, int limit = 12000)
     {
         for (int i = 0; i < limit && !done(); i++)
         {
-            Do("drag " + (i % 5 - 2) + " -3.75", "wait 1");
+            Hold(new Vector3(2.5f * (float)Math.Sin(i / 40.0), -3));
         }
     }
 
@@ -189,6 +189,26 @@ public class LevelTests : World
             Hold(new Vector3(shot.transform.position.x, -3));
         }
         Assert.Equal(((int)(91 - damage * 0.9f)).ToString(), Ship.txtHealth.text);
+    }
+
+    [Fact]
+    public void WinningUnlocksTheNextLevelAndBanksCoinsAndHealth()
+    {
+        PlayerPrefs.SetInt(Tags.prefs_total_coin, 500);
+        Play(1);
+        Sweep(() => Obj("DialogWin").activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("unlock2"));
+        Assert.True(Ship.transform.position.y > 7.5f);
+        Assert.Equal(Ship.txtScore.text, Obj("txtTotalScoreWin").GetComponent<Text>().text);
+        Assert.Equal(int.Parse(Ship.txtScore.text), PlayerPrefs.GetInt(Tags.prefs_high_score));
+        int coins = Ship.goldCount + int.Parse(Obj("txtTotalHealth").GetComponent<Text>().text);
+        Do("wait 5");
+        Assert.Equal(500 + coins, PlayerPrefs.GetInt(Tags.prefs_total_coin));
+        Assert.Equal(coins.ToString(), Obj("txtTotalCoinWin").GetComponent<Text>().text);
+        Assert.Equal("0", Obj("txtTotalHealth").GetComponent<Text>().text);
+        Do("click WinMap", "wait 0.1");
+        Assert.Equal("Map", ManagerGame.SCENE_NAME);
+        Assert.Contains("[Ads] interstitial", Log.ToString());
     }
 
     /// <summary>Keeps the finger where the ship comes to p, for one frame.</summary>
