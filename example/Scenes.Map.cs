@@ -24,7 +24,7 @@ public static partial class Scenes
             GameObject level = Go("Level" + n, root);
             level.transform.position = new Vector3(n % 2 == 0 ? 1 : -1, 2 * n - 5, 0);
             Hit("Open" + n, level, LevelLayer, n, level.transform.position.x, level.transform.position.y);
-            Go("Locked" + n, level);
+            Go("Locked" + n, level, false);
             map.ListLevel.Add(level);
         }
         GameObject countdown = Go("TimeCountDown", map.ListLevel[10], false);
