@@ -9,6 +9,7 @@ public static partial class Scenes
     public static void Register()
     {
         Host.AddScene("Loading", Loading);
+        Host.AddScene("Shop", Shop);
     }
 
     /// <summary>Build index 0: the game's loader (TestCrash, active: its Start loads "Home") and the

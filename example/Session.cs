@@ -2,6 +2,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using UnityAndroid.UtilLib;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -65,6 +66,11 @@ public static class Session
                     Console.WriteLine("no active button " + arg);
                     break;
                 }
+                if (!b.interactable)
+                {
+                    Console.WriteLine("button " + arg + " is not interactable");
+                    break;
+                }
                 b.onClick.Invoke();
                 Host.Frame();
                 break;
@@ -110,7 +116,18 @@ public static class Session
     /// <summary>The answer to an open Android buy dialog: "buy" or "cancel".</summary>
     static bool Answer(string word)
     {
-        return false;
+        if (word != "buy" && word != "cancel")
+        {
+            return false;
+        }
+        if (ToastAndroid.PendingDialog == null)
+        {
+            Console.WriteLine("no open dialog");
+            return true;
+        }
+        ToastAndroid.AnswerDialog(word == "buy");
+        Host.Frame();
+        return true;
     }
 
     static GameObject Find(string name, bool active)
