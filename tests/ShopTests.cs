@@ -189,8 +189,7 @@ public class ShopTests : World
         Assert.True(Active("Carries") && !Active("COIN"));
 
         ManagerGame.BACK_SCENE_NAME = "Map";
-        Do("key escape");
-        Assert.Equal("Map", ManagerGame.SCENE_NAME);
-        Assert.True(Active("Loading"));
+        Do("key escape", "wait 0.5");
+        Assert.Equal("Map", SceneManager.GetActiveScene().name);
     }
 }
