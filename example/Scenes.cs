@@ -11,6 +11,7 @@ public static partial class Scenes
         Host.AddScene("Loading", Loading);
         Host.AddScene("Home", Home);
         Host.AddScene("Map", Map);
+        Host.AddScene("Shop", Shop);
     }
 
     /// <summary>Build index 0: the game's loader (TestCrash, active: its Start loads "Home") and the
