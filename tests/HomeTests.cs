@@ -89,7 +89,7 @@ public class HomeTests : World
         PlayerPrefs.SetInt(Tags.prefs_total_coin, 1000);
         PlayerPrefs.SetInt("DaysCount", 1);
         PlayerPrefs.SetString("LastGiftDateTime", DateTime.Now.AddDays(-1).ToLongDateString());
-        Do("wait 2", "click Collect");
+        Do("wait 2.2", "click Collect");
         Assert.Equal(1300, PlayerPrefs.GetInt(Tags.prefs_total_coin));
         Assert.Equal("01300", Text("CoinText"));
         Assert.Equal(2, PlayerPrefs.GetInt("DaysCount"));

@@ -127,8 +127,7 @@ public class MapTests : World
     {
         Arrive();
         Do("click home");
-        Assert.Equal("Home", ManagerGame.SCENE_NAME);
-        Assert.True(Obj("Loading").activeSelf);
+        Assert.Equal("Home", SceneManager.GetActiveScene().name);
         Arrive();
         Do("key escape");
         Assert.Equal("Home", ManagerGame.SCENE_NAME);

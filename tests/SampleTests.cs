@@ -6,6 +6,12 @@ using Xunit;
 
 public class SampleTests : World
 {
+    // The samples need no scene: an empty world, so the start's arrival at Home unloads nothing of theirs.
+    public SampleTests()
+    {
+        Host.Reset();
+    }
+
     static GameObject Carrier<T>(System.Action<T> set) where T : MonoBehaviour
     {
         GameObject go = null;

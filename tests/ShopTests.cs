@@ -14,6 +14,7 @@ public class ShopTests : World
     {
         PlayerPrefs.SetInt(Tags.prefs_total_coin, coins);
         ManagerGame.BACK_SCENE_NAME = "Home";
+        ManagerGame.SCENE_NAME = "Shop";
         SceneManager.LoadScene("Shop");
         Do("wait 0.5");
     }
