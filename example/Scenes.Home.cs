@@ -49,10 +49,12 @@ public static partial class Scenes
         // the ads manager with the lucky box's lock and countdown
         AdmobManager admob = Go("AdmobManager").AddComponent<AdmobManager>();
 
-        // lucky box panel: three boxes (-7, -8, -9) and the close collider (-10); "LuckyBoxHide" ends it
+        // lucky box panel: three boxes whose tap targets (-7, -8, -9) are under HandTouchBox, which the ads
+        // manager switches off while the box is locked; the close collider (-10); "LuckyBoxHide" ends it
         GameObject lucky = Go("LuckyBox", null, false);
         lucky.AddComponent<Animator>().AddEvent("LuckyBoxHide", 1f, "InActive");
         lucky.AddComponent<CanvasPlayerController>();
+        admob.HandTouchBox = Go("HandTouchBox", lucky);
         GameObject black = Go("BlackTransparent", lucky);
         HomeAnimationControl home = Go("HomeAnimationControl").AddComponent<HomeAnimationControl>();
         for (int i = 1; i <= 3; i++)
@@ -70,13 +72,12 @@ public static partial class Scenes
             Set(home, "effectbox" + i, Go("Effect" + i, box, false));
             Set(home, "rewardbox" + i, reward);
             Set(home, "coinreward" + i, Label("CoinReward" + i, reward));
-            Set(home, "boxcollider" + i, Hit("TapBox" + i, box, HomeLayer, -6 - i, x, -2.5f));
+            Set(home, "boxcollider" + i, Hit("TapBox" + i, admob.HandTouchBox, HomeLayer, -6 - i, x, -2.5f));
         }
         Set(home, "closecollider", Hit("TapCloseBox", lucky, HomeLayer, -10, 2.2f, -4.3f));
         GameObject lockPanel = Go("LockPanel", lucky);
         lockPanel.AddComponent<Animator>();
         GameObject menuTime = Go("MenuTime", lucky, false);
-        admob.HandTouchBox = Go("HandTouchBox", lucky);
         admob.LockPanel = lockPanel;
         admob.menuTime = menuTime;
         Set(admob, "hoursText", Label("Hours", menuTime));

@@ -64,6 +64,15 @@ public class HomeTests : World
     }
 
     [Fact]
+    public void LuckyBoxStaysLockedADayAfterAClaim()
+    {
+        PlayerPrefs.SetString("lastopenbox", DateTime.Now.AddHours(-1).ToString());
+        Do("wait 2", "click CloseDaily", "tap TapLuckyBox", "wait 1", "tap TapBox1", "wait 4");
+        Assert.Equal(500, ManagerGame.COIN);
+        Assert.Equal("22", Text("Hours"));
+    }
+
+    [Fact]
     public void DailyBonusOpensByItselfAndGivesOnceADay()
     {
         Do("wait 1.4");
