@@ -9,6 +9,9 @@ public static partial class Scenes
     public static void Register()
     {
         Host.AddScene("Loading", Loading);
+        Host.AddScene("Home", Home);
+        Host.AddScene("Map", Map);
+        Host.AddScene("Shop", Shop);
         for (int n = 1; n <= 29; n++) { int level = n; Host.AddScene("level" + level, () => Level(level)); }
     }
 
