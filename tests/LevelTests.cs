@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Utilities;
 using Xunit;
@@ -13,12 +12,13 @@ public class LevelTests : World
     static Player Ship => Obj("Player").GetComponent<Player>();
     static LevelManager Manager => Obj("Levelmanager").GetComponent<LevelManager>();
 
-    /// <summary>Opens level n as the Map does, presses start and waits for the fly-in.</summary>
+    /// <summary>Arrives at the Map (as Home's play button does), taps level n, presses start and waits
+    /// for the fly-in.</summary>
     static void Play(int n)
     {
-        LevelManager.SelectedLevel = n;
-        SceneManager.LoadScene("level" + n);
-        Do("wait 0.1", "click btnStart", "wait 1.5");
+        PlayerPrefs.SetInt("unlock" + n, 1);
+        ManagerGame.SCENE_NAME = "Map";
+        Do("wait 0.1", "tap Open" + n, "wait 0.2", "click btnStart", "wait 1.5");
     }
 
     static List<GameObject> Active(string tag)
@@ -207,8 +207,8 @@ public class LevelTests : World
         Assert.Equal(coins.ToString(), Obj("txtTotalCoinWin").GetComponent<Text>().text);
         Assert.Equal("0", Obj("txtTotalHealth").GetComponent<Text>().text);
         Do("click WinMap", "wait 0.1");
-        Assert.Equal("Map", ManagerGame.SCENE_NAME);
         Assert.Contains("[Ads] interstitial", Log.ToString());
+        Assert.True(Obj("Open2").activeSelf);
     }
 
     /// <summary>Keeps the finger where the ship comes to p, for one frame.</summary>
