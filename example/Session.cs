@@ -92,8 +92,10 @@ public static class Session
                     break;
                 }
                 Text t = go.GetComponent<Text>();
-                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: {1}{2} at {3}", go.name,
-                    go.activeInHierarchy ? "active" : "inactive", t != null ? " text \"" + t.text + "\"" : "", go.transform.position));
+                Image img = go.GetComponent<Image>();
+                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: {1}{2}{3} at {4}", go.name,
+                    go.activeInHierarchy ? "active" : "inactive", t != null ? " text \"" + t.text + "\"" : "",
+                    img != null && img.sprite != null ? " sprite " + img.sprite.name : "", go.transform.position));
                 break;
             case "prefs":
                 Console.WriteLine(PlayerPrefs.Dump());
