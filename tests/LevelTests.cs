@@ -127,6 +127,7 @@ public class LevelTests : World
             return names.Contains("Enemy1(Clone)");
         });
         Assert.False(mixed);
+        Assert.All(Active(Tags.chicken).Select(e => e.GetComponent<Enemy>()), e => Assert.Equal((int)(new[] { 40, 60 }[e.QType] * 1.1f), e.startHealth));
         Assert.Equal(1, Manager.CurrentWave);
         Assert.Equal("wave2", Obj("CurrentWave").GetComponent<Image>().sprite.name);
         Assert.DoesNotContain(Active(Tags.chicken), e => e.name == "Enemy3(Clone)");
