@@ -23,8 +23,9 @@ public static class Session
     /// <summary>Does one input line; false when the game has quit or the line says quit.</summary>
     public static bool Do(string line)
     {
-        string[] w = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-        if (w.Length == 0 || w[0].StartsWith("#"))
+        int comment = line.IndexOf('#');
+        string[] w = (comment >= 0 ? line.Substring(0, comment) : line).Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0)
         {
             return true;
         }
