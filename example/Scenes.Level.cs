@@ -57,9 +57,9 @@ public static partial class Scenes
         EnemyPrefabs(s);
         ItemPrefabs(s);
         LevelItemsAndMenus(s);
-        LevelWeapons(s);
         LevelSpecialEnemies(s);
         LevelBoss(s);
+        LevelWeapons(s);
         for (int i = 0; i < 3; i++)
         {
             DefaultSlots(s.Player.AllWeapons[i], s.Ships[i]);

@@ -79,11 +79,10 @@ public class BulletSin : MonoBehaviour {
 	}
     void OnTriggerEnter2D(Collider2D chicken) {
 
-		// The chicken tag only triggers the effect and despawn; it deals no damage.
 		if (chicken.CompareTag(Tags.chicken) && firsttrigger) {
 			
 			firsttrigger = false;
-			
+			chicken.GetComponent<Enemy>().DecreaseHealth(Damage);
 			SimplePool.Spawn(EffectExplore,m_transform.position, Quaternion.identity);
 			SimplePool.Despawn(gameObject);
 		}
