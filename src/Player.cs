@@ -1305,6 +1305,8 @@ public class Player : MonoBehaviour
         yield return new WaitForSeconds(3);
         BoostEffect.SetActive(false);
         bSupperPower = false;
+        if (WeaponType == 6)
+            m_thunder.ActiveLightning(StatusUpdate);
     }
     void OnTriggerStay2D(Collider2D _collider)
     {

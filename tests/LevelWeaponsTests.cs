@@ -153,4 +153,98 @@ public class LevelWeaponsTests : World
             Assert.Equal(data.BasePower / 2 + 4, Active<ThunderWeaponController>().Damage);
         }
     }
+
+    [Fact]
+    public void AWeaponItemOfAnotherTypeSwitchesSlotKeepingTheLevelAndLightningFollowsIt()
+    {
+        Player p = Play(0);
+        AllWeapons w = p.AllWeapons[0];
+        int power = ShipManager.CollectionShip[0].BasePower;
+        Pick(p, 6);
+        Pick(p, 1);
+        Assert.Equal(3, Player.StatusUpdate);
+        Assert.True(w.Ice.activeSelf);
+        Assert.False(w.Default.activeSelf);
+        Pick(p, 1);
+        Assert.Equal(4, Player.StatusUpdate);
+        Pick(p, 5);
+        Assert.False(w.Ice.activeSelf);
+        ThunderWeaponController thunder = Active<ThunderWeaponController>();
+        Assert.Equal(power / 2 + 4, thunder.Damage);
+        Pick(p, 5);
+        Assert.Equal(power / 2 + 5, thunder.Damage);
+        Pick(p, 0);
+        Assert.False(thunder.gameObject.activeSelf);
+        Shots.Fired.Clear();
+        Do("wait 0.5");
+        Assert.NotEmpty(Shots.Fired);
+        Assert.All(Shots.Fired.GroupBy(f => f.time), v => Assert.Equal(6, v.Count()));
+    }
+
+    [Fact]
+    public void SuperPowerFiresTheFastPatternForItsTime()
+    {
+        Player p = Play(0);
+        int power = ShipManager.CollectionShip[0].BasePower;
+        Pick(p, 7);
+        Shots.Fired.Clear();
+        Do("wait 1");
+        var volleys = Shots.Fired.GroupBy(f => f.time).ToList();
+        Assert.True(volleys.Count > 10);
+        Assert.All(volleys, v => Assert.Equal(7, v.Count(f => f.name == "Bullet1_2(Clone)")));
+        Assert.InRange(volleys[2].Key - volleys[1].Key, 0.049f, 0.05f + 1 / 60f);
+        Do("wait 2.1");
+        Assert.False(Player.bSupperPower);
+        Shots.Fired.Clear();
+        Do("wait 1");
+        Assert.All(Shots.Fired.GroupBy(f => f.time), v => Assert.Equal(3, v.Count(f => f.name == "Bullet1_0(Clone)")));
+        Pick(p, 5);
+        ThunderWeaponController thunder = Active<ThunderWeaponController>();
+        Pick(p, 7);
+        Assert.Equal(power / 2 + 10, thunder.Damage);
+        Do("wait 3.1");
+        Assert.Equal(power / 2 + 2, thunder.Damage);
+    }
+
+    [Fact]
+    public void HomingMissilesFromLevelSevenSeekEnemies()
+    {
+        Player p = Play(1);
+        for (int level = 2; level < 6; level++)
+        {
+            Pick(p, 6);
+        }
+        Assert.False(p.HomingMissileWeapon.activeSelf);
+        Target(p, 0, out GameObject enemy);
+        enemy.transform.position = p.transform.position + new Vector3(1.7f, 0.5f, 0);
+        Pick(p, 6);
+        Assert.Equal(7, Player.StatusUpdate);
+        Assert.True(p.HomingMissileWeapon.activeSelf);
+        Do("wait 1");
+        Assert.Equal(2, Shots.Fired.Count(f => f.name == "Missile(Clone)"));
+        int hurt = 100000 - enemy.GetComponent<Enemy>().Health;
+        Assert.True(hurt > 0 && hurt % ShipManager.CollectionShip[1].BasePower == 0, hurt.ToString());
+    }
+
+    [Fact]
+    public void ThePetJoinsAtLevelFourShootsBesideTheShipAndStopsWithIt()
+    {
+        Player p = Play(2);
+        Pick(p, 6);
+        Assert.DoesNotContain(Host.Objects, o => o.activeSelf && o.GetComponent<Pet1Controller>() != null);
+        Pick(p, 6);
+        Pet1Controller pet = Active<Pet1Controller>();
+        Assert.Equal("Pet2(Clone)", pet.name);
+        Do("wait 1");
+        Near(p.transform.position + new Vector3(1, -0.5f, 0), pet.transform.position);
+        Shots.Fired.Clear();
+        Do("wait 1");
+        Assert.InRange(Shots.Fired.Count(f => f.at == pet.transform.position), 3, 4);
+        p.ShowWin();
+        Do("wait 2.1");
+        Shots.Fired.Clear();
+        Do("wait 0.5");
+        Assert.True(pet.gameObject.activeSelf);
+        Assert.Empty(Shots.Fired);
+    }
 }
