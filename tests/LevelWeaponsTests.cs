@@ -4,7 +4,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Utilities;
 using Xunit;
@@ -18,15 +17,14 @@ public class LevelWeaponsTests : World
         void OnEnable() => Fired.Add((Time.time, name, transform.position));
     }
 
-    /// <summary>Level 1 with the ship chosen and owned, started; the ship has flown in and fires. Every shot
+    /// <summary>Level 1 from the Map with the ship chosen and owned, started; the ship has flown in and fires. Every shot
     /// prefab of the weapons and the missile launcher counts its shots.</summary>
     static Player Play(int ship)
     {
         PlayerPrefs.SetInt(Tags.prefs_selected_ship, ship);
         PlayerPrefs.SetInt(Tags.prefs_unlock_ship + ship, 1);
-        LevelManager.SelectedLevel = 1;
-        SceneManager.LoadScene("level1");
-        Do("wait 0.1");
+        ManagerGame.SCENE_NAME = "Map";
+        Do("wait 0.1", "tap Open1", "wait 0.2");
         Player p = Obj("Player").GetComponent<Player>();
         IEnumerable<GameObject> launchers = p.AllWeapons.SelectMany(w => new[] { w.Default, w.Ice, w.Laser, w.Green, w.Cyan });
         foreach (MonoBehaviour weapon in launchers.Append(p.HomingMissileWeapon).Select(o => o.GetComponent<MonoBehaviour>()))
