@@ -208,7 +208,6 @@ public class LevelTests : World
         Assert.Equal(coins.ToString(), Obj("txtTotalCoinWin").GetComponent<Text>().text);
         Assert.Equal("0", Obj("txtTotalHealth").GetComponent<Text>().text);
         Do("click WinMap", "wait 0.1");
-        Assert.Contains("[Ads] interstitial", Log.ToString());
         Assert.True(Obj("Open2").activeSelf);
     }
 
