@@ -1,0 +1,220 @@
+// Playing a level: start, steer, shoot and kill, waves, coins, damage, the win.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Utilities;
+using Xunit;
+
+public class LevelTests : World
+{
+    static Player Ship => Obj("Player").GetComponent<Player>();
+    static LevelManager Manager => Obj("Levelmanager").GetComponent<LevelManager>();
+
+    /// <summary>Opens level n as the Map does, presses start and waits for the fly-in.</summary>
+    static void Play(int n)
+    {
+        LevelManager.SelectedLevel = n;
+        SceneManager.LoadScene("level" + n);
+        Do("wait 0.1", "click btnStart", "wait 1.5");
+    }
+
+    static List<GameObject> Active(string tag)
+    {
+        return Host.Objects.Where(o => o.activeInHierarchy && o.CompareTag(tag)).ToList();
+    }
+
+    /// <summary>Moves the finger to and fro, the ship under the formations, until done (at most limit frames).</summary>
+    static void Sweep(Func<bool> done, int limit = 12000)
+    {
+        for (int i = 0; i < limit && !done(); i++)
+        {
+            Hold(new Vector3(2.5f * (float)Math.Sin(i / 40.0), -3));
+        }
+    }
+
+    static void At(float x, float y, Transform t)
+    {
+        Assert.True(Vector2.Distance(new Vector2(x, y), t.position) < 0.01f, t.position.ToString());
+    }
+
+    [Fact]
+    public void StartFliesTheShipInAndStartsWaveOne()
+    {
+        Play(1);
+        Assert.InRange(Ship.transform.position.y, -3.1f, -3f);
+        Assert.True(Ship.allowControll);
+        Assert.False(Obj("btnStart").activeSelf);
+        Assert.False(Obj("ShopNow").activeSelf);
+        Assert.True(Obj("CanvasToTouch").activeSelf);
+        Assert.Equal(0, Manager.CurrentWave);
+        Assert.True(Obj("WaveEffect").activeSelf);
+        Assert.Equal("wave1", Obj("CurrentWave").GetComponent<Image>().sprite.name);
+        Assert.Equal("wave2", Obj("TotalWave").GetComponent<Image>().sprite.name);
+        Assert.NotEmpty(Active(Tags.chicken));
+        Assert.NotEmpty(Active(Tags.bullet_player));
+        Do("wait 1");
+        Assert.False(Obj("WaveEffect").activeSelf);
+    }
+
+    [Fact]
+    public void DraggingSteersTheShipAndALiftedFingerSlowsTime()
+    {
+        Play(1);
+        Host.Pointer(new Vector2(540, 960), true);
+        Do("wait 0.5");
+        At(0f, 0.75f, Ship.transform);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Obj("CanvasPlayer").activeSelf);
+        Host.Pointer(new Vector2(540, 960), false);
+        Do("wait 0.1");
+        Assert.Equal(0.2f, Time.timeScale);
+        Assert.True(Obj("CanvasPlayer").activeSelf);
+        Do("drag 1.5 -3.75");
+        At(1.5f, -3f, Ship.transform);
+        ManagerGame.TouchMore = true;
+        Do("drag 0.5 1");
+        At(2f, -2f, Ship.transform);
+        Do("drag 5 0");
+        Assert.Equal(5 * 0.5625f, Ship.transform.position.x, 3);
+    }
+
+    [Fact]
+    public void ShotsKillAnEnemyForScoreCoinsAndAnItem()
+    {
+        Play(1);
+        Enemy enemy = Active(Tags.chicken)[0].GetComponent<Enemy>();
+        Assert.Equal(new[] { 40, 60 }[enemy.QType], enemy.Health);
+        for (int i = 0; i < 600 && enemy.Health == enemy.startHealth; i++)
+        {
+            Host.Frame();
+        }
+        Assert.Equal(0, (enemy.startHealth - enemy.Health) % 20);
+        int score = int.Parse(Ship.txtScore.text), left = Manager.totalenemyonrwave;
+        for (int i = 0; i < 600 && enemy.gameObject.activeSelf; i++)
+        {
+            Host.Frame();
+        }
+        Assert.Equal((score + 100).ToString(), Ship.txtScore.text);
+        Assert.Equal(left - 1, Manager.totalenemyonrwave);
+        Assert.Contains(Host.Objects, o => o.activeInHierarchy && o.name == "EnemyExplosion(Clone)");
+        Assert.NotEmpty(Active(Tags.coin));
+        Assert.Single(Active(Tags.item));
+        Assert.Equal(0, Manager.totalItemSpawn);
+    }
+
+    [Fact]
+    public void WavesFlyTheirOrbitsAndFollowOneAnother()
+    {
+        Play(2);
+        Assert.StartsWith("Item_weap", Assert.Single(Active(Tags.item)).name);
+        Assert.Empty(Active(Tags.chicken));
+        Do("drag -3.3 -3.75", "wait 50");
+        Assert.Contains("active board trigger", Log.ToString());
+        List<GameObject> row = Active(Tags.chicken);
+        Assert.Equal(new[] { -2f, -1f, 0f, 1f, 2f }, row.Select(e => (float)Math.Round(e.transform.position.x)).OrderBy(x => x));
+        float[] y = row.Select(e => e.transform.position.y).ToArray();
+        Do("wait 1");
+        Assert.All(row, e => Assert.InRange(e.transform.position.y, 3.4f, 4f));
+        Assert.NotEqual(y, row.Select(e => e.transform.position.y).ToArray());
+        bool mixed = false;
+        Sweep(() =>
+        {
+            List<string> names = Active(Tags.chicken).Select(e => e.name).ToList();
+            mixed |= names.Contains("Enemy3(Clone)") && names.Contains("Enemy1(Clone)");
+            return names.Contains("Enemy1(Clone)");
+        });
+        Assert.False(mixed);
+        Assert.Equal(1, Manager.CurrentWave);
+        Assert.Equal("wave2", Obj("CurrentWave").GetComponent<Image>().sprite.name);
+        Assert.DoesNotContain(Active(Tags.chicken), e => e.name == "Enemy3(Clone)");
+    }
+
+    [Fact]
+    public void FlyingIntoCoinsAddsCoinsAndScore()
+    {
+        Play(1);
+        int[] units = { 4, 2, 1 }, points = { 15, 10, 5 };  // gold, silver, copper; 2 copper make a silver, 2 silver a gold
+        HashSet<int> taken = new HashSet<int>();
+        for (int i = 0; i < 6000 && taken.Count < 3; i++)
+        {
+            List<GameObject> coins = Active(Tags.coin).OrderBy(c => c.transform.position.y).ToList();
+            if (coins.Count == 0)
+            {
+                Do("drag " + (i % 5 - 2) + " -3.75");
+                continue;
+            }
+            List<GameObject> items = Active(Tags.item);
+            int score = int.Parse(Ship.txtScore.text), value = Value();
+            Host.Pointer(Camera.main.WorldToScreenPoint(coins[0].transform.position - new Vector3(0, 0.75f, 0)), true);
+            Host.Frame();
+            int[] types = coins.Where(c => !c.activeSelf && Vector2.Distance(c.transform.position, Ship.transform.position) < 1)
+                .Select(c => (int)c.GetComponent<Coins>().type).ToArray();
+            Assert.Equal(types.Sum(t => units[t]), Value() - value);
+            int eaten = items.Count(c => !c.activeSelf && Vector2.Distance(c.transform.position, Ship.transform.position) < 1);
+            Assert.Equal((types.Sum(t => points[t]) + 50 * eaten) % 100, (int.Parse(Ship.txtScore.text) - score) % 100);
+            Assert.Equal(Ship.goldCount.ToString(), Ship.txtCoin.text);
+            taken.UnionWith(types);
+        }
+        Assert.Equal(3, taken.Count);
+    }
+
+    static int Value()
+    {
+        return 4 * Ship.goldCount + 2 * Ship.silverCount + Ship.copperCount;
+    }
+
+    [Fact]
+    public void EnemyBodiesAndShotsHurtTheShipLessItsArmor()
+    {
+        Play(1);
+        GameObject enemy = Active(Tags.chicken)[0];
+        for (int i = 0; i < 120 && Ship.txtHealth.text == "100"; i++)
+        {
+            Hold(enemy.transform.position);
+        }
+        Assert.Equal("91", Ship.txtHealth.text);  // 10 x (1 - armor 0.1)
+        Assert.Equal(91f, Ship.healthBar.value);
+        GameObject shot = null;
+        for (int i = 0; i < 6000 && shot == null; i++)
+        {
+            Hold(new Vector3(3, -3));
+            shot = Active(Tags.bulletenemy).FirstOrDefault();
+        }
+        float damage = shot.GetComponent<BulletEnemy>().Damage;
+        for (int i = 0; i < 300 && Ship.txtHealth.text == "91"; i++)
+        {
+            Hold(new Vector3(shot.transform.position.x, -3));
+        }
+        Assert.Equal(((int)(91 - damage * 0.9f)).ToString(), Ship.txtHealth.text);
+    }
+
+    [Fact]
+    public void WinningUnlocksTheNextLevelAndBanksCoinsAndHealth()
+    {
+        PlayerPrefs.SetInt(Tags.prefs_total_coin, 500);
+        Play(1);
+        Sweep(() => Obj("DialogWin").activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("unlock2"));
+        Assert.True(Ship.transform.position.y > 7.5f);
+        Assert.Equal(Ship.txtScore.text, Obj("txtTotalScoreWin").GetComponent<Text>().text);
+        Assert.Equal(int.Parse(Ship.txtScore.text), PlayerPrefs.GetInt(Tags.prefs_high_score));
+        int coins = Ship.goldCount + int.Parse(Obj("txtTotalHealth").GetComponent<Text>().text);
+        Do("wait 5");
+        Assert.Equal(500 + coins, PlayerPrefs.GetInt(Tags.prefs_total_coin));
+        Assert.Equal(coins.ToString(), Obj("txtTotalCoinWin").GetComponent<Text>().text);
+        Assert.Equal("0", Obj("txtTotalHealth").GetComponent<Text>().text);
+        Do("click WinMap", "wait 0.1");
+        Assert.Equal("Map", ManagerGame.SCENE_NAME);
+        Assert.Contains("[Ads] interstitial", Log.ToString());
+    }
+
+    /// <summary>Keeps the finger where the ship comes to p, for one frame.</summary>
+    static void Hold(Vector3 p)
+    {
+        Host.Pointer(Camera.main.WorldToScreenPoint(p - new Vector3(0, 0.75f, 0)), true);
+        Host.Frame();
+    }
+}
