@@ -5,7 +5,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class LevelSpecialTests : World
@@ -13,12 +12,12 @@ public class LevelSpecialTests : World
     LevelManager lm;
     Player p;
 
+    /// <summary>The loader goes to level n as the Map's tap makes it do.</summary>
     void Start(int level)
     {
         LevelManager.SelectedLevel = level;
-        SceneManager.LoadScene("level" + level);
-        Host.Frame();
-        Host.Frame();
+        ManagerGame.SCENE_NAME = "level" + level;
+        Do("wait 0.1");
         lm = Obj("Levelmanager").GetComponent<LevelManager>();
         p = Obj("Player").GetComponent<Player>();
         lm.SpawnEnemyWave(0);
