@@ -164,7 +164,6 @@ public class LevelSpecialTests : World
             .Select(g => g.GetComponent<MediumEnemyManager>()).ToArray();
         Assert.All(m, e => Assert.Equal(3000, e.Health));
         Assert.All(m, e => Assert.Equal(3000, e.healthBar.maxValue));
-        Vector3 start = m[0].transform.position;
         bool laser = false, aim = false, beam = false;
         Vector3 bug6 = default;
         float turret = 0;
@@ -204,7 +203,7 @@ public class LevelSpecialTests : World
     public void SpecialShotsAndTheirMiniShotsHurtByTheLevelsDamage()
     {
         Start(9);
-        while (Active("MiniShot").Count == 0)
+        for (int i = 0; i < 600 && Active("MiniShot").Count == 0; i++)
         {
             Host.Frame();
         }
@@ -223,7 +222,7 @@ public class LevelSpecialTests : World
     {
         Start(9);
         GameObject falling = null;
-        while (falling == null)
+        for (int i = 0; i < 600 && falling == null; i++)
         {
             Host.Frame();
             falling = Active("Meteor").FirstOrDefault(g => g.transform.position.y < 4.5f);
