@@ -127,7 +127,7 @@ public static partial class Scenes
         Bunker2FController gun = bunker.AddComponent<Bunker2FController>();
         gun.bullet1 = EnemyShot("BunkerShot1", 4);
         gun.bullet2 = EnemyShot("BunkerShot2", 3);
-        Go("Spin", gun.bullet2).AddComponent<bullet_bunker_f2_rotate>();
+        Host.Prefab(Go("Spin", gun.bullet2)).AddComponent<bullet_bunker_f2_rotate>();
         gun.fire_point1s = new[] { Muzzle(bunker, -0.3f), Muzzle(bunker, 0.3f) };
         gun.fire_point2s = new[] { Muzzle(bunker, -0.6f), Muzzle(bunker, 0.6f) };
         return Host.Prefab(m.gameObject);
