@@ -409,8 +409,6 @@ public class Player : MonoBehaviour
         _getEventTouchObj.SetActive(false);
         timeManager.UnDoSlowMotion();
         Time.timeScale = 1;
-        ManagerGame.COIN += goldCount;
-        PlayerPrefs.SetInt(Tags.prefs_total_coin, ManagerGame.COIN);
         DialogRevive.SetActive(true);
 
         allowControll = false;
@@ -504,8 +502,11 @@ public class Player : MonoBehaviour
     }
     public IEnumerator delayShowLose()
     {
-        // Waits for the end of the frame before opening the lose screen.
+        // Waits for the end of the frame, then banks the coins (not yet banked when the revive was
+        // offered, so a revived run banks them once) and opens the lose screen.
         yield return new WaitForEndOfFrame();
+        ManagerGame.COIN += goldCount;
+        PlayerPrefs.SetInt(Tags.prefs_total_coin, ManagerGame.COIN);
         ShowLose();
     }
     public void ShowLose()
