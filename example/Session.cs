@@ -23,8 +23,9 @@ public static class Session
     /// <summary>Does one input line; false when the game has quit or the line says quit.</summary>
     public static bool Do(string line)
     {
-        string[] w = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-        if (w.Length == 0 || w[0].StartsWith("#"))
+        int comment = line.IndexOf('#');
+        string[] w = (comment >= 0 ? line.Substring(0, comment) : line).Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0)
         {
             return true;
         }
@@ -92,8 +93,10 @@ public static class Session
                     break;
                 }
                 Text t = go.GetComponent<Text>();
-                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: {1}{2} at {3}", go.name,
-                    go.activeInHierarchy ? "active" : "inactive", t != null ? " text \"" + t.text + "\"" : "", go.transform.position));
+                Image img = go.GetComponent<Image>();
+                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: {1}{2}{3} at {4}", go.name,
+                    go.activeInHierarchy ? "active" : "inactive", t != null ? " text \"" + t.text + "\"" : "",
+                    img != null && img.sprite != null ? " sprite " + img.sprite.name : "", go.transform.position));
                 break;
             case "prefs":
                 Console.WriteLine(PlayerPrefs.Dump());
