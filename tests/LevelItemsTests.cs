@@ -19,6 +19,7 @@ public class LevelItemsTests : World
         PlayerPrefs.SetInt(Tags.prefs_total_coin, coins);
         ManagerGame.COIN = coins;
         LevelManager.SelectedLevel = n;
+        ManagerGame.SCENE_NAME = "level" + n;
         SceneManager.LoadScene("level" + n);
         Do("wait 0.1");
     }
