@@ -2,6 +2,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using UnityAndroid.UtilLib;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -22,8 +23,9 @@ public static class Session
     /// <summary>Does one input line; false when the game has quit or the line says quit.</summary>
     public static bool Do(string line)
     {
-        string[] w = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-        if (w.Length == 0 || w[0].StartsWith("#"))
+        int comment = line.IndexOf('#');
+        string[] w = (comment >= 0 ? line.Substring(0, comment) : line).Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0)
         {
             return true;
         }
@@ -65,6 +67,11 @@ public static class Session
                     Console.WriteLine("no active button " + arg);
                     break;
                 }
+                if (!b.interactable)
+                {
+                    Console.WriteLine("button " + arg + " is not interactable");
+                    break;
+                }
                 b.onClick.Invoke();
                 Host.Frame();
                 break;
@@ -86,8 +93,10 @@ public static class Session
                     break;
                 }
                 Text t = go.GetComponent<Text>();
-                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: {1}{2} at {3}", go.name,
-                    go.activeInHierarchy ? "active" : "inactive", t != null ? " text \"" + t.text + "\"" : "", go.transform.position));
+                Image img = go.GetComponent<Image>();
+                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: {1}{2}{3} at {4}", go.name,
+                    go.activeInHierarchy ? "active" : "inactive", t != null ? " text \"" + t.text + "\"" : "",
+                    img != null && img.sprite != null ? " sprite " + img.sprite.name : "", go.transform.position));
                 break;
             case "prefs":
                 Console.WriteLine(PlayerPrefs.Dump());
@@ -110,7 +119,18 @@ public static class Session
     /// <summary>The answer to an open Android buy dialog: "buy" or "cancel".</summary>
     static bool Answer(string word)
     {
-        return false;
+        if (word != "buy" && word != "cancel")
+        {
+            return false;
+        }
+        if (ToastAndroid.PendingDialog == null)
+        {
+            Console.WriteLine("no open dialog");
+            return true;
+        }
+        ToastAndroid.AnswerDialog(word == "buy");
+        Host.Frame();
+        return true;
     }
 
     static GameObject Find(string name, bool active)
