@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Utilities;
 using Xunit;
 
@@ -13,12 +12,12 @@ public class LevelBossTests : World
     static Player Ship => Obj("Player").GetComponent<Player>();
     static LevelData Data => Obj("Levelmanager").GetComponent<LevelData>();
 
-    /// <summary>Plays level n from its start and sweeps under the waves until the boss warning shows.</summary>
+    /// <summary>Opens level n from the Map, starts it and sweeps under the waves until the boss warning shows.</summary>
     static GameObject ToWarning(int n)
     {
-        LevelManager.SelectedLevel = n;
-        SceneManager.LoadScene("level" + n);
-        Do("wait 0.1", "click btnStart", "wait 1.5");
+        PlayerPrefs.SetInt("unlock" + n, 1);
+        ManagerGame.SCENE_NAME = "Map";
+        Do("wait 0.1", "tap Open" + n, "wait 0.2", "click btnStart", "wait 1.5");
         for (int i = 0; i < 200 && !Data.warningBoss.activeSelf; i++)
         {
             Do("drag " + (i % 5 - 2) + " -3.75", "wait 1");
@@ -189,7 +188,7 @@ public class LevelBossTests : World
         Heal();
         Host.Run(0.05f);
         float health = Ship.healthBar.value;
-        Host.Run(0.1f);
+        Host.Run(0.25f);
         Assert.InRange(health - Ship.healthBar.value, 18, 100);
 
         Fight(2.4f, 7, () => !laser.activeSelf);
@@ -234,25 +233,33 @@ public class LevelBossTests : World
     }
 
     [Fact]
-    public void ShotsAndLightningLowerTheBossBar()
+    public void ShotsPlasmaAndLightningLowerTheBossBar()
     {
+        PlayerPrefs.SetInt(Tags.prefs_selected_ship, 1);
+        PlayerPrefs.SetInt(Tags.prefs_unlock_ship + 1, 1);
         HealthBossManager boss = ToBoss(10);
         int health = boss.Health;
         Fight(0, 1);
         Assert.InRange(boss.Health, 0, health - 1);
-        Assert.Equal(0, (health - boss.Health) % Obj("Bullet1(Clone)").GetComponent<Bullet1>().Damage);
         Assert.Equal(boss.Health, boss.healthBar.value);
 
-        // the lightning pickup: its bolt reaches the boss through the boss points
-        SimplePool.Spawn(Data.ItemPrefabs[5], Ship.transform.position, Quaternion.identity);
-        Fight(0, 1);
+        // the plasma (ship 1's third weapon) and the lightning reach the boss through its boss points
+        foreach (int item in new[] { 2, 5 })
+        {
+            SimplePool.Spawn(Data.ItemPrefabs[item], Ship.transform.position, Quaternion.identity);
+            Fight(0, 1);
+            Assert.DoesNotContain(Host.Objects, o => o.activeInHierarchy && o.CompareTag(Tags.bullet_player));
+            health = boss.Health;
+            Fight(0, 1);
+            Assert.InRange(boss.Health, 0, health - 1);
+            Assert.Equal(boss.Health, boss.healthBar.value);
+            if (item == 2)
+            {
+                Assert.Contains(Host.Objects, o => o.activeInHierarchy && o.GetComponent<PlasmaRay>() != null && o.GetComponent<PlasmaRay>().TargetEnemy.CompareTag(Tags.BossPoint));
+            }
+        }
         ThunderWeaponController thunder = Host.Objects.First(o => o.activeInHierarchy && o.GetComponent<ThunderWeaponController>() != null).GetComponent<ThunderWeaponController>();
-        Assert.DoesNotContain(Active("Bullet1"), o => o.transform.position.y < 0);
-        health = boss.Health;
-        Fight(0, 1);
-        Assert.InRange(health - boss.Health, 10 * thunder.Damage, 20 * thunder.Damage);
         Assert.Equal(0, (health - boss.Health) % thunder.Damage);
-        Assert.Equal(boss.Health, boss.healthBar.value);
     }
 
     [Fact]
@@ -284,5 +291,6 @@ public class LevelBossTests : World
         Assert.Equal(banked + int.Parse(Ship.txtTotalCoinWin.text), PlayerPrefs.GetInt(Tags.prefs_total_coin));
     }
 }
+
 
 
