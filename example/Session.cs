@@ -94,9 +94,10 @@ public static class Session
                 }
                 Text t = go.GetComponent<Text>();
                 Image img = go.GetComponent<Image>();
-                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: {1}{2}{3} at {4}", go.name,
+                Slider bar = go.GetComponent<Slider>();
+                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: {1}{2}{3}{4} at {5}", go.name,
                     go.activeInHierarchy ? "active" : "inactive", t != null ? " text \"" + t.text + "\"" : "",
-                    img != null && img.sprite != null ? " sprite " + img.sprite.name : "", go.transform.position));
+                    img != null && img.sprite != null ? " sprite " + img.sprite.name : "", bar != null ? " value " + bar.value : "", go.transform.position));
                 break;
             case "prefs":
                 Console.WriteLine(PlayerPrefs.Dump());
