@@ -29,8 +29,7 @@ public static partial class Scenes
     // Hooks for the later issues' helpers (each optional, in its own file Scenes.Level<Part>.cs).
     /// <summary>Items, special items, pause, lose and revive (issue 9).</summary>
     static partial void LevelItemsAndMenus(LevelScene s);
-    /// <summary>The weapon slots of each ship (AllWeapons), pets and homing missiles (issue 10); slots
-    /// left null get a default weapon.</summary>
+    /// <summary>The weapon slots of each ship (AllWeapons), pets and homing missiles (issue 10).</summary>
     static partial void LevelWeapons(LevelScene s);
     /// <summary>Enemy prefabs 13 to 26 and the beam prefab (issue 11).</summary>
     static partial void LevelSpecialEnemies(LevelScene s);
@@ -60,10 +59,6 @@ public static partial class Scenes
         LevelSpecialEnemies(s);
         LevelBoss(s);
         LevelWeapons(s);
-        for (int i = 0; i < 3; i++)
-        {
-            DefaultSlots(s.Player.AllWeapons[i], s.Ships[i]);
-        }
     }
 
     /// <summary>"Levelmanager": LevelManager and LevelData, the wave banner and its sprites.</summary>
@@ -224,41 +219,6 @@ public static partial class Scenes
             Go(name + i, bar).AddComponent<Image>();
         }
         return bar;
-    }
-
-    /// <summary>The player's default weapon on every slot the weapons hook left empty: DefaultWeapon
-    /// firing Bullet1 (three tiers); the lightning slot is a prefab whose child 0 holds the controller
-    /// and its bolt, which reaches the enemies above the ship.</summary>
-    static void DefaultSlots(AllWeapons w, GameObject ship)
-    {
-        GameObject audio = Host.Prefab(Go("ShootSound"));
-        audio.AddComponent<AudioSource>();
-        audio.AddComponent<AudioShootPool>();
-        List<GameObject> shots = new List<GameObject> { Shot("Bullet1", 0), Shot("Bullet1b", 10), Shot("Bullet1c", 20) };
-        foreach (System.Reflection.FieldInfo f in typeof(AllWeapons).GetFields())
-        {
-            if (f.GetValue(w) == null && f.Name != "Lightning")
-            {
-                DefaultWeapon weapon = Go(f.Name + "Weapon", ship, false).AddComponent<DefaultWeapon>();
-                weapon._audioShoot = audio;
-                weapon.bulletprefab = shots;
-                f.SetValue(w, weapon.gameObject);
-            }
-        }
-        if (w.Lightning == null)
-        {
-            w.Lightning = Host.Prefab(Go("Lightning"));
-            GameObject thunder = Go("Thunder", w.Lightning, false);
-            thunder.AddComponent<ThunderWeaponController>();
-            GameObject bolt = Go("Bolt", thunder);
-            BoxCollider2D reach = bolt.AddComponent<BoxCollider2D>();
-            reach.size = new Vector2(6, 10);
-            reach.offset = new Vector2(0, 5);
-            reach.isTrigger = true;
-            WeaponLightningBolt b = bolt.AddComponent<WeaponLightningBolt>();
-            b.defaultPos = Go("BoltDefault", bolt).transform;
-            b.EndPos = Go("BoltEnd", b.defaultPos.gameObject).transform;
-        }
     }
 
     /// <summary>A player shot: Bullet1 flying up, tag bullet_player, its hit effect.</summary>
