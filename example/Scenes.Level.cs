@@ -1,6 +1,6 @@
 // The level scenes "level1" ... "level29": one builder for all of them, given the level number. It makes
 // what the play scripts find or read: the level manager with its data and orbits, the managers found by
-// name, the touch area, the player with its three ships and default weapons, the dialogs, and the
+// name, the touch area, the player with its three ships, the dialogs, and the
 // prefabs of ordinary enemies, enemy shots, coins and items. Later parts (weapons, special enemies,
 // bosses, items and menus) come in through the partial hooks below, each in its own file.
 using System.Collections.Generic;
