@@ -9,15 +9,12 @@ using Xunit;
 
 public class LevelBossTests : World
 {
-    static Player Ship => Obj("Player").GetComponent<Player>();
     static LevelData Data => Obj("Levelmanager").GetComponent<LevelData>();
 
     /// <summary>Opens level n from the Map, starts it and sweeps under the waves until the boss warning shows.</summary>
     static GameObject ToWarning(int n)
     {
-        PlayerPrefs.SetInt("unlock" + n, 1);
-        ManagerGame.SCENE_NAME = "Map";
-        Do("wait 0.1", "tap Open" + n, "wait 0.2", "click btnStart", "wait 1.5");
+        Play(n);
         for (int i = 0; i < 200 && !Data.warningBoss.activeSelf; i++)
         {
             Do("drag " + (i % 5 - 2) + " -3.75", "wait 1");

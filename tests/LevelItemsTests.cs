@@ -9,7 +9,6 @@ using Xunit;
 
 public class LevelItemsTests : World
 {
-    static Player Ship => Obj("Player").GetComponent<Player>();
     static ShopManager Shop => Obj("ShopManager").GetComponent<ShopManager>();
     static LevelData Data => Obj("Levelmanager").GetComponent<LevelData>();
 

@@ -9,17 +9,7 @@ using Xunit;
 
 public class LevelTests : World
 {
-    static Player Ship => Obj("Player").GetComponent<Player>();
     static LevelManager Manager => Obj("Levelmanager").GetComponent<LevelManager>();
-
-    /// <summary>Arrives at the Map (as Home's play button does), taps level n, presses start and waits
-    /// for the fly-in.</summary>
-    static void Play(int n)
-    {
-        PlayerPrefs.SetInt("unlock" + n, 1);
-        ManagerGame.SCENE_NAME = "Map";
-        Do("wait 0.1", "tap Open" + n, "wait 0.2", "click btnStart", "wait 1.5");
-    }
 
     static List<GameObject> Active(string tag)
     {

@@ -64,6 +64,17 @@ public abstract class World
         Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + ", was " + actual);
     }
 
+    protected static Player Ship => Obj("Player").GetComponent<Player>();
+
+    /// <summary>Arrives at the Map (as Home's play button does), taps level n, presses start and waits
+    /// for the fly-in.</summary>
+    protected static void Play(int n)
+    {
+        PlayerPrefs.SetInt("unlock" + n, 1);
+        ManagerGame.SCENE_NAME = "Map";
+        Do("wait 0.1", "tap Open" + n, "wait 0.2", "click btnStart", "wait 1.5");
+    }
+
     /// <summary>The first object of that name in the scene, active or not.</summary>
     protected static GameObject Obj(string name)
     {
