@@ -177,7 +177,7 @@ public static partial class Scenes
         {
             GameObject ship = s.Ships[i] = Go("Ship" + i, ships, false);
             ship.AddComponent<Medvedya.SpriteDeformerTools.SpriteDeformerAnimation>();
-            ship.AddComponent<ChangeColorShip>().ListColors = new[] { Blank("ship" + i) };
+            ship.AddComponent<ChangeColorShip>().ListColors = new[] { Blank("ship" + i + " colour 0"), Blank("ship" + i + " colour 1"), Blank("ship" + i + " colour 2"), Blank("ship" + i + " colour 3") };
             p.listAnimator[i] = ship.AddComponent<Animator>();
             p.listMeshRenderers.Add(ship.AddComponent<MeshRenderer>());
             Go("Jet" + i, ship);
@@ -259,6 +259,8 @@ public static partial class Scenes
         shop.imgCountMagnet = ShopItem(panel, "Magnet", shop.BuyMagnet);
         s.IAP = Go("IAP").AddComponent<InAppPurchase>();
         s.IAP.m_player = s.Player;
+        s.IAP.totalGoldtxt = shop.txtTotalCoin;
+        Set(s.IAP, "_shopitem", shop);
     }
 
     static GameObject ShopItem(GameObject panel, string name, System.Action buy)
@@ -294,19 +296,23 @@ public static partial class Scenes
     }
 
     /// <summary>A win/lose dialog's MenuController and its buttons map, shop, restart (named e.g.
-    /// "WinMap"); the x2 button shakes when the buttons show.</summary>
+    /// "WinMap"), hidden until the "win_button_show" clip switches them on; that clip also starts the
+    /// Shop's hints, and the x2 button shakes.</summary>
     static MenuController Menu(GameObject dialog, UIManager ui, string prefix)
     {
         dialog.AddComponent<AudioSource>();
         Animator anim = dialog.AddComponent<Animator>();
         anim.AddEvent("win_button_show", 0.3f, "PlaySwooshEffect");
         anim.AddEvent("win_button_show", 0.6f, "shakeX2button");
+        anim.AddEvent("win_button_show", 0.6f, "playTutorial");
         MenuController menu = dialog.AddComponent<MenuController>();
         menu.black = Go(prefix + "Black", dialog.transform.parent.gameObject, false);
         menu.x2_animator = Go(prefix + "X2", dialog).AddComponent<Animator>();
         foreach (string name in new[] { "map", "shop", "restart" })
         {
-            Btn(prefix + char.ToUpper(name[0]) + name.Substring(1), dialog, () => ui.MenuWinLoseClickEvent(name));
+            Button b = Btn(prefix + char.ToUpper(name[0]) + name.Substring(1), dialog, () => ui.MenuWinLoseClickEvent(name));
+            b.gameObject.SetActive(false);
+            anim.AddActive("win_button_show", 0f, b.gameObject);
         }
         return menu;
     }

@@ -58,8 +58,8 @@ public static partial class Scenes
         return go;
     }
 
-    /// <summary>A flamethrower: bones that sway, the appear and flame particles (the flame hurts through
-    /// FireParticleController) and the "fire" clip whose end calls stopFire.</summary>
+    /// <summary>A flamethrower: bones that sway, the appear and flame particles (the flame reaches 5 below
+    /// and hurts the ship through FireParticleController) and the "fire" clip whose end calls stopFire.</summary>
     static BossFire Flame(LevelScene s, GameObject boss, string name, float x)
     {
         GameObject go = Point(name, boss, x, -0.4f).gameObject;
@@ -71,6 +71,7 @@ public static partial class Scenes
         Set(f, "Bone2Min", -30);
         Set(f, "Bone2Max", 30);
         ParticleSystem fire = Particles(name + "Fire", go, 0, -1);
+        fire.SetTrigger(new Bounds(new Vector3(0, -2.5f, 0), new Vector3(1, 5, 0)), 5, s.Player._myCollider);
         fire.gameObject.AddComponent<FireParticleController>().m_player = s.Player;
         Set(f, "_partFire", fire);
         Set(f, "part_appear", Particles(name + "Appear", go));
@@ -263,6 +264,8 @@ public static partial class Scenes
             b.Launchers[i] = pod;
             b.Fires[i] = Particles("Flame" + i, go, 1, 0.7f * side);
             b.Fires[i].gameObject.AddComponent<FireParticleController>().m_player = s.Player;
+            // along the boss's x, which points down at rest
+            b.Fires[i].SetTrigger(new Bounds(new Vector3(3, 0, 0), new Vector3(1, 6, 0)), 5, s.Player._myCollider);
             Gun<BOSS_7_WingRotate>(go, "Wing" + i, -0.3f, 1.5f * side, true);
         }
         b.SpreadWeapons = Gun<BOSS_7_SpreadWeapon>(go, "Spread", -0.2f, 0, true);

@@ -54,6 +54,9 @@ public static partial class Scenes
         GameObject restart = Panel("MenuRestart", s.Canvas, "InActive");
         quit.AddComponent<CanvasPlayerController>();
         restart.AddComponent<CanvasPlayerController>();
+        // opened and closed while the time is stopped, they animate in unscaled time
+        quit.GetComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
+        restart.GetComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
         Set(ui, "MenuPause", pause);
         Set(ui, "MenuQuit", quit);
         Set(ui, "MenuRestart", restart);

@@ -128,8 +128,16 @@ public class LevelBossTests : World
         List<Enemy> children = Host.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Enemy>()).Where(e => e != null && e.isChildBoss).ToList();
         Assert.NotEmpty(children);
         Assert.All(children, e => Assert.InRange(e.Health, 1, e.startHealth));
-        Assert.True(flame.isPlaying);
-        Fight(2.4f, 2.1f);
+        // under the flame, each particle that enters the ship costs 3 less the armor
+        float burn = 3 * (1 - ShipManager.CollectionShip[0].Armor);
+        int burns = 0;
+        for (int i = 0; i < 126; i++)
+        {
+            float health = Ship.healthBar.value;
+            Fight(flame.transform.position.x, 1 / 60f);
+            burns += Math.Abs(health - Ship.healthBar.value - burn) < 0.01f ? 1 : 0;
+        }
+        Assert.InRange(burns, 5, 11);
         Assert.False(flame.isPlaying);
         Fight(2.4f, 5, () => Active("MissileLeftShot").Any());
         Assert.Single(Active("MissileLeftShot"));

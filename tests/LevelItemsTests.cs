@@ -51,6 +51,10 @@ public class LevelItemsTests : World
         Assert.Equal(25, ManagerGame.COIN);
         Assert.Contains(": not paid", Log.ToString());
         Assert.Contains("toast: not enough gold", Log.ToString());
+        UnityPurchasing.PayNextPurchase();
+        Do("click BuyShield");
+        Assert.Contains(ManagerGame.COIN, new[] { 1025, 2025 });
+        Assert.Equal(ManagerGame.COIN.ToString("D5"), Obj("ShopNowCoin").GetComponent<Text>().text);
         Do("click btnStart");
         Assert.Equal(Ship._energy, Obj("MagnetUtil4").GetComponent<Image>().sprite);
     }
@@ -145,10 +149,12 @@ public class LevelItemsTests : World
         Assert.False(Obj("MenuPause").activeSelf);
         Assert.Equal(1, Time.timeScale);
 
-        Do("click btnPause", "click PauseHome", "click QuitCancel");
+        Do("click btnPause", "click PauseHome", "click QuitCancel", "wait 0.1");
         Assert.True(Obj("MenuPause").activeSelf);
-        Do("click PauseRestart", "click RestartCancel");
+        Assert.False(Obj("MenuQuit").activeSelf);
+        Do("click PauseRestart", "click RestartCancel", "wait 0.1");
         Assert.True(Obj("MenuPause").activeSelf);
+        Assert.False(Obj("MenuRestart").activeSelf);
         Player first = Ship;
         Do("click PauseRestart", "click RestartOk", "wait 0.5");
         Assert.NotEqual(first, Ship);

@@ -33,7 +33,9 @@ public class LevelTests : World
     [Fact]
     public void StartFliesTheShipInAndStartsWaveOne()
     {
+        PlayerPrefs.SetInt(Tags.prefs_color_ship + "0", 3);
         Play(1);
+        Assert.Equal("ship0 colour 3", Obj("Ship0").GetComponent<Medvedya.SpriteDeformerTools.SpriteDeformerAnimation>().sprite.name);
         Assert.InRange(Ship.transform.position.y, -3.1f, -3f);
         Assert.True(Ship.allowControll);
         Assert.False(Obj("btnStart").activeSelf);
@@ -185,20 +187,23 @@ public class LevelTests : World
     [Fact]
     public void WinningUnlocksTheNextLevelAndBanksCoinsAndHealth()
     {
-        PlayerPrefs.SetInt(Tags.prefs_total_coin, 500);
+        PlayerPrefs.SetInt(Tags.prefs_total_coin, 700);
         Play(1);
         Sweep(() => Obj("DialogWin").activeSelf);
+        Assert.False(Obj("WinMap").activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("unlock2"));
         Assert.True(Ship.transform.position.y > 7.5f);
         Assert.Equal(Ship.txtScore.text, Obj("txtTotalScoreWin").GetComponent<Text>().text);
         Assert.Equal(int.Parse(Ship.txtScore.text), PlayerPrefs.GetInt(Tags.prefs_high_score));
         int coins = Ship.goldCount + int.Parse(Obj("txtTotalHealth").GetComponent<Text>().text);
         Do("wait 5");
-        Assert.Equal(500 + coins, PlayerPrefs.GetInt(Tags.prefs_total_coin));
+        Assert.Equal(700 + coins, PlayerPrefs.GetInt(Tags.prefs_total_coin));
         Assert.Equal(coins.ToString(), Obj("txtTotalCoinWin").GetComponent<Text>().text);
         Assert.Equal("0", Obj("txtTotalHealth").GetComponent<Text>().text);
         Do("click WinMap", "wait 0.1");
         Assert.True(Obj("Open2").activeSelf);
+        Do("click shop", "wait 0.5");
+        Assert.True(Obj("tutUpgradeShip").activeSelf);
     }
 
     /// <summary>Keeps the finger where the ship comes to p, for one frame.</summary>

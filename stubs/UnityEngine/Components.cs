@@ -9,14 +9,17 @@ namespace UnityEngine
         public float normalizedTime { get; internal set; }
     }
 
+    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+
     public class Animator : Behaviour
     {
         Dictionary<int, bool> bools = new Dictionary<int, bool>();
         Dictionary<int, float> lengths = new Dictionary<int, float>();
-        List<(int state, float time, string method)> events = new List<(int, float, string)>();
+        List<(int state, float time, System.Action act)> events = new List<(int, float, System.Action)>();
         int state;
         float played;
         public float speed { get; set; } = 1f;
+        public AnimatorUpdateMode updateMode;
 
         public static int StringToHash(string name)
         {
@@ -52,8 +55,12 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
             new AnimatorStateInfo { hash = state, normalizedTime = played / Length(state) };
 
-        // host side: an animation event (SendMessage of method when state has played time seconds) and a state's length
-        public void AddEvent(string stateName, float time, string method) => events.Add((StringToHash(stateName), time, method));
+        // host side: an animation event (SendMessage of method when state has played time seconds), a curve
+        // that switches target on at that time, and a state's length
+        public void AddEvent(string stateName, float time, string method) =>
+            events.Add((StringToHash(stateName), time, () => gameObject.SendMessage(method)));
+        public void AddActive(string stateName, float time, GameObject target) =>
+            events.Add((StringToHash(stateName), time, () => target.SetActive(true)));
         public void SetLength(string stateName, float seconds) => lengths[StringToHash(stateName)] = seconds;
 
         internal static void AdvanceAll()
@@ -61,7 +68,7 @@ namespace UnityEngine
             foreach (GameObject g in World.objects.ToArray())
                 if (g.activeInHierarchy)
                     foreach (Animator a in g.GetComponents<Animator>())
-                        if (a.enabledField) a.Advance(Time.deltaTime);
+                        if (a.enabledField) a.Advance(a.updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
         }
 
         void Advance(float dt)
@@ -70,9 +77,9 @@ namespace UnityEngine
             float before = played;
             played += dt * speed;
             if (played < 0f) played = 0f;
-            foreach (var (st, time, method) in events.ToArray())
+            foreach (var (st, time, act) in events.ToArray())
                 if (st == s && (before <= time && played > time || before >= time && played < time))
-                    gameObject.SendMessage(method);
+                    act();
         }
     }
 
@@ -107,13 +114,54 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         internal float startSize = 1f, startRotation;
+        Collider2D[] triggers = new Collider2D[0];
+        Bounds area;
+        float rate, due;
+        readonly List<Particle> entered = new List<Particle>();
 
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
         public MainModule main => new MainModule(this);
-        public int GetTriggerParticles(ParticleSystemTriggerEventType type, List<Particle> particles) { particles.Clear(); return 0; }
+        public int GetTriggerParticles(ParticleSystemTriggerEventType type, List<Particle> particles)
+        {
+            particles.Clear();
+            if (type == ParticleSystemTriggerEventType.Enter) particles.AddRange(entered);
+            return particles.Count;
+        }
         public void SetTriggerParticles(ParticleSystemTriggerEventType type, List<Particle> particles) { }
+
+        // host side, as the inspector's emission and trigger modules: rate particles a second, covering area
+        // (its centre local to the system, its size along the world axes as the colliders' boxes); those
+        // emitted while one of colliders overlaps the area enter it, and OnParticleTrigger is sent
+        public void SetTrigger(Bounds area, float rate, params Collider2D[] colliders)
+        {
+            this.area = area;
+            this.rate = rate;
+            triggers = colliders;
+        }
+
+        internal static void AdvanceAll()
+        {
+            foreach (GameObject g in World.objects.ToArray())
+                if (g.activeInHierarchy)
+                    foreach (ParticleSystem ps in g.GetComponents<ParticleSystem>())
+                        if (ps.isPlaying && ps.rate > 0) ps.Emit(Time.deltaTime);
+        }
+
+        void Emit(float dt)
+        {
+            due += rate * dt;
+            int n = (int)due;
+            due -= n;
+            Vector3 c = transform.TransformPoint(area.center);
+            if (n == 0 || !System.Array.Exists(triggers, t => t && t.enabled && t.gameObject.activeInHierarchy &&
+                System.Math.Abs(t.bounds.center.x - c.x) < t.bounds.extents.x + area.extents.x &&
+                System.Math.Abs(t.bounds.center.y - c.y) < t.bounds.extents.y + area.extents.y)) return;
+            for (int i = 0; i < n; i++) entered.Add(new Particle());
+            gameObject.SendMessage("OnParticleTrigger");
+            entered.Clear();
+        }
 
         public struct MainModule
         {

@@ -34,6 +34,7 @@ namespace UnityEngine
             World.RunCoroutines(false);
             World.RunInvokes();
             Animator.AdvanceAll();
+            ParticleSystem.AdvanceAll();
             try { Tick?.Invoke(); }
             catch (Exception e) { World.LogException(e); }
             World.Each("LateUpdate");
