@@ -1,7 +1,7 @@
 // The level scenes "level1" ... "level29": one builder for all of them, given the level number. It makes
 // what the play scripts find or read: the level manager with its data and orbits, the managers found by
 // name, the touch area, the player with its three ships, the dialogs, and the
-// prefabs of ordinary enemies, enemy shots, coins and items. Later parts (weapons, special enemies,
+// prefabs of ordinary enemies, enemy shots, coins and items. The other parts (weapons, special enemies,
 // bosses, items and menus) come in through the partial hooks below, each in its own file.
 using System.Collections.Generic;
 using DG.Tweening;
@@ -26,14 +26,14 @@ public static partial class Scenes
         public GameObject[] EnemyShotsV2 = new GameObject[3];
     }
 
-    // Hooks for the later issues' helpers (each optional, in its own file Scenes.Level<Part>.cs).
-    /// <summary>Items, special items, pause, lose and revive (issue 9).</summary>
+    // The level's parts, each in its own file Scenes.Level<Part>.cs.
+    /// <summary>Items, special items, pause, lose and revive.</summary>
     static partial void LevelItemsAndMenus(LevelScene s);
-    /// <summary>The weapon slots of each ship (AllWeapons), pets and homing missiles (issue 10).</summary>
+    /// <summary>The weapon slots of each ship (AllWeapons), pets and homing missiles.</summary>
     static partial void LevelWeapons(LevelScene s);
-    /// <summary>Enemy prefabs 13 to 26 and the beam prefab (issue 11).</summary>
+    /// <summary>Enemy prefabs 12 to 26 and the beam prefab.</summary>
     static partial void LevelSpecialEnemies(LevelScene s);
-    /// <summary>LevelData.prefab_boss, an inactive scene object, and warningBoss (issue 12).</summary>
+    /// <summary>LevelData.prefab_boss, an inactive scene object.</summary>
     static partial void LevelBoss(LevelScene s);
 
     static void Level(int number)

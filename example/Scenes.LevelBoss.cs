@@ -1,4 +1,4 @@
-// The bosses of the level scenes (issue 12): one boss to each of levels 10, 20, 25 and 29, the later the
+// The bosses of the level scenes: one boss to each of levels 10, 20, 25 and 29, the later the
 // harder. Each is an inactive scene object (LevelData.prefab_boss) that LevelManager switches on after the
 // boss warning, built with the parts, shots and animation events its scripts read.
 using System.Collections.Generic;

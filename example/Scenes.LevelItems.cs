@@ -1,4 +1,4 @@
-// The level scene's part for items and menus (issue 9): the special item buttons on the player's canvas
+// The level scene's part for items and menus: the special item buttons on the player's canvas
 // and the bomb they set off, the pause button with the pause, quit and restart menus, the revive
 // dialog's buy and watch-ad buttons, and the win dialog's watch-ad x2 button (used once: it hides).
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The level scene's special enemies (issue 11): enemy prefabs 12 to 26 and the beam between linked
+// The level scene's special enemies: enemy prefabs 12 to 26 and the beam between linked
 // enemies, each with the fields its scripts read; level 9 also gets the decorative meteor shower.
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The player's weapons in the level scenes (issue 10): the game's weapon scripts on the six slots of
+// The player's weapons in the level scenes: the game's weapon scripts on the six slots of
 // each ship (AllWeapons) with the shots they fire, the lightning prefab, the homing missiles that
 // Player.UpdateWeapon switches on from level 7, and the pets of ships 1 and 2.
 using System;

@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The shot of an EnemySpawnBullet enemy: flies down along its rotation, so a fan spreads, and is
-/// removed when it hits the player, who reads Damage, or leaves the screen. One that carries a
-/// miniBullet bursts into a ring of them after timeSplit seconds.
+/// removed when it hits the player, who reads Damage; the level's edges return it to the pool. One
+/// that carries a miniBullet bursts into a ring of them after timeSplit seconds.
 /// </summary>
 public class BulletEnemySpecial : MonoBehaviour
 {
@@ -14,12 +14,10 @@ public class BulletEnemySpecial : MonoBehaviour
     public float timeSplit = 1f;
     public int countMiniBullet = 6;
     private Rigidbody2D _rigid;
-    private Camera main_camera;
 
     void Awake()
     {
         _rigid = GetComponent<Rigidbody2D>();
-        main_camera = Camera.main;
     }
 
     void OnEnable()
@@ -39,15 +37,6 @@ public class BulletEnemySpecial : MonoBehaviour
             SimplePool.Spawn(miniBullet, transform.position, Quaternion.Euler(0, 0, 360f * i / countMiniBullet));
         }
         SimplePool.Despawn(gameObject);
-    }
-
-    void Update()
-    {
-        Vector3 _viewport = main_camera.WorldToViewportPoint(transform.position);
-        if (_viewport.y < -0.1f || _viewport.y > 1.1f || _viewport.x < -0.1f || _viewport.x > 1.1f)
-        {
-            SimplePool.Despawn(gameObject);
-        }
     }
 
     void OnTriggerEnter2D(Collider2D _object)

@@ -1,4 +1,4 @@
-// Boss fights (issue 12): the boss after the last wave, each boss's phases and the shots that hurt the
+// Boss fights: the boss after the last wave, each boss's phases and the shots that hurt the
 // ship, the player's hits on the boss's bar, the boss's death and the win.
 using System;
 using System.Collections.Generic;

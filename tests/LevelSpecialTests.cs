@@ -1,4 +1,4 @@
-// Special enemies in the levels (issue 11): eggs, black holes, shields, linked pairs, medium enemies,
+// Special enemies in the levels: eggs, black holes, shields, linked pairs, medium enemies,
 // special shots, meteors. Each test enters a level whose data holds them and starts wave 1 as btnStart
 // does (LevelManager.SpawnEnemyWave(0)); the ship stays below the screen, so nothing is shot unless
 // the test does it.

@@ -1,4 +1,4 @@
-// The player's weapons in a level (issue 10): each weapon fires by itself at the ship's rate in its
+// The player's weapons in a level: each weapon fires by itself at the ship's rate in its
 // level's pattern and hurts enemies, medium enemies and bosses; pickups switch and upgrade; super power;
 // homing missiles from level 7; pets.
 using System.Collections.Generic;

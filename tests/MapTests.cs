@@ -1,4 +1,4 @@
-// The Map scene's jobs (issue 6): arrival, choosing a level, the bonus level's countdown, scrolling
+// The Map scene's jobs: arrival, choosing a level, the bonus level's countdown, scrolling
 // the map, leaving it. Each test loads "Map" straight after the start, as Home's play button would.
 using System;
 using System.Linq;

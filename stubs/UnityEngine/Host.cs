@@ -315,8 +315,6 @@ namespace UnityEngine
         public static float time => (float)timeD;
         public static float deltaTime => inFixed ? fixedDeltaTime : delta;
         public static float unscaledDeltaTime { get; private set; }
-        public static float unscaledTime => (float)unscaledTimeD;
-        public static float realtimeSinceStartup => (float)unscaledTimeD;
         public static float timeScale { get => scale; set => scale = Math.Max(0f, value); }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount => World.frame;

@@ -22,7 +22,7 @@ namespace UnityEngine
                 string[] f = line.Split('\t');
                 if (f.Length != 3) continue;
                 string key = Unescape(f[1]), v = Unescape(f[2]);
-                values[key] = f[0] == "i" ? int.Parse(v) : f[0] == "f" ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : (object)v;
+                values[key] = f[0] == "i" ? int.Parse(v) : (object)v;
             }
         }
 
@@ -32,9 +32,8 @@ namespace UnityEngine
             var sb = new StringBuilder();
             foreach (var kv in values)
             {
-                string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-                string v = kv.Value is float fl ? fl.ToString("R", System.Globalization.CultureInfo.InvariantCulture) : kv.Value.ToString();
-                sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(v)).Append('\n');
+                string type = kv.Value is int ? "i" : "s";
+                sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(kv.Value.ToString())).Append('\n');
             }
             string dir = Path.GetDirectoryName(Path.GetFullPath(file));
             Directory.CreateDirectory(dir);
@@ -63,14 +62,10 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => values[key] = value;
-        public static void SetFloat(string key, float value) => values[key] = value;
         public static void SetString(string key, string value) => values[key] = value ?? "";
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
-        public static void DeleteAll() => values.Clear();
     }
 
     public static class Resources

@@ -31,7 +31,6 @@ namespace UnityEngine
         internal Vector2 Center => transform.TransformPoint(offset);
         internal virtual bool Round => false;
         internal virtual Vector2 Half => Vector2.zero;
-        internal float Radius => Half.x;
 
         public Bounds bounds
         {

@@ -51,9 +51,8 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        float _value, _min, _max = 1f;
-        public float minValue { get => _min; set { _min = value; this.value = _value; } }
+        float _value, _max = 1f;
         public float maxValue { get => _max; set { _max = value; this.value = _value; } }
-        public float value { get => _value; set => _value = Mathf.Clamp(value, _min, _max); }
+        public float value { get => _value; set => _value = Mathf.Clamp(value, 0f, _max); }
     }
 }
