@@ -8,14 +8,14 @@ public class BulletEnemy : MonoBehaviour
 {
     public float speed = 3f;
     public float Damage = 10;
-    private Rigidbody2D _rigid;
+    protected Rigidbody2D _rigid;
 
     void Awake()
     {
         _rigid = GetComponent<Rigidbody2D>();
     }
 
-    void OnEnable()
+    protected virtual void OnEnable()
     {
         // Set on every enable, since a pooled bullet skips Awake when reused.
         _rigid.velocity = -transform.up * speed;

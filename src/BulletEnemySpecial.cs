@@ -2,27 +2,18 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The shot of an EnemySpawnBullet enemy: flies down along its rotation, so a fan spreads, and is
-/// removed when it hits the player, who reads Damage; the level's edges return it to the pool. One
-/// that carries a miniBullet bursts into a ring of them after timeSplit seconds.
+/// The shot of an EnemySpawnBullet enemy: an enemy shot that flies down along its rotation, so a fan
+/// spreads. One that carries a miniBullet bursts into a ring of them after timeSplit seconds.
 /// </summary>
-public class BulletEnemySpecial : MonoBehaviour
+public class BulletEnemySpecial : BulletEnemy
 {
-    public float speed = 3f;
-    public float Damage = 10;
     public GameObject miniBullet;
     public float timeSplit = 1f;
     public int countMiniBullet = 6;
-    private Rigidbody2D _rigid;
 
-    void Awake()
+    protected override void OnEnable()
     {
-        _rigid = GetComponent<Rigidbody2D>();
-    }
-
-    void OnEnable()
-    {
-        _rigid.velocity = -transform.up * speed;
+        base.OnEnable();
         if (miniBullet != null)
         {
             StartCoroutine(threadSplit());
@@ -37,13 +28,5 @@ public class BulletEnemySpecial : MonoBehaviour
             SimplePool.Spawn(miniBullet, transform.position, Quaternion.Euler(0, 0, 360f * i / countMiniBullet));
         }
         SimplePool.Despawn(gameObject);
-    }
-
-    void OnTriggerEnter2D(Collider2D _object)
-    {
-        if (_object.CompareTag(Tags.player))
-        {
-            SimplePool.Despawn(gameObject);
-        }
     }
 }

@@ -9,7 +9,6 @@ using Xunit;
 
 public class HomeTests : World
 {
-    static string Text(string name) => Obj(name).GetComponent<Text>().text;
 
     static bool Muted(string source) => Obj(source).GetComponent<AudioSource>().mute;
 
@@ -154,6 +153,6 @@ public class HomeTests : World
         Assert.Equal("Home", ManagerGame.BACK_SCENE_NAME);
         Assert.Equal(interstitials, Interstitials);
         Do("wait 0.1");
-        Assert.True(SceneManager.GetActiveScene().name == scene || Log.ToString().Contains("Scene '" + scene + "' has no builder"));
+        Assert.Equal(scene, SceneManager.GetActiveScene().name);
     }
 }

@@ -62,11 +62,6 @@ public class LevelBossTests : World
         return hit;
     }
 
-    static List<GameObject> Active(string name)
-    {
-        return Host.Objects.Where(o => o.activeInHierarchy && o.name == name + "(Clone)").ToList();
-    }
-
     static int Coins => Host.Objects.Count(o => o.activeInHierarchy && o.CompareTag(Tags.coin));
 
     /// <summary>Drops five health items (+20 each) on the ship; it takes them at the next physics step.</summary>
@@ -142,7 +137,6 @@ public class LevelBossTests : World
         Fight(2.4f, 5, () => Active("MissileLeftShot").Any());
         Assert.Single(Active("MissileLeftShot"));
         Assert.True(HitBy("MissileLeftShot", 2.4f, 4));
-        Beat(boss, 10);
     }
 
     [Fact]

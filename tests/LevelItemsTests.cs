@@ -12,21 +12,19 @@ public class LevelItemsTests : World
     static ShopManager Shop => Obj("ShopManager").GetComponent<ShopManager>();
     static LevelData Data => Obj("Levelmanager").GetComponent<LevelData>();
 
-    /// <summary>Coins saved and loaded as Home does, then level n opened as the Map does.</summary>
-    static void Open(int n, int coins = 0)
+    /// <summary>Coins saved and loaded as Home does, then level n opened from the Map.</summary>
+    static void Open(int n, int coins)
     {
         PlayerPrefs.SetInt(Tags.prefs_total_coin, coins);
         ManagerGame.COIN = coins;
-        LevelManager.SelectedLevel = n;
-        ManagerGame.SCENE_NAME = "level" + n;
-        SceneManager.LoadScene("level" + n);
-        Do("wait 0.1");
+        Open(n);
     }
 
-    /// <summary>Drops a pickup (item or coin prefab) onto the ship, as a killed enemy would.</summary>
+    /// <summary>Drops a pickup (item or coin prefab) onto the ship, as a killed enemy would (a pooled one
+    /// without the speed it had when it went).</summary>
     static void Drop(GameObject prefab, float dx = 0)
     {
-        SimplePool.Spawn(prefab, Ship.transform.position + new Vector3(dx, 0, 0), Quaternion.identity);
+        SimplePool.Spawn(prefab, Ship.transform.position + new Vector3(dx, 0, 0), Quaternion.identity).GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         Do("wait 0.05");
     }
 

@@ -1,7 +1,6 @@
 // Special enemies in the levels: eggs, black holes, shields, linked pairs, medium enemies,
-// special shots, meteors. Each test enters a level whose data holds them and starts wave 1 as btnStart
-// does (LevelManager.SpawnEnemyWave(0)); the ship stays below the screen, so nothing is shot unless
-// the test does it.
+// special shots, meteors. Each test enters a level whose data holds them and starts it; the ship then
+// stays below the screen, so nothing is shot unless the test does it.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -12,20 +11,19 @@ public class LevelSpecialTests : World
     LevelManager lm;
     Player p;
 
-    /// <summary>The loader goes to level n as the Map's tap makes it do.</summary>
+    /// <summary>Opens level n from the Map and presses start; once the ship has flown in, it is put below
+    /// the screen, where the bottom edge takes its shots.</summary>
     void Start(int level)
     {
-        LevelManager.SelectedLevel = level;
-        ManagerGame.SCENE_NAME = "level" + level;
-        Do("wait 0.1");
+        Open(level);
         lm = Obj("Levelmanager").GetComponent<LevelManager>();
-        p = Obj("Player").GetComponent<Player>();
-        lm.SpawnEnemyWave(0);
-    }
-
-    static List<GameObject> Active(string prefab)
-    {
-        return Host.Objects.Where(o => o.activeInHierarchy && o.name == prefab + "(Clone)").ToList();
+        p = Ship;
+        Do("click btnStart");
+        while (!p.allowControll)
+        {
+            Host.Frame();
+        }
+        p.transform.position = new Vector3(0, -8, 0);
     }
 
     /// <summary>Puts the ship on the object for a frame (its trigger meets it), then back below the screen.</summary>
@@ -96,12 +94,12 @@ public class LevelSpecialTests : World
         GameObject hole = Active("BlackHole").Single();
         Vector3 start = hole.transform.position;
         List<int> released = new List<int>();
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < 3; i++)
         {
             released.Add(Active("Enemy0").Count);
             Do("wait 0.6");
         }
-        Assert.Equal(new[] { 1, 2, 3, 4 }, released);
+        Assert.Equal(new[] { 2, 3, 4 }, released);
         Assert.True(Vector3.Distance(start, hole.transform.position) > 1);
         Touch(hole);
         Assert.Equal(0, p.healthBar.value);

@@ -11,7 +11,7 @@ public class LevelTests : World
 {
     static LevelManager Manager => Obj("Levelmanager").GetComponent<LevelManager>();
 
-    static List<GameObject> Active(string tag)
+    static List<GameObject> Tagged(string tag)
     {
         return Host.Objects.Where(o => o.activeInHierarchy && o.CompareTag(tag)).ToList();
     }
@@ -45,8 +45,8 @@ public class LevelTests : World
         Assert.True(Obj("WaveEffect").activeSelf);
         Assert.Equal("wave1", Obj("CurrentWave").GetComponent<Image>().sprite.name);
         Assert.Equal("wave2", Obj("TotalWave").GetComponent<Image>().sprite.name);
-        Assert.NotEmpty(Active(Tags.chicken));
-        Assert.NotEmpty(Active(Tags.bullet_player));
+        Assert.NotEmpty(Tagged(Tags.chicken));
+        Assert.NotEmpty(Tagged(Tags.bullet_player));
         Do("wait 1");
         Assert.False(Obj("WaveEffect").activeSelf);
     }
@@ -77,7 +77,7 @@ public class LevelTests : World
     public void ShotsKillAnEnemyForScoreCoinsAndAnItem()
     {
         Play(1);
-        Enemy enemy = Active(Tags.chicken)[0].GetComponent<Enemy>();
+        Enemy enemy = Tagged(Tags.chicken)[0].GetComponent<Enemy>();
         Assert.Equal(new[] { 40, 60 }[enemy.QType], enemy.Health);
         for (int i = 0; i < 600 && enemy.Health == enemy.startHealth; i++)
         {
@@ -92,8 +92,8 @@ public class LevelTests : World
         Assert.Equal((score + 100).ToString(), Ship.txtScore.text);
         Assert.Equal(left - 1, Manager.totalenemyonrwave);
         Assert.Contains(Host.Objects, o => o.activeInHierarchy && o.name == "EnemyExplosion(Clone)");
-        Assert.NotEmpty(Active(Tags.coin));
-        Assert.Single(Active(Tags.item));
+        Assert.NotEmpty(Tagged(Tags.coin));
+        Assert.Single(Tagged(Tags.item));
         Assert.Equal(0, Manager.totalItemSpawn);
     }
 
@@ -101,11 +101,11 @@ public class LevelTests : World
     public void WavesFlyTheirOrbitsAndFollowOneAnother()
     {
         Play(2);
-        Assert.StartsWith("Item_weap", Assert.Single(Active(Tags.item)).name);
-        Assert.Empty(Active(Tags.chicken));
+        Assert.StartsWith("Item_weap", Assert.Single(Tagged(Tags.item)).name);
+        Assert.Empty(Tagged(Tags.chicken));
         Do("drag -3.3 -3.75", "wait 50");
         Assert.Contains("active board trigger", Log.ToString());
-        List<GameObject> row = Active(Tags.chicken);
+        List<GameObject> row = Tagged(Tags.chicken);
         Assert.Equal(new[] { -2f, -1f, 0f, 1f, 2f }, row.Select(e => (float)Math.Round(e.transform.position.x)).OrderBy(x => x));
         float[] y = row.Select(e => e.transform.position.y).ToArray();
         Do("wait 1");
@@ -114,15 +114,15 @@ public class LevelTests : World
         bool mixed = false;
         Sweep(() =>
         {
-            List<string> names = Active(Tags.chicken).Select(e => e.name).ToList();
+            List<string> names = Tagged(Tags.chicken).Select(e => e.name).ToList();
             mixed |= names.Contains("Enemy3(Clone)") && names.Contains("Enemy1(Clone)");
             return names.Contains("Enemy1(Clone)");
         });
         Assert.False(mixed);
-        Assert.All(Active(Tags.chicken).Select(e => e.GetComponent<Enemy>()), e => Assert.Equal((int)(new[] { 40, 60 }[e.QType] * 1.1f), e.startHealth));
+        Assert.All(Tagged(Tags.chicken).Select(e => e.GetComponent<Enemy>()), e => Assert.Equal((int)(new[] { 40, 60 }[e.QType] * 1.1f), e.startHealth));
         Assert.Equal(1, Manager.CurrentWave);
         Assert.Equal("wave2", Obj("CurrentWave").GetComponent<Image>().sprite.name);
-        Assert.DoesNotContain(Active(Tags.chicken), e => e.name == "Enemy3(Clone)");
+        Assert.DoesNotContain(Tagged(Tags.chicken), e => e.name == "Enemy3(Clone)");
     }
 
     [Fact]
@@ -133,13 +133,13 @@ public class LevelTests : World
         HashSet<int> taken = new HashSet<int>();
         for (int i = 0; i < 6000 && taken.Count < 3; i++)
         {
-            List<GameObject> coins = Active(Tags.coin).OrderBy(c => c.transform.position.y).ToList();
+            List<GameObject> coins = Tagged(Tags.coin).OrderBy(c => c.transform.position.y).ToList();
             if (coins.Count == 0)
             {
                 Do("drag " + (i % 5 - 2) + " -3.75");
                 continue;
             }
-            List<GameObject> items = Active(Tags.item);
+            List<GameObject> items = Tagged(Tags.item);
             int score = int.Parse(Ship.txtScore.text), value = Value();
             Host.Pointer(Camera.main.WorldToScreenPoint(coins[0].transform.position - new Vector3(0, 0.75f, 0)), true);
             Host.Frame();
@@ -163,7 +163,7 @@ public class LevelTests : World
     public void EnemyBodiesAndShotsHurtTheShipLessItsArmor()
     {
         Play(1);
-        GameObject enemy = Active(Tags.chicken)[0];
+        GameObject enemy = Tagged(Tags.chicken)[0];
         for (int i = 0; i < 120 && Ship.txtHealth.text == "100"; i++)
         {
             Hold(enemy.transform.position);
@@ -174,7 +174,7 @@ public class LevelTests : World
         for (int i = 0; i < 6000 && shot == null; i++)
         {
             Hold(new Vector3(3, -3));
-            shot = Active(Tags.bulletenemy).FirstOrDefault();
+            shot = Tagged(Tags.bulletenemy).FirstOrDefault();
         }
         float damage = shot.GetComponent<BulletEnemy>().Damage;
         for (int i = 0; i < 300 && Ship.txtHealth.text == "91"; i++)

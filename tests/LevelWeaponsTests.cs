@@ -19,13 +19,12 @@ public class LevelWeaponsTests : World
 
     /// <summary>Level 1 from the Map with the ship chosen and owned, started; the ship has flown in and fires. Every shot
     /// prefab of the weapons and the missile launcher counts its shots.</summary>
-    static Player Play(int ship)
+    static Player PlayShip(int ship)
     {
         PlayerPrefs.SetInt(Tags.prefs_selected_ship, ship);
         PlayerPrefs.SetInt(Tags.prefs_unlock_ship + ship, 1);
-        ManagerGame.SCENE_NAME = "Map";
-        Do("wait 0.1", "tap Open1", "wait 0.2");
-        Player p = Obj("Player").GetComponent<Player>();
+        Open(1);
+        Player p = Ship;
         IEnumerable<GameObject> launchers = p.AllWeapons.SelectMany(w => new[] { w.Default, w.Ice, w.Laser, w.Green, w.Cyan });
         foreach (MonoBehaviour weapon in launchers.Append(p.HomingMissileWeapon).Select(o => o.GetComponent<MonoBehaviour>()))
         {
@@ -110,7 +109,7 @@ public class LevelWeaponsTests : World
     [InlineData(1, 4, 3, 0f)]   // CyanWeapon2
     public void EachWeaponFiresAtTheShipRateInItsLevelPatternAndHurtsEveryKindOfEnemy(int ship, int slot, int perVolley, float extra)
     {
-        Player p = Play(ship);
+        Player p = PlayShip(ship);
         if (slot > 0)
         {
             Pick(p, slot);
@@ -155,7 +154,7 @@ public class LevelWeaponsTests : World
     [Fact]
     public void AWeaponItemOfAnotherTypeSwitchesSlotKeepingTheLevelAndLightningFollowsIt()
     {
-        Player p = Play(0);
+        Player p = PlayShip(0);
         AllWeapons w = p.AllWeapons[0];
         int power = ShipManager.CollectionShip[0].BasePower;
         Pick(p, 6);
@@ -182,7 +181,7 @@ public class LevelWeaponsTests : World
     [Fact]
     public void SuperPowerFiresTheFastPatternForItsTime()
     {
-        Player p = Play(0);
+        Player p = PlayShip(0);
         int power = ShipManager.CollectionShip[0].BasePower;
         Pick(p, 7);
         Shots.Fired.Clear();
@@ -207,7 +206,7 @@ public class LevelWeaponsTests : World
     [Fact]
     public void HomingMissilesFromLevelSevenSeekEnemies()
     {
-        Player p = Play(1);
+        Player p = PlayShip(1);
         for (int level = 2; level < 6; level++)
         {
             Pick(p, 6);
@@ -227,7 +226,7 @@ public class LevelWeaponsTests : World
     [Fact]
     public void ThePetJoinsAtLevelFourShootsBesideTheShipAndStopsWithIt()
     {
-        Player p = Play(2);
+        Player p = PlayShip(2);
         Pick(p, 6);
         Assert.DoesNotContain(Host.Objects, o => o.activeSelf && o.GetComponent<Pet1Controller>() != null);
         Pick(p, 6);

@@ -17,11 +17,6 @@ public class MapTests : World
         Do("wait 0.1");
     }
 
-    static string Text(string name)
-    {
-        return Obj(name).GetComponent<Text>().text;
-    }
-
     static int Count(string log, string line)
     {
         return log.Split('\n').Count(l => l.Contains(line));

@@ -19,8 +19,7 @@ public class ShopTests : World
         Do("wait 0.5");
     }
 
-    static string Text(string name) => Obj(name).GetComponent<Text>().text;
-    static bool Active(string name) => Obj(name).activeInHierarchy;
+    static bool Shown(string name) => Obj(name).activeInHierarchy;
     static bool Interactable(string name) => Obj(name).GetComponent<Button>().interactable;
     static int Pref(string key) => PlayerPrefs.GetInt(key);
 
@@ -31,15 +30,15 @@ public class ShopTests : World
         Tutorial.StartTutorial = true;
         Enter(1000);
 
-        Assert.True(Active("ShipImage0"));
+        Assert.True(Shown("ShipImage0"));
         Assert.Equal("ship0 colour 2", Obj("ShipImage0").GetComponent<Image>().sprite.name);
         Assert.Equal("01000", Text("TotalCoin"));
-        Assert.True(Active("star1") && !Active("star2"));
-        Assert.True(Active("power0") && !Active("power1"));
+        Assert.True(Shown("star1") && !Shown("star2"));
+        Assert.True(Shown("power0") && !Shown("power1"));
         Assert.Equal("600", Text("priceUpgradetext"));
         Assert.True(Interactable("Upgrade"));
-        Assert.True(Active("tutUpgradeShip"));
-        Assert.True(Active("newWarning"));
+        Assert.True(Shown("tutUpgradeShip"));
+        Assert.True(Shown("newWarning"));
         Assert.Equal(4, Pref(Tags.prefs_currentupgrade_ship + "1"));
     }
 
@@ -50,14 +49,14 @@ public class ShopTests : World
         Enter(1000);
         Do("click Next");
 
-        Assert.True(Active("ShipImage1") && !Active("ShipImage0"));
-        Assert.False(Active("lockShip") || Active("newWarning"));
+        Assert.True(Shown("ShipImage1") && !Shown("ShipImage0"));
+        Assert.False(Shown("lockShip") || Shown("newWarning"));
         Assert.Equal(1, Pref(Tags.prefs_selected_ship));
         Assert.Equal("3000", Text("priceUpgradetext"));
 
         Do("click Next", "click Upgrade");
-        Assert.True(Active("lockShip"));
-        Assert.True(Active("MenuBuyShip"));
+        Assert.True(Shown("lockShip"));
+        Assert.True(Shown("MenuBuyShip"));
         Assert.Equal("40000", Text("price"));
         Assert.Equal("2.99$", Text("priceIAPtxt"));
         Assert.Equal(1, ShipManager.lastSelected);
@@ -73,7 +72,7 @@ public class ShopTests : World
         Assert.Equal("00400", Text("TotalCoin"));
         Assert.Equal(1, Pref(Tags.prefs_currentupgrade_ship + "0"));
         Assert.Equal(24, ShipManager.CollectionShip[0].BasePower);
-        Assert.True(Active("power1"));
+        Assert.True(Shown("power1"));
         Assert.Equal("1200", Text("priceUpgradetext"));
 
         Do("click Upgrade");
@@ -105,7 +104,7 @@ public class ShopTests : World
         Assert.Equal(5000, Pref(Tags.prefs_total_coin));
         Assert.Equal("05000", Text("TotalCoin"));
         Assert.Equal(1, Pref(Tags.prefs_unlock_ship + "1"));
-        Assert.False(Active("MenuBuyShip") || Active("lockShip"));
+        Assert.False(Shown("MenuBuyShip") || Shown("lockShip"));
         Assert.Equal("3000", Text("priceUpgradetext"));
     }
 
@@ -127,20 +126,20 @@ public class ShopTests : World
         Enter(0);
         Do("click Next", "click Upgrade", "click Trial");
         Assert.Equal("3", Text("totaltrialtxt"));
-        Assert.False(Active("lockShip") || Active("MenuBuyShip"));
+        Assert.False(Shown("lockShip") || Shown("MenuBuyShip"));
         Assert.Equal(1, Pref(Tags.prefs_start_trial_ship + "1"));
         Assert.Equal(1, Pref(Tags.prefs_selected_ship));
 
         // each level run on the trial ship counts one (Player.Awake)
         PlayerPrefs.SetInt(Tags.prefs_total_trial_ship + "1", 1);
         Enter(0);
-        Assert.True(Active("trialGameobject"));
+        Assert.True(Shown("trialGameobject"));
         Assert.Equal("2", Text("totaltrialtxt"));
 
         PlayerPrefs.SetInt(Tags.prefs_total_trial_ship + "1", 3);
         Enter(0);
-        Assert.True(Active("expireTrial") && Active("lockShip"));
-        Assert.False(Active("trialGameobject"));
+        Assert.True(Shown("expireTrial") && Shown("lockShip"));
+        Assert.False(Shown("trialGameobject"));
         Assert.Contains("toast: s_expired", Log.ToString());
     }
 
@@ -153,14 +152,14 @@ public class ShopTests : World
         Assert.Equal(500, Pref(Tags.prefs_total_coin));
         Assert.Equal(10, Pref("magnetupgrade"));
         Assert.Equal("MAX", Text("MagnetPrice"));
-        Assert.True(Active("magnet9"));
+        Assert.True(Shown("magnet9"));
         Assert.False(Interactable("UpgradeMagnet"));
 
         Do("click UpgradeBomb");
         Assert.Equal(300, Pref(Tags.prefs_total_coin));
         Assert.Equal("00300", Text("TotalCoin"));
         Assert.Equal(1, Pref("bombupgrade"));
-        Assert.True(Active("bomb0") && !Active("bomb1"));
+        Assert.True(Shown("bomb0") && !Shown("bomb1"));
         Assert.Equal("300", Text("BombPrice"));
     }
 
@@ -183,11 +182,11 @@ public class ShopTests : World
     {
         Enter(0);
         Do("click Item");
-        Assert.True(Active("ITEM") && !Active("Carries"));
+        Assert.True(Shown("ITEM") && !Shown("Carries"));
         Do("click Coin");
-        Assert.True(Active("COIN") && !Active("ITEM"));
+        Assert.True(Shown("COIN") && !Shown("ITEM"));
         Do("click Shop");
-        Assert.True(Active("Carries") && !Active("COIN"));
+        Assert.True(Shown("Carries") && !Shown("COIN"));
 
         ManagerGame.BACK_SCENE_NAME = "Map";
         Do("key escape", "wait 0.5");

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -66,13 +67,27 @@ public abstract class World
 
     protected static Player Ship => Obj("Player").GetComponent<Player>();
 
-    /// <summary>Arrives at the Map (as Home's play button does), taps level n, presses start and waits
-    /// for the fly-in.</summary>
-    protected static void Play(int n)
+    /// <summary>Arrives at the Map (as Home's play button does) and taps level n.</summary>
+    protected static void Open(int n)
     {
         PlayerPrefs.SetInt("unlock" + n, 1);
         ManagerGame.SCENE_NAME = "Map";
-        Do("wait 0.1", "tap Open" + n, "wait 0.2", "click btnStart", "wait 1.5");
+        Do("wait 0.1", "tap Open" + n, "wait 0.2");
+    }
+
+    /// <summary>... then presses start and waits for the fly-in.</summary>
+    protected static void Play(int n)
+    {
+        Open(n);
+        Do("click btnStart", "wait 1.5");
+    }
+
+    protected static string Text(string name) => Obj(name).GetComponent<Text>().text;
+
+    /// <summary>The active clones of the prefab of that name.</summary>
+    protected static List<GameObject> Active(string prefab)
+    {
+        return Host.Objects.Where(o => o.activeInHierarchy && o.name == prefab + "(Clone)").ToList();
     }
 
     /// <summary>The first object of that name in the scene, active or not.</summary>
