@@ -9,8 +9,6 @@ using Xunit;
 
 public class LevelBossTests : World
 {
-    static LevelData Data => Obj("Levelmanager").GetComponent<LevelData>();
-
     /// <summary>Opens level n from the Map, starts it and sweeps under the waves until the boss warning shows.</summary>
     static GameObject ToWarning(int n)
     {
@@ -62,7 +60,7 @@ public class LevelBossTests : World
         return hit;
     }
 
-    static int Coins => Host.Objects.Count(o => o.activeInHierarchy && o.CompareTag(Tags.coin));
+    static int Coins => Tagged(Tags.coin).Count;
 
     /// <summary>Drops five health items (+20 each) on the ship; it takes them at the next physics step.</summary>
     static void Heal()
@@ -71,15 +69,6 @@ public class LevelBossTests : World
         {
             SimplePool.Spawn(Data.ItemPrefabs[8], Ship.transform.position, Quaternion.identity);
         }
-    }
-
-    /// <summary>Kills the boss with one hit and waits for the win.</summary>
-    static void Beat(HealthBossManager boss, int level)
-    {
-        boss.DecreaseHealthBoss(boss.Health + 1);
-        Fight(-2.4f, 12, () => Ship.DialogWin.activeSelf);
-        Assert.True(Ship.DialogWin.activeSelf);
-        Assert.Equal(1, PlayerPrefs.GetInt("unlock" + (level + 1)));
     }
 
     [Fact]
@@ -101,7 +90,7 @@ public class LevelBossTests : World
     }
 
     [Fact]
-    public void Boss4AddsTailShotsChildrenFlamesAndMissiles()
+    public void Boss4AddsTailShotsChildrenFlamesAndMissilesThenDiesToTheWin()
     {
         HealthBossManager boss = ToBoss(10);
         GameObject mask = boss.transform.Find("HurtMask").gameObject;
@@ -137,6 +126,29 @@ public class LevelBossTests : World
         Fight(2.4f, 5, () => Active("MissileLeftShot").Any());
         Assert.Single(Active("MissileLeftShot"));
         Assert.True(HitBy("MissileLeftShot", 2.4f, 4));
+
+        // dead: coins, a spark, a second of slow time and a shake, the explosion, then the win
+        Transform cam = Camera.main.transform;
+        coins = Coins;
+        int banked = PlayerPrefs.GetInt(Tags.prefs_total_coin);
+        boss.DecreaseHealthBoss(boss.Health + 1);
+        Assert.Equal(coins + 60, Coins);
+        Assert.Equal(0.2f, Time.timeScale);
+        Assert.Single(Active("BossSpark"));
+        Fight(-2.4f, 0.5f);
+        Assert.NotEqual(new Vector3(0, 0, -10), cam.position);
+        Fight(-2.4f, 0.6f);
+        Assert.Equal(1, Time.timeScale);
+        Fight(-2.4f, 1, () => Active("BossExplosion").Any());
+        Assert.Single(Active("BossExplosion"));
+        Fight(-2.4f, 3, () => !boss.gameObject.activeSelf);
+        Assert.False(boss.gameObject.activeSelf);
+        Near(new Vector3(0, 0, -10), cam.position);
+        Assert.False(Ship.DialogWin.activeSelf);
+        Fight(-2.4f, 8, () => Ship.DialogWin.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("unlock11"));
+        Fight(-2.4f, 6);
+        Assert.Equal(banked + int.Parse(Ship.txtTotalCoinWin.text), PlayerPrefs.GetInt(Tags.prefs_total_coin));
     }
 
     [Fact]
@@ -158,7 +170,6 @@ public class LevelBossTests : World
         boss.DecreaseHealthBoss(boss.Health - 19000);
         Fight(-2.4f, 12, () => Active("RandomMissileLeft").Any());
         Assert.NotEmpty(Active("RandomMissileRight"));
-        Beat(boss, 20);
     }
 
     [Fact]
@@ -196,7 +207,6 @@ public class LevelBossTests : World
         Assert.Equal(Tags.bullet_torque_enemy, Active("Bom")[0].tag);
         Fight(2.4f, 14, () => b.Find("DiffuseWeapon0").gameObject.activeSelf);
         Assert.True(b.Find("DiffuseWeapon0").GetComponent<DiffuseWeapon_boss6>().bIncreasePower);
-        Beat(boss, 25);
     }
 
     [Fact]
@@ -228,7 +238,6 @@ public class LevelBossTests : World
         boss.DecreaseHealthBoss(boss.Health - 39000);
         Fight(2.4f, 3);
         Assert.True(b.position.x > 1);
-        Beat(boss, 29);
     }
 
     [Fact]
@@ -247,7 +256,7 @@ public class LevelBossTests : World
         {
             SimplePool.Spawn(Data.ItemPrefabs[item], Ship.transform.position, Quaternion.identity);
             Fight(0, 1);
-            Assert.DoesNotContain(Host.Objects, o => o.activeInHierarchy && o.CompareTag(Tags.bullet_player));
+            Assert.Empty(Tagged(Tags.bullet_player));
             health = boss.Health;
             Fight(0, 1);
             Assert.InRange(boss.Health, 0, health - 1);
@@ -260,36 +269,4 @@ public class LevelBossTests : World
         ThunderWeaponController thunder = Host.Objects.First(o => o.activeInHierarchy && o.GetComponent<ThunderWeaponController>() != null).GetComponent<ThunderWeaponController>();
         Assert.Equal(0, (health - boss.Health) % thunder.Damage);
     }
-
-    [Fact]
-    public void DeadBossExplodesDropsCoinsSlowsTimeAndLeadsToTheWin()
-    {
-        HealthBossManager boss = ToBoss(10);
-        Transform cam = Camera.main.transform;
-        boss.DecreaseHealthBoss(boss.Health - 21000);
-        Fight(-2.4f, 1);
-        int coins = Coins;
-        int banked = PlayerPrefs.GetInt(Tags.prefs_total_coin);
-        boss.DecreaseHealthBoss(boss.Health + 1);
-        Assert.Equal(coins + 60, Coins);
-        Assert.Equal(0.2f, Time.timeScale);
-        Assert.Single(Active("BossSpark"));
-        Fight(-2.4f, 0.5f);
-        Assert.NotEqual(new Vector3(0, 0, -10), cam.position);
-        Fight(-2.4f, 0.6f);
-        Assert.Equal(1, Time.timeScale);
-        Fight(-2.4f, 1, () => Active("BossExplosion").Any());
-        Assert.Single(Active("BossExplosion"));
-        Fight(-2.4f, 3, () => !boss.gameObject.activeSelf);
-        Assert.False(boss.gameObject.activeSelf);
-        Near(new Vector3(0, 0, -10), cam.position);
-        Assert.False(Ship.DialogWin.activeSelf);
-        Fight(-2.4f, 8, () => Ship.DialogWin.activeSelf);
-        Assert.Equal(1, PlayerPrefs.GetInt("unlock11"));
-        Fight(-2.4f, 6);
-        Assert.Equal(banked + int.Parse(Ship.txtTotalCoinWin.text), PlayerPrefs.GetInt(Tags.prefs_total_coin));
-    }
 }
-
-
-

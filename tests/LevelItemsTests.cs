@@ -10,7 +10,6 @@ using Xunit;
 public class LevelItemsTests : World
 {
     static ShopManager Shop => Obj("ShopManager").GetComponent<ShopManager>();
-    static LevelData Data => Obj("Levelmanager").GetComponent<LevelData>();
 
     /// <summary>Coins saved and loaded as Home does, then level n opened from the Map.</summary>
     static void Open(int n, int coins)
@@ -119,7 +118,7 @@ public class LevelItemsTests : World
         Assert.Equal(gold + 3, Ship.goldCount);
 
         Do("drag -1 -3");
-        Enemy[] enemies = Host.Objects.Where(o => o.activeInHierarchy && o.CompareTag(Tags.chicken)).Select(o => o.GetComponent<Enemy>()).ToArray();
+        Enemy[] enemies = Tagged(Tags.chicken).Select(o => o.GetComponent<Enemy>()).ToArray();
         int[] before = enemies.Select(e => e.Health).ToArray();
         Do("click UseBom", "wait 0.1");
         Assert.NotEmpty(enemies);
@@ -127,7 +126,7 @@ public class LevelItemsTests : World
         {
             Assert.True(enemies[i].Health <= before[i] - items.BombUpgrade[1].damage);
         }
-        Assert.DoesNotContain(Host.Objects, o => o.activeInHierarchy && o.CompareTag(Tags.bulletenemy));
+        Assert.Empty(Tagged(Tags.bulletenemy));
         Do("wait 1");
         Assert.False(Ship.NuclearBom.activeSelf);
     }

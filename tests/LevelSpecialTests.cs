@@ -63,13 +63,13 @@ public class LevelSpecialTests : World
         Enemy egg = eggs[0].GetComponent<Enemy>();
         int children = egg.listEnemyChild.Count(t => t >= 0);
         Vector3 at = egg.transform.position;
-        int before = Host.Objects.Count(o => o.activeInHierarchy && o.CompareTag("chicken"));
+        int before = Tagged("chicken").Count;
         egg.DecreaseHealth(egg.Health);
         Host.Frame();
-        List<GameObject> hatched = Host.Objects.Where(o => o.activeInHierarchy && o.CompareTag("chicken") && !o.name.StartsWith("Egg")).ToList();
+        List<GameObject> hatched = Tagged("chicken").Where(o => !o.name.StartsWith("Egg")).ToList();
         Assert.Equal(2, children);
         Assert.Equal(children, hatched.Count);
-        Assert.Equal(before - 1 + children, Host.Objects.Count(o => o.activeInHierarchy && o.CompareTag("chicken")));
+        Assert.Equal(before - 1 + children, Tagged("chicken").Count);
         Assert.All(hatched, h => Assert.True(Vector3.Distance(at, h.transform.position) < 0.2f));
         foreach (GameObject other in eggs.Skip(1))
         {
@@ -78,7 +78,7 @@ public class LevelSpecialTests : World
         Do("wait 4");
         Assert.All(hatched, h => Assert.True(h.activeSelf && Vector3.Distance(at, h.transform.position) > 0.3f));
         Assert.Equal(0, lm.CurrentWave);
-        foreach (GameObject other in Host.Objects.Where(o => o.activeInHierarchy && o.CompareTag("chicken")).ToList())
+        foreach (GameObject other in Tagged("chicken"))
         {
             other.GetComponent<Enemy>().DecreaseHealth(10000);
         }
@@ -190,7 +190,7 @@ public class LevelSpecialTests : World
             e.DecreaseHealth(e.Health);
         }
         Assert.All(m, e => Assert.False(e.gameObject.activeSelf));
-        Assert.True(Host.Objects.Count(o => o.activeInHierarchy && o.CompareTag("coin")) >= 4 * 15);
+        Assert.True(Tagged("coin").Count >= 4 * 15);
         Do("wait 2.5");
         Assert.Equal(1, lm.CurrentWave);
         LevelManager.SelectedLevel = 25;

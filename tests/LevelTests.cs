@@ -11,11 +11,6 @@ public class LevelTests : World
 {
     static LevelManager Manager => Obj("Levelmanager").GetComponent<LevelManager>();
 
-    static List<GameObject> Tagged(string tag)
-    {
-        return Host.Objects.Where(o => o.activeInHierarchy && o.CompareTag(tag)).ToList();
-    }
-
     /// <summary>Moves the finger to and fro, the ship under the formations, until done (at most limit frames).</summary>
     static void Sweep(Func<bool> done, int limit = 12000)
     {
@@ -23,11 +18,6 @@ public class LevelTests : World
         {
             Hold(new Vector3(2.5f * (float)Math.Sin(i / 40.0), -3));
         }
-    }
-
-    static void At(float x, float y, Transform t)
-    {
-        Assert.True(Vector2.Distance(new Vector2(x, y), t.position) < 0.01f, t.position.ToString());
     }
 
     [Fact]
@@ -57,7 +47,7 @@ public class LevelTests : World
         Play(1);
         Host.Pointer(new Vector2(540, 960), true);
         Do("wait 0.5");
-        At(0f, 0.75f, Ship.transform);
+        Near(new Vector3(0f, 0.75f), Ship.transform.position);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Obj("CanvasPlayer").activeSelf);
         Host.Pointer(new Vector2(540, 960), false);
@@ -65,10 +55,10 @@ public class LevelTests : World
         Assert.Equal(0.2f, Time.timeScale);
         Assert.True(Obj("CanvasPlayer").activeSelf);
         Do("drag 1.5 -3.75");
-        At(1.5f, -3f, Ship.transform);
+        Near(new Vector3(1.5f, -3f), Ship.transform.position);
         ManagerGame.TouchMore = true;
         Do("drag 0.5 1");
-        At(2f, -2f, Ship.transform);
+        Near(new Vector3(2f, -2f), Ship.transform.position);
         Do("drag 5 0");
         Assert.Equal(5 * 0.5625f, Ship.transform.position.x, 3);
     }

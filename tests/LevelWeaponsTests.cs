@@ -51,7 +51,7 @@ public class LevelWeaponsTests : World
     /// <summary>Flies into an item: 0-4 weapon1-5, 5 thunder, 6 upgrade, 7 super power.</summary>
     static void Pick(Player p, int item)
     {
-        SimplePool.Spawn(Obj("Levelmanager").GetComponent<LevelData>().ItemPrefabs[item], p.transform.position, Quaternion.identity);
+        SimplePool.Spawn(Data.ItemPrefabs[item], p.transform.position, Quaternion.identity);
         Do("wait 0.05");
     }
 
@@ -63,7 +63,7 @@ public class LevelWeaponsTests : World
         Vector3 at = p.transform.position + new Vector3(0, 2, 0);
         if (kind == 0)
         {
-            Enemy e = SimplePool.Spawn(Obj("Levelmanager").GetComponent<LevelData>().EnemyPrefabs[0], at, Quaternion.identity).GetComponent<Enemy>();
+            Enemy e = SimplePool.Spawn(Data.EnemyPrefabs[0], at, Quaternion.identity).GetComponent<Enemy>();
             e.Health = 100000;
             go = e.gameObject;
             return () => e.Health;

@@ -84,6 +84,13 @@ public abstract class World
 
     protected static string Text(string name) => Obj(name).GetComponent<Text>().text;
 
+    protected static LevelData Data => Obj("Levelmanager").GetComponent<LevelData>();
+
+    protected static List<GameObject> Tagged(string tag)
+    {
+        return Host.Objects.Where(o => o.activeInHierarchy && o.CompareTag(tag)).ToList();
+    }
+
     /// <summary>The active clones of the prefab of that name.</summary>
     protected static List<GameObject> Active(string prefab)
     {
