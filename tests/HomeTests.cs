@@ -21,13 +21,13 @@ public class HomeTests : World
         PlayerPrefs.SetInt(Tags.audio_offmusic, 1);
         PlayerPrefs.SetInt("SelectedMoveType", 1);
         Do("wait 0.2");
-        Assert.True(Obj("HeadUI").activeSelf);
-        Assert.False(Obj("BottomUI").activeSelf);
+        Assert.True(Shown("HeadUI"));
+        Assert.False(Shown("BottomUI"));
         Do("wait 0.2");
-        Assert.True(Obj("BottomUI").activeSelf);
-        Assert.False(Obj("MidUI").activeSelf);
+        Assert.True(Shown("BottomUI"));
+        Assert.False(Shown("MidUI"));
         Do("wait 0.3");
-        Assert.True(Obj("MidUI").activeSelf);
+        Assert.True(Shown("MidUI"));
         Assert.Equal(500, PlayerPrefs.GetInt(Tags.prefs_total_coin));
         Assert.Equal(1, PlayerPrefs.GetInt("bonusgold"));
         Assert.Equal("00500", Text("CoinText"));
@@ -41,10 +41,10 @@ public class HomeTests : World
     public void LuckyBoxGivesCoinsThenLocks()
     {
         Do("wait 2", "click CloseDaily", "tap TapLuckyBox");
-        Assert.True(Obj("LuckyBox").activeSelf);
+        Assert.True(Shown("LuckyBox"));
         Do("wait 1", "tap TapBox2", "wait 1.5");
-        Assert.False(Obj("TapBox1").activeSelf || Obj("TapBox3").activeSelf);
-        Assert.True(Obj("RewardBox2").activeSelf);
+        Assert.False(Shown("TapBox1") || Shown("TapBox3"));
+        Assert.True(Shown("RewardBox2"));
         int reward = int.Parse(Text("CoinReward2"));
         Assert.InRange(reward, 50, 350);
         Assert.Equal(0, reward % 50);
@@ -54,12 +54,12 @@ public class HomeTests : World
         Assert.Equal(500 + reward, PlayerPrefs.GetInt(Tags.prefs_total_coin));
         Assert.Equal((500 + reward).ToString("D5"), Text("CoinText"));
         Assert.Equal(Obj("RewardBox2").transform.position, Obj("CoinBar").transform.position);
-        Assert.True(Obj("MenuTime").activeSelf);
+        Assert.True(Shown("MenuTime"));
         int left = int.Parse(Text("Hours")) * 3600 + int.Parse(Text("Minutes")) * 60 + int.Parse(Text("Seconds"));
         Assert.InRange(left, 86000, 86400);
         Assert.True(PlayerPrefs.HasKey("lastopenbox"));
         Do("tap TapCloseBox", "wait 1.1");
-        Assert.False(Obj("LuckyBox").activeSelf);
+        Assert.False(Shown("LuckyBox"));
     }
 
     [Fact]
@@ -75,19 +75,19 @@ public class HomeTests : World
     public void DailyBonusOpensByItselfAndGivesOnceADay()
     {
         Do("wait 1.4");
-        Assert.False(Obj("DailyBonusView").activeSelf);
+        Assert.False(Shown("DailyBonusView"));
         Do("wait 0.7", "click Collect");
         Assert.Equal(700, ManagerGame.COIN);
         Assert.Equal(700, PlayerPrefs.GetInt(Tags.prefs_total_coin));
         Assert.Equal(1, PlayerPrefs.GetInt("DaysCount"));
         Assert.Equal(DateTime.Now.ToLongDateString(), PlayerPrefs.GetString("LastGiftDateTime"));
-        Assert.True(Obj("Day1Collected").activeSelf);
+        Assert.True(Shown("Day1Collected"));
         Assert.Equal(1, Interstitials);
         Do("click Collect");
         Assert.Equal(700, PlayerPrefs.GetInt(Tags.prefs_total_coin));
         Assert.Equal(1, PlayerPrefs.GetInt("DaysCount"));
         Do("click CloseDaily", "tap TapDailyBonus");
-        Assert.True(Obj("DailyBonusView").activeSelf);
+        Assert.True(Shown("DailyBonusView"));
         Assert.Equal(2, Interstitials);
     }
 
@@ -107,7 +107,7 @@ public class HomeTests : World
     public void SettingsSaveAndApply()
     {
         Do("wait 2", "click CloseDaily", "tap TapSettings");
-        Assert.True(Obj("MenuSetting").activeSelf);
+        Assert.True(Shown("MenuSetting"));
         Do("click Sound", "click Music", "click MoveType2");
         Assert.Equal(1, PlayerPrefs.GetInt(Tags.audio_offsound));
         Assert.Equal(1, PlayerPrefs.GetInt(Tags.audio_offmusic));
@@ -125,7 +125,7 @@ public class HomeTests : World
         Assert.Contains("toast: sound on", Log.ToString());
         Assert.Contains("leaderboard missing", Log.ToString());
         Assert.Contains("share the app", Log.ToString());
-        Assert.False(Obj("MenuSetting").activeSelf);
+        Assert.False(Shown("MenuSetting"));
     }
 
     [Fact]

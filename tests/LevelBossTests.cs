@@ -177,7 +177,7 @@ public class LevelBossTests : World
     {
         HealthBossManager boss = ToBoss(25);
         Transform b = boss.transform;
-        Assert.True(Obj("Boss6Health").activeSelf);
+        Assert.True(Shown("Boss6Health"));
         Fight(2.4f, 4);
         Assert.True(b.Find("WaveWeapon0").gameObject.activeSelf && b.Find("HomingWeapon1").gameObject.activeSelf);
         Assert.True(HitBy("WaveShot", 0, 10));
@@ -214,7 +214,7 @@ public class LevelBossTests : World
     {
         HealthBossManager boss = ToBoss(29);
         Transform b = boss.transform;
-        Assert.True(Obj("Boss7Health").activeSelf);
+        Assert.True(Shown("Boss7Health"));
         Assert.True(HitBy("CannonShot", 0, 10));
         Assert.True(HitBy("Rocket7", 0, 10));
 

@@ -41,7 +41,7 @@ public class LevelItemsTests : World
         Open(1, 1100);
         Do("click BuyMagnet", "click BuyMagnet", "click BuyMagnet", "click BuyMagnet", "click BuyMagnet", "click BuyMagnet");
         Assert.Equal(5, Shop.countMagnet);
-        Assert.Equal("Max", Obj("PriceMagnet").GetComponent<Text>().text);
+        Assert.Equal("Max", Text("PriceMagnet"));
         Assert.Equal(1100 - 1075, PlayerPrefs.GetInt(Tags.prefs_total_coin));
         Do("click BuyShield");
         Assert.Equal(0, Shop.countShield);
@@ -51,7 +51,7 @@ public class LevelItemsTests : World
         UnityPurchasing.PayNextPurchase();
         Do("click BuyShield");
         Assert.Contains(ManagerGame.COIN, new[] { 1025, 2025 });
-        Assert.Equal(ManagerGame.COIN.ToString("D5"), Obj("ShopNowCoin").GetComponent<Text>().text);
+        Assert.Equal(ManagerGame.COIN.ToString("D5"), Text("ShopNowCoin"));
         Do("click btnStart");
         Assert.Equal(Ship._energy, Obj("MagnetUtil4").GetComponent<Image>().sprite);
     }
@@ -136,26 +136,26 @@ public class LevelItemsTests : World
     {
         Open(1);
         Do("click btnStart", "wait 2", "click btnPause");
-        Assert.True(Obj("MenuPause").activeSelf);
+        Assert.True(Shown("MenuPause"));
         Assert.Equal(0, Time.timeScale);
         Do("click PauseSound", "click PauseMoveType2");
         Assert.Equal(1, PlayerPrefs.GetInt(Tags.audio_offsound));
-        Assert.True(Obj("PauseSoundOff").activeSelf);
+        Assert.True(Shown("PauseSoundOff"));
         Assert.True(ManagerGame.TouchMore);
         Do("click PauseResume", "wait 1");
-        Assert.False(Obj("MenuPause").activeSelf);
+        Assert.False(Shown("MenuPause"));
         Assert.Equal(1, Time.timeScale);
 
         Do("click btnPause", "click PauseHome", "click QuitCancel", "wait 0.1");
-        Assert.True(Obj("MenuPause").activeSelf);
-        Assert.False(Obj("MenuQuit").activeSelf);
+        Assert.True(Shown("MenuPause"));
+        Assert.False(Shown("MenuQuit"));
         Do("click PauseRestart", "click RestartCancel", "wait 0.1");
-        Assert.True(Obj("MenuPause").activeSelf);
-        Assert.False(Obj("MenuRestart").activeSelf);
+        Assert.True(Shown("MenuPause"));
+        Assert.False(Shown("MenuRestart"));
         Player first = Ship;
         Do("click PauseRestart", "click RestartOk", "wait 0.5");
         Assert.NotEqual(first, Ship);
-        Assert.True(Obj("btnStart").activeSelf);
+        Assert.True(Shown("btnStart"));
         Do("click btnPause", "click PauseHome", "click QuitOk", "wait 0.5");
         Assert.Equal("Map", SceneManager.GetActiveScene().name);
     }
@@ -167,9 +167,9 @@ public class LevelItemsTests : World
         Do("click btnStart", "wait 1.5");
         Drop(Gold);
         Hit(1000);
-        Assert.Equal("5", Obj("txtReviveTime").GetComponent<Text>().text);
+        Assert.Equal("5", Text("txtReviveTime"));
         Do("wait 1", "click ReviveBuy");
-        Assert.Equal("4", Obj("txtReviveTime").GetComponent<Text>().text);
+        Assert.Equal("4", Text("txtReviveTime"));
         Assert.Equal(0, Ship.healthBar.value);
         Do("wait 6");
         Assert.False(Ship.DialogRevive.activeSelf);
@@ -178,7 +178,7 @@ public class LevelItemsTests : World
         Assert.Equal(11, PlayerPrefs.GetInt(Tags.prefs_total_coin));
         Assert.Equal(Ship.txtTotalScoreLose.text, PlayerPrefs.GetInt(Tags.prefs_high_score).ToString());
         Do("wait 2", "click LoseRestart", "wait 0.5");
-        Assert.True(Obj("btnStart").activeSelf);
+        Assert.True(Shown("btnStart"));
         Assert.Contains("interstitial", Log.ToString());
     }
 
@@ -228,6 +228,6 @@ public class LevelItemsTests : World
         Do("click WinX2", "wait 5");
         Assert.Equal((2 * won).ToString(), Ship.txtTotalCoinWin.text);
         Assert.Equal(2 * won, PlayerPrefs.GetInt(Tags.prefs_total_coin));
-        Assert.False(Obj("WinX2").activeSelf);
+        Assert.False(Shown("WinX2"));
     }
 }

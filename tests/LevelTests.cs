@@ -28,17 +28,17 @@ public class LevelTests : World
         Assert.Equal("ship0 colour 3", Obj("Ship0").GetComponent<Medvedya.SpriteDeformerTools.SpriteDeformerAnimation>().sprite.name);
         Assert.InRange(Ship.transform.position.y, -3.1f, -3f);
         Assert.True(Ship.allowControll);
-        Assert.False(Obj("btnStart").activeSelf);
-        Assert.False(Obj("ShopNow").activeSelf);
-        Assert.True(Obj("CanvasToTouch").activeSelf);
+        Assert.False(Shown("btnStart"));
+        Assert.False(Shown("ShopNow"));
+        Assert.True(Shown("CanvasToTouch"));
         Assert.Equal(0, Manager.CurrentWave);
-        Assert.True(Obj("WaveEffect").activeSelf);
+        Assert.True(Shown("WaveEffect"));
         Assert.Equal("wave1", Obj("CurrentWave").GetComponent<Image>().sprite.name);
         Assert.Equal("wave2", Obj("TotalWave").GetComponent<Image>().sprite.name);
         Assert.NotEmpty(Tagged(Tags.chicken));
         Assert.NotEmpty(Tagged(Tags.bullet_player));
         Do("wait 1");
-        Assert.False(Obj("WaveEffect").activeSelf);
+        Assert.False(Shown("WaveEffect"));
     }
 
     [Fact]
@@ -49,11 +49,11 @@ public class LevelTests : World
         Do("wait 0.5");
         Near(new Vector3(0f, 0.75f), Ship.transform.position);
         Assert.Equal(1f, Time.timeScale);
-        Assert.False(Obj("CanvasPlayer").activeSelf);
+        Assert.False(Shown("CanvasPlayer"));
         Host.Pointer(new Vector2(540, 960), false);
         Do("wait 0.1");
         Assert.Equal(0.2f, Time.timeScale);
-        Assert.True(Obj("CanvasPlayer").activeSelf);
+        Assert.True(Shown("CanvasPlayer"));
         Do("drag 1.5 -3.75");
         Near(new Vector3(1.5f, -3f), Ship.transform.position);
         ManagerGame.TouchMore = true;
@@ -179,21 +179,21 @@ public class LevelTests : World
     {
         PlayerPrefs.SetInt(Tags.prefs_total_coin, 700);
         Play(1);
-        Sweep(() => Obj("DialogWin").activeSelf);
-        Assert.False(Obj("WinMap").activeSelf);
+        Sweep(() => Shown("DialogWin"));
+        Assert.False(Shown("WinMap"));
         Assert.Equal(1, PlayerPrefs.GetInt("unlock2"));
         Assert.True(Ship.transform.position.y > 7.5f);
-        Assert.Equal(Ship.txtScore.text, Obj("txtTotalScoreWin").GetComponent<Text>().text);
+        Assert.Equal(Ship.txtScore.text, Text("txtTotalScoreWin"));
         Assert.Equal(int.Parse(Ship.txtScore.text), PlayerPrefs.GetInt(Tags.prefs_high_score));
-        int coins = Ship.goldCount + int.Parse(Obj("txtTotalHealth").GetComponent<Text>().text);
+        int coins = Ship.goldCount + int.Parse(Text("txtTotalHealth"));
         Do("wait 5");
         Assert.Equal(700 + coins, PlayerPrefs.GetInt(Tags.prefs_total_coin));
-        Assert.Equal(coins.ToString(), Obj("txtTotalCoinWin").GetComponent<Text>().text);
-        Assert.Equal("0", Obj("txtTotalHealth").GetComponent<Text>().text);
+        Assert.Equal(coins.ToString(), Text("txtTotalCoinWin"));
+        Assert.Equal("0", Text("txtTotalHealth"));
         Do("click WinMap", "wait 0.1");
-        Assert.True(Obj("Open2").activeSelf);
+        Assert.True(Shown("Open2"));
         Do("click shop", "wait 0.5");
-        Assert.True(Obj("tutUpgradeShip").activeSelf);
+        Assert.True(Shown("tutUpgradeShip"));
     }
 
     /// <summary>Keeps the finger where the ship comes to p, for one frame.</summary>

@@ -53,11 +53,11 @@ public class MapTests : World
         Arrive();
         Do("tap Locked3");
         Assert.Equal(0, LevelManager.SelectedLevel);
-        Assert.False(Obj("Loading").activeSelf);
+        Assert.False(Shown("Loading"));
         Do("tap Open2");
         Assert.Equal(2, LevelManager.SelectedLevel);
         Assert.Equal("level2", ManagerGame.SCENE_NAME);
-        Assert.True(Obj("Loading").activeSelf);
+        Assert.True(Shown("Loading"));
     }
 
     [Fact]
@@ -68,7 +68,7 @@ public class MapTests : World
         Do("tap Open30");
         Assert.Equal(30, LevelManager.SelectedLevel);
         Assert.Equal("Map", ManagerGame.SCENE_NAME);
-        Assert.False(Obj("Loading").activeSelf);
+        Assert.False(Shown("Loading"));
         Assert.Contains("[Android] toast: in development", Log.ToString());
     }
 
@@ -89,9 +89,9 @@ public class MapTests : World
         PlayerPrefs.SetInt("unlock11", 1);
         PlayerPrefs.SetString("lastplaybonus", DateTime.Now.AddHours(-1).ToString());
         Arrive();
-        Assert.False(Obj("Open11").activeSelf);
-        Assert.True(Obj("Locked11").activeSelf);
-        Assert.True(Obj("TimeCountDown").activeSelf);
+        Assert.False(Shown("Open11"));
+        Assert.True(Shown("Locked11"));
+        Assert.True(Shown("TimeCountDown"));
         Assert.Equal("22", Text("hoursText"));
         int left = int.Parse(Text("hoursText")) * 3600 + int.Parse(Text("minuteText")) * 60 + int.Parse(Text("secondsText"));
         Do("wait 1");
@@ -99,8 +99,8 @@ public class MapTests : World
 
         PlayerPrefs.SetString("lastplaybonus", DateTime.Now.AddDays(-1).ToString());
         Arrive();
-        Assert.True(Obj("Open11").activeSelf);
-        Assert.False(Obj("TimeCountDown").activeSelf);
+        Assert.True(Shown("Open11"));
+        Assert.False(Shown("TimeCountDown"));
     }
 
     [Fact]

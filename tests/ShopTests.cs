@@ -19,7 +19,6 @@ public class ShopTests : World
         Do("wait 0.5");
     }
 
-    static bool Shown(string name) => Obj(name).activeInHierarchy;
     static bool Interactable(string name) => Obj(name).GetComponent<Button>().interactable;
     static int Pref(string key) => PlayerPrefs.GetInt(key);
 

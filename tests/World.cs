@@ -83,6 +83,7 @@ public abstract class World
     }
 
     protected static string Text(string name) => Obj(name).GetComponent<Text>().text;
+    protected static bool Shown(string name) => Obj(name).activeInHierarchy;
 
     protected static LevelData Data => Obj("Levelmanager").GetComponent<LevelData>();
 
