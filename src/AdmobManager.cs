@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.UI;
@@ -117,7 +118,7 @@ public class AdmobManager : MonoBehaviour
     {
         if (SecondsSinceLastBox() >= TimeToNextOpenBox)
         {
-            PlayerPrefs.SetString("lastopenbox", DateTime.Now.ToString());
+            PlayerPrefs.SetString("lastopenbox", DateTime.Now.ToString(CultureInfo.InvariantCulture));
         }
         HandTouchBox.SetActive(false);
         LockPanel.GetComponent<Animator>().Play("close", 0, 0f);
@@ -127,13 +128,13 @@ public class AdmobManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Stored as local time text, the way MapManager stores the bonus level's; no box yet reads as
-    /// forever ago.
+    /// Stored as local time text in the invariant culture, the way MapManager stores the bonus
+    /// level's; no box yet reads as forever ago.
     /// </summary>
     double SecondsSinceLastBox()
     {
         string last = PlayerPrefs.GetString("lastopenbox");
-        return last == string.Empty ? double.MaxValue : DateTime.Now.Subtract(DateTime.Parse(last)).TotalSeconds;
+        return last == string.Empty ? double.MaxValue : DateTime.Now.Subtract(DateTime.Parse(last, CultureInfo.InvariantCulture)).TotalSeconds;
     }
 
     IEnumerator TimeToSpinCountDown()

@@ -80,13 +80,13 @@ public class BOSS_4_3_Manager : MonoBehaviour
 
     IEnumerator threadAppear()
     {
-        // Each frame covers moveSpeed * fixedDeltaTime of the remaining gap, easing in and
-        // stopping 0.2 units short.
+        // Each frame covers moveSpeed * deltaTime of the remaining gap, easing in and stopping 0.2
+        // units short.
         m_transform.position = new Vector2(0, 8);
         target_point = new Vector3(0, 2.5f, 0);
         while (Vector3.Distance(m_transform.position, target_point) > 0.2f)
         {
-            m_transform.position = Vector3.Lerp(m_transform.position, target_point, moveSpeed * Time.fixedDeltaTime);
+            m_transform.position = Vector3.Lerp(m_transform.position, target_point, moveSpeed * Time.deltaTime);
             yield return null;
         }
     }
@@ -106,7 +106,7 @@ public class BOSS_4_3_Manager : MonoBehaviour
                 pos_x = -pos_x;
                 target_point = new Vector3(pos_x, 2.5f, 0);
             }
-            m_transform.position = Vector3.MoveTowards(m_transform.position, target_point, moveSpeed * Time.fixedDeltaTime);
+            m_transform.position = Vector3.MoveTowards(m_transform.position, target_point, moveSpeed * Time.deltaTime);
             yield return null;
         }
     }
@@ -216,13 +216,16 @@ public class BOSS_4_3_Manager : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts normal shots and lasers side by side and returns; DecreaseHealth stops and starts
-    /// loops from then on.
+    /// Starts normal shots and, while phase 1 has not begun during the entrance, lasers side by
+    /// side and returns; DecreaseHealth stops and starts loops from then on.
     /// </summary>
     IEnumerator ShootManager()
     {
         coroutineShootNormal = StartCoroutine(threadShootNormal());
-        coroutineLaser = StartCoroutine(threadShootLaser());
+        if (StateBoss == 0)
+        {
+            coroutineLaser = StartCoroutine(threadShootLaser());
+        }
         yield return null;
 
     }
@@ -402,7 +405,7 @@ public class BOSS_4_3_Manager : MonoBehaviour
             moveSpeed = 3f;
             while (Vector3.Distance(m_transform.position, target_point) > 0.02f)
             {
-                m_transform.position = Vector3.MoveTowards(m_transform.position, target_point, moveSpeed * Time.fixedDeltaTime);
+                m_transform.position = Vector3.MoveTowards(m_transform.position, target_point, moveSpeed * Time.deltaTime);
                 yield return null;
             }
             yield return  coroutineShootAround(0);
@@ -411,7 +414,7 @@ public class BOSS_4_3_Manager : MonoBehaviour
             target_point = new Vector3(pos_x, 2.5f, 0);
             while (Vector3.Distance(m_transform.position, target_point) > 0.02f)
             {
-                m_transform.position = Vector3.MoveTowards(m_transform.position, target_point, moveSpeed * Time.fixedDeltaTime);
+                m_transform.position = Vector3.MoveTowards(m_transform.position, target_point, moveSpeed * Time.deltaTime);
                 yield return null;
             }
             yield return  coroutineShootAround(0);

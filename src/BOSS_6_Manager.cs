@@ -357,7 +357,7 @@ public class BOSS_6_Manager : MonoBehaviour
     IEnumerator SpawnExplosion(bool dead)
     {
         // Movement halts for the explosion. Without death, it resumes through ReturnNormalMoving
-        // 4.5 s after the call.
+        // 4.5 s after the call, unless the laser stage has begun by then.
         m_transform.DOKill();
         SimplePool.Spawn(prefab_spark, transform.position, Quaternion.Euler(-90, 0, 0));
         yield return new WaitForSeconds(0.5f);
@@ -367,7 +367,7 @@ public class BOSS_6_Manager : MonoBehaviour
         {
             gameObject.SetActive(false);
         }
-        else
+        else if (StateBoss < 3)
         {
             Invoke("ReturnNormalMoving", 2);
         }

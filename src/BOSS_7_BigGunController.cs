@@ -57,7 +57,9 @@ public class BOSS_7_BigGunController : DelagateClass {
             angle2point.Normalize();
             // Angle of the player-to-gun vector minus 90. A player straight below gives 0.
             _angle2bullet = new Vector3(0, 0, Mathf.Atan2(angle2point.y, angle2point.x) * Mathf.Rad2Deg - 90);
-            float _z = _angle2bullet.z - angle2bullet.z;
+            // The shorter way round, so a target angle that wraps past -270 or 90 is not chased
+            // the long way.
+            float _z = Mathf.DeltaAngle(angle2bullet.z, _angle2bullet.z);
             // Turn rate is capped at 0.6 degrees per frame, about 36 per second at 60 fps.
             _z = Mathf.Clamp(_z, -0.6f, 0.6f);
             _angle2bullet = angle2bullet + Vector3.forward * _z;

@@ -197,7 +197,9 @@ public class BOSS_7_Manager : DelagateClass
         ActiveStateDead();
         ActiveState1();
 
-        // Killing the tween without completing it prevents the old path's OnComplete from firing.
+        // Killing the tween without completing it prevents the old path's OnComplete from firing,
+        // and cancelling a phase explosion's pending ReturnNormalMoving keeps it off the orbit.
+        CancelInvoke();
         m_transform.DOKill(false);
         MoveToOrbit(index, 1);
         
@@ -318,7 +320,7 @@ public class BOSS_7_Manager : DelagateClass
     IEnumerator SpawnExplosion(bool dead = false)
     {
         // The boss holds still during the explosion. Its tweens are only rebuilt by
-        // ReturnNormalMoving.
+        // ReturnNormalMoving, which is left to the orbit once state 4 has begun.
         m_transform.DOKill(false);
         SimplePool.Spawn(prefab_spark, m_transform.position, Quaternion.Euler(-90, 0, 0));
 
@@ -329,7 +331,7 @@ public class BOSS_7_Manager : DelagateClass
         if (dead) {
             gameObject.SetActive(false);
         }
-        else {
+        else if (StateBoss < 4) {
             Invoke("ReturnNormalMoving", 1f);
         }
       

@@ -38,7 +38,9 @@ public class BOSS_7_WingRotate : MonoBehaviour
             // straight below, the vector is (0,1) and the angle is 0.
             _angle2bullet = new Vector3(0, 0, Mathf.Atan2(angle2point.y, angle2point.x) * 180 / Mathf.PI - 90);
 
-            float _z = _angle2bullet.z - angle2bullet.z;
+            // The shorter way round, so an angle that wraps from 90 to -270 is not chased the long
+            // way.
+            float _z = Mathf.DeltaAngle(angle2bullet.z, _angle2bullet.z);
 
             // Capping the step is what makes the turn slow rather than a snap.
             _z = Mathf.Clamp(_z, -1, 1);

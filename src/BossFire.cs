@@ -34,16 +34,17 @@ public class BossFire : MonoBehaviour {
         StartCoroutine(threadStartFire());
     }
     IEnumerator threadStartFire() {
-        // Stops the sway tweens where they are, without snapping to their targets.
+        // Stops the sway loop before the wait, so it starts no new tweens, and the sway tweens
+        // where they are, without snapping to their targets.
+        if (coroutineidle != null) {
+            StopCoroutine(coroutineidle);
+        }
         Bone1.DOKill(false);
         Bone2.DOKill(false);
         part_appear.Play();
         yield return new WaitForSeconds(1.5f);
         _partFire.Play();
 
-        if (coroutineidle != null) {
-            StopCoroutine(coroutineidle);
-        }
         _fireAnimator.Play("fire", 0, 0);
         yield return null;
     }

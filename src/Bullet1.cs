@@ -19,15 +19,13 @@ public class Bullet1 : MonoBehaviour
     }
     private void Start()
     {
-        // Start runs only once per instance, so a pooled bullet keeps the damage worked out on its
-        // first activation, even if the selected ship changes later.
-        Damage = ShipManager.CollectionShip[ShipManager.SelectedShip].BasePower + levelBonus;
         _rigibody.velocity = m_transform.up * Speed;
     }
     void OnEnable()
     {
-        // Pooled bullets are reused, so the single-hit flag and the velocity are reset on every
-        // activation.
+        // Pooled bullets are reused, so the damage (for the ship selected now), the single-hit
+        // flag and the velocity are reset on every activation.
+        Damage = ShipManager.CollectionShip[ShipManager.SelectedShip].BasePower + levelBonus;
         firsttrigger = true;
         _rigibody.velocity = m_transform.up*Speed;
     }  

@@ -24,12 +24,10 @@ public class Bullet2 : MonoBehaviour
     DontDestroyOnLoad(gameObject);
     _rigibody = GetComponent<Rigidbody2D>();
   }
-void Start(){
- // Start runs once per instance, so pooled reuses keep this damage.
- Damage = ShipManager.CollectionShip[ShipManager.SelectedShip].BasePower + levelBonus;
-}
  private void OnEnable()
   {
+    // Set on every reuse, so a bullet kept from an earlier level hits with the ship selected now.
+    Damage = ShipManager.CollectionShip[ShipManager.SelectedShip].BasePower + levelBonus;
     totaltrigger = 3;
     firsttrigger = true;
     m_transform.localScale = Vector3.zero;

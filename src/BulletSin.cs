@@ -23,15 +23,14 @@ public class BulletSin : MonoBehaviour {
 	void Awake () {
 		  DontDestroyOnLoad(gameObject);
 		m_transform = transform;
-		// Damage is set once, when the object is first created. A pooled bullet keeps this value
-		// across respawns.
-		Damage = ShipManager.CollectionShip[ShipManager.SelectedShip].BasePower+ levelBonus;
         _rigibody = GetComponent<Rigidbody2D>();
 		_trail = GetComponent<TrailRenderer>();
 		
 	}
 	void OnEnable()
 	{
+		// Set on every spawn, so a bullet kept from an earlier level hits with the ship selected now.
+		Damage = ShipManager.CollectionShip[ShipManager.SelectedShip].BasePower+ levelBonus;
 		// This is reset on every spawn, so only the first matching contact deals damage and spawns
 		// the effect.
 		firsttrigger = true;

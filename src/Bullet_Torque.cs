@@ -26,14 +26,17 @@ public class Bullet_Torque : MonoBehaviour
     }
 
     private void OnEnable() {
+        // A reused bullet starts falling at 1 as a new one does, not at the last use's speed.
+        moveSpeed = -1f;
         _rigid.velocity = Vector2.up*moveSpeed;
 
-        // The bullet first drifts to a random point for 2 seconds, then spins.
+        // The bullet first drifts to a random point for 2 seconds, then spins and falls.
         StartCoroutine(firstVelocity());
+        StartCoroutine(LifeTime());
     }
 
     private void OnDisable() {
-        // Stops the drift coroutine so the next enable starts it from the beginning.
+        // Stops the drift and life-time coroutines so the next enable starts them from the beginning.
         StopAllCoroutines();
     }    
 
@@ -64,6 +67,7 @@ public class Bullet_Torque : MonoBehaviour
         }
 
         moveSpeed = 2.0f;
+        _rigid.velocity = Vector2.down*moveSpeed;
 
 
 

@@ -14,6 +14,7 @@ public class CameraMovement : MonoBehaviour {
     public static float minX, maxX, minY, maxY;
     private float startdistacetouch, maxorthographicSize;
     private bool moved;
+    private Coroutine inertia;
     private float constantX, constanY, minY2;
     public MapManager _maplevel;
 
@@ -113,6 +114,10 @@ public class CameraMovement : MonoBehaviour {
                 PunchDone ();
                 if (Input.GetTouch (0).phase == TouchPhase.Began) {
                     moved = false;
+                    // A new drag ends the last one's coast.
+                    if (inertia != null) {
+                        StopCoroutine (inertia);
+                    }
                 }
                 if (Input.GetTouch (0).phase == TouchPhase.Moved) {
                     moved = true;
@@ -131,7 +136,7 @@ public class CameraMovement : MonoBehaviour {
                     if (posy < minY) {
                         transform.DOMoveY (minY, 0.3f).SetEase (Ease.OutQuad).OnComplete (PunchDone);
                     } else if (moved) {
-                        StartCoroutine (Inertia (lastdeltaspeed, 30f));
+                        inertia = StartCoroutine (Inertia (lastdeltaspeed, 30f));
                     }
                 }
             }

@@ -83,13 +83,14 @@ public class Coins : MonoBehaviour
             }
             else {
                 bFollow = false;
+                // Out of range it falls again, so it can still land and start its despawn timer.
+                _rigid.isKinematic = false;
             }
 
             if (bFollow) // 따라가기
             {
                 if (_rigid.isKinematic == false) {
-                    // Kinematic keeps gravity from fighting the pull; it stays kinematic after
-                    // leaving range.
+                    // Kinematic keeps gravity from fighting the pull.
                     _rigid.isKinematic = true;
                 }
 

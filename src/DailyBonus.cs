@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -88,15 +89,16 @@ public class DailyBonus : MonoBehaviour
     }
    
     /// <summary>
-    /// Only the date is stored as text. The time of day is dropped, which matches the date-only
-    /// check in GetInfoDailyGift.
+    /// Only the date is stored as text, in the invariant culture so that a change of the device's
+    /// language still reads it. The time of day is dropped, which matches the date-only check in
+    /// GetInfoDailyGift.
     /// </summary>
     private void Save()
     {
         //Lưu dữ liệu là ngày .
 		PlayerPrefs.SetInt(DAYSCOURT, DaysCount);
         //Lưu thời gian
-        PlayerPrefs.SetString(LASTGIFTDATETIME, this.LastGiftDateTime.ToLongDateString());
+        PlayerPrefs.SetString(LASTGIFTDATETIME, this.LastGiftDateTime.ToString("D", CultureInfo.InvariantCulture));
     }
 
     private void Load()
@@ -106,7 +108,7 @@ public class DailyBonus : MonoBehaviour
         DaysCount = PlayerPrefs.GetInt(DAYSCOURT);
         if (PlayerPrefs.HasKey(LASTGIFTDATETIME))
         {
-            this.LastGiftDateTime = DateTime.Parse(PlayerPrefs.GetString(LASTGIFTDATETIME));
+            this.LastGiftDateTime = DateTime.Parse(PlayerPrefs.GetString(LASTGIFTDATETIME), CultureInfo.InvariantCulture);
         }
         DefineFunctions.SetTextFormat(PlayerPrefs.GetInt(Tags.prefs_total_coin), txtTotalDailyCoin);
     }
@@ -148,9 +150,12 @@ public class DailyBonus : MonoBehaviour
                     Items[i].SetInfo(this, goldScore, state, (i + 1), false);
 
                     // Puts the coin effect on the item just collected, the one before the new
-                    // current day.
-                    GetCoinEffect.transform.position = Items[i-1].gameObject.transform.position;
-                    GetCoinEffect.SetActive(true);
+                    // current day; on day 1 none was.
+                    if (i > 0)
+                    {
+                        GetCoinEffect.transform.position = Items[i-1].gameObject.transform.position;
+                        GetCoinEffect.SetActive(true);
+                    }
                 }
                 else
                 {
@@ -276,12 +281,12 @@ public class DailyBonus : MonoBehaviour
             ManagerGame.COIN = TotalCoin;
             PlayerPrefs.SetInt(Tags.prefs_total_coin, TotalCoin);
 
-            // Logs only when ReWard equals the amount for day 1, 5, 8, 10 or 15.
+            // Logs only when the day claimed is day 1, 5, 8, 10 or 15.
             for (int i = 0; i < golds.Length; i++)
             {
                 if (i==0 || i==4 || i==7 || i==9 || i==14)
                 {
-                    if (ReWard == golds[i])
+                    if (DaysCount == i)
                     {
                         FireBaseLogEvent.LogEventFloatParameter("ClaimDailyReward", "day" ,i+1);
                     }                          

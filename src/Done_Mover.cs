@@ -7,10 +7,7 @@ public class Done_Mover : MonoBehaviour
 	private void OnEnable() {
 		// Integer overload excludes the max, so speed is -5, -4 or -3.
 		speed = Random.Range (-5, -2);
-	}
-
-	void Start ()
-	{
+		// Set on every spawn, so a reused object takes its new speed and facing.
 		GetComponent<Rigidbody>().velocity = transform.up * speed;
 	}
 

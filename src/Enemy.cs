@@ -244,10 +244,10 @@ public class Enemy : MonoBehaviour
 	private IEnumerator disableRotate()
 	{
 		float angle = 0f;
-		// eulerAngles.z is reported in 0..360, so any tilt beyond 20 degrees either way, such as
-		// -90 read as 270, snaps to 180. Otherwise the enemy snaps to 0. This repeats every frame
-		// until coroutines stop.
-		if (Mathf.Abs(this._transform.rotation.eulerAngles.z) > 20f)
+		// eulerAngles.z is reported in 0..360, so it is taken as a signed tilt first: beyond 20
+		// degrees either way, such as -90 read as 270, snaps to 180, while -5 read as 355 snaps to
+		// 0. This repeats every frame until coroutines stop.
+		if (Mathf.Abs(Mathf.DeltaAngle(0f, this._transform.rotation.eulerAngles.z)) > 20f)
 		{
 			angle = 180f;
 		}

@@ -142,12 +142,14 @@ public class HomeAnimationControl : MonoBehaviour {
 			homeButton[2].GetComponent<Animator> ().Play ("HomeButtonleave3", 0, 0f);
 
 			// Kills every running tween so reward boxes left over from a previous opening can be
-			// reset to their start positions.
+			// reset to their start positions and scales.
 			DOTween.Clear (false);
 			effectbox1.SetActive (false); effectbox2.SetActive (false); effectbox3.SetActive (false);
 			rewardbox1.transform.localPosition = new Vector3 (0, 1.39f, 0);
 			rewardbox2.transform.localPosition = new Vector3 (-0.02f, 1.33f, 0);
 			rewardbox3.transform.localPosition = new Vector3 (-0.06f, 1.57f, 0);
+			// The last opening grew a box to 1.5, so its scale is reset as well.
+			rewardbox1.transform.localScale = Vector3.one; rewardbox2.transform.localScale = Vector3.one; rewardbox3.transform.localScale = Vector3.one;
 			lidbox1.SetActive (true); lidbox2.SetActive (true); lidbox3.SetActive (true);
 			LuckyBox.SetActive (true);
 			StartCoroutine (RandomBoxJump ());

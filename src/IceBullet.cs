@@ -28,14 +28,15 @@ public class IceBullet : MonoBehaviour {
 
 		m_transform = transform;
 		myRigid = GetComponent<Rigidbody2D>();
-
-		// Computed once per object, so a pooled bullet keeps this value each time it is reused.
-		Damage = ShipManager.CollectionShip[ShipManager.SelectedShip].BasePower + levelBonus;
 	}
 
 	void OnEnable ()
 	{
+		// Computed on every spawn, so a bullet kept from an earlier level hits with the ship selected now.
+		Damage = ShipManager.CollectionShip[ShipManager.SelectedShip].BasePower + levelBonus;
 		rotateSpeed = 1000f;
+		// A bullet despawned while homing starts straight again.
+		myRigid.angularVelocity = 0f;
 		// Blocks a second hit from registering before the despawn takes effect.
 		firsttrigger = true;
 		timeHoming = 1.0f;
@@ -115,6 +116,11 @@ public class IceBullet : MonoBehaviour {
 
 				float rotateAmount = Vector3.Cross(point2Target, transform.right).z;
 				myRigid.angularVelocity = rotateSpeed * rotateAmount;
+			}
+			else
+			{
+				// The target is gone, so the bullet stops turning and flies on straight.
+				myRigid.angularVelocity = 0f;
 			}
 
 			timeHoming -= Time.deltaTime;

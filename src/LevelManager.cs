@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using DG.Tweening;
 using UnityEngine;
@@ -137,8 +138,8 @@ public class LevelManager : MonoBehaviour
             {
                 OrbitData orbitData = new OrbitData();
                 orbitData.OrbitType = int.Parse(item2.Attributes[0].InnerText);
-                orbitData.timeStart = float.Parse(item2.Attributes[1].InnerText);
-                orbitData.timeDelay = float.Parse(item2.Attributes[2].InnerText);
+                orbitData.timeStart = float.Parse(item2.Attributes[1].InnerText, CultureInfo.InvariantCulture);
+                orbitData.timeDelay = float.Parse(item2.Attributes[2].InnerText, CultureInfo.InvariantCulture);
                 try
                 {
                     orbitData.miniwave = int.Parse(item2.Attributes[3].InnerText);
@@ -160,9 +161,9 @@ public class LevelManager : MonoBehaviour
                 orbitData.orbitclass = ListWaveOrbit[totalwave - 1].orbit[orbitData.OrbitType].GetComponent<OrBit>();
                 foreach (XmlNode item3 in item2)
                 {
-                    // Each enemy node adds one ChickenType entry plus exactly one ListChild or
-                    // listEnemyLink entry, so the three lists do not share indexes once both kinds
-                    // appear in one orbit.
+                    // Each enemy node adds one entry to each of ChickenType, ListChild and
+                    // listEnemyLink, so the three lists share indexes; the entry of the other kind
+                    // (no children, no link) is never read.
                     orbitData.ChickenType.Add(int.Parse(item3.Attributes[0].InnerText));
                     // Type 17 is an egg: its attributes 1 to 4 name up to four child enemy types,
                     // with -1 meaning no child in that slot.
@@ -202,6 +203,7 @@ public class LevelManager : MonoBehaviour
                             childEgg.enemyChild[3] = -1;
                         }
                         orbitData.ListChild.Add(childEgg);
+                        orbitData.listEnemyLink.Add(new EnemyLinking { _Orbit = -1 });
                     }
                     else
                     {
@@ -227,13 +229,14 @@ public class LevelManager : MonoBehaviour
                         }
                         try
                         {
-                            enemyLinking.delayConnect = float.Parse(item3.Attributes[3].InnerText);
+                            enemyLinking.delayConnect = float.Parse(item3.Attributes[3].InnerText, CultureInfo.InvariantCulture);
                         }
                         catch
                         {
                             enemyLinking.delayConnect = 0f;
                         }
                         orbitData.listEnemyLink.Add(enemyLinking);
+                        orbitData.ListChild.Add(new ChildEgg());
                     }
                 }
                 waveData.ListOrbit.Add(orbitData);
@@ -277,10 +280,10 @@ public class LevelManager : MonoBehaviour
                         QType[num].BaseHealth = int.Parse(item2.Attributes[0].InnerText);
                         break;
                     case 1:
-                        QType[num].BulletDamage = float.Parse(item2.Attributes[0].InnerText);
+                        QType[num].BulletDamage = float.Parse(item2.Attributes[0].InnerText, CultureInfo.InvariantCulture);
                         break;
                     case 2:
-                        QType[num].IncreaseHealth = float.Parse(item2.Attributes[0].InnerText);
+                        QType[num].IncreaseHealth = float.Parse(item2.Attributes[0].InnerText, CultureInfo.InvariantCulture);
                         break;
                 }
                 num2++;
@@ -678,9 +681,8 @@ public class LevelManager : MonoBehaviour
             }
             else if ((_orbit.ChickenType[j] >= 18 && _orbit.ChickenType[j] <= 22) || (_orbit.ChickenType[j] >= 24 && _orbit.ChickenType[j] <= 26))
             {
-                // Medium enemies count as stopped as soon as they spawn. This branch has no
-                // timeDelay wait, so consecutive medium enemies appear in the same frame.
-                ReportEnemyStopFly();
+                // Medium enemies are left out of the flying count and never report a stop. This
+                // branch has no timeDelay wait, so consecutive medium enemies appear in the same frame.
                 MediumEnemyManager component = enemy_temp.GetComponent<MediumEnemyManager>();
                 component.m_levelManager = this;
                 component.m_orbit = _orbit.orbitclass;
@@ -881,8 +883,9 @@ public class LevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Hatches an egg's children at its position, adding each child to the active sub-wave's kill
-    /// count. A -1 slot is skipped. A black-hole child hides the children that come after it.
+    /// Hatches an egg's children at its position, adding each child but a black hole to the active
+    /// sub-wave's kill count. A -1 slot is skipped. A black-hole child hides the children that come
+    /// after it.
     /// </summary>
     public void SpawnEnemyEgg(Vector3 EggPos, int[] listchildegg)
     {
@@ -893,17 +896,21 @@ public class LevelManager : MonoBehaviour
             {
                 continue;
             }
-            switch (currentMiniWave)
+            // A black hole never reports a death, so only the other children count.
+            if (listchildegg[i] != 16)
             {
-                case 1:
-                    EnemyMiniWave1++;
-                    break;
-                case 2:
-                    EnemyMiniWave2++;
-                    break;
-                case 3:
-                    EnemyMiniWave3++;
-                    break;
+                switch (currentMiniWave)
+                {
+                    case 1:
+                        EnemyMiniWave1++;
+                        break;
+                    case 2:
+                        EnemyMiniWave2++;
+                        break;
+                    case 3:
+                        EnemyMiniWave3++;
+                        break;
+                }
             }
             GameObject gameObject = SimplePool.Spawn(ChickenPrefabs[listchildegg[i]], EggPos, Quaternion.identity);
             if (listchildegg[i] == 16)

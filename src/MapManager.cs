@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityAndroid.UtilLib;
 using UnityEngine;
 using UnityEngine.UI;
@@ -259,9 +260,8 @@ public class MapManager : MonoBehaviour
         }
         else
         {
-            // Parses with the current culture, so the stored string must be in a format this
-            // culture accepts.
-            var getdatelastplaybonus = System.DateTime.Parse(PlayerPrefs.GetString("lastplaybonus"));
+            // Parses with the invariant culture it was stored in, whatever the device's language.
+            var getdatelastplaybonus = System.DateTime.Parse(PlayerPrefs.GetString("lastplaybonus"), CultureInfo.InvariantCulture);
             var getdatenow = System.DateTime.Now;
             var delta = getdatenow.Subtract(getdatelastplaybonus);
             if (delta.TotalSeconds >= TimeToNextOpenBonus)
@@ -304,6 +304,9 @@ public class MapManager : MonoBehaviour
             // Uses realtime, so the countdown keeps running even if the time scale changes.
             yield return new WaitForSecondsRealtime(1);
         }
+        // The bonus is open again: the countdown goes and the stage takes its unlock look back.
+        TimeCountDownGameobject.SetActive(false);
+        CheckUnlockLevel();
         yield return null;
     }
 }

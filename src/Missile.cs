@@ -1,8 +1,8 @@
 using System.Collections;
 using UnityEngine;
 /// <summary>
-/// Homing missile: steers toward the first enemy entering its trigger, otherwise toward the point 5
-/// units below itself, and despawns after 5 s.
+/// Homing missile: steers toward the first enemy entering its trigger, otherwise toward the point
+/// (0, 5) at the top middle of the screen, and despawns after 5 s.
 /// </summary>
 public class Missile : MonoBehaviour
 {

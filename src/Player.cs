@@ -957,8 +957,8 @@ public class Player : MonoBehaviour
             bMagnet = true;
             particleMagnet.SetActive(true);
             // The boost end is scheduled with Invoke on scaled time, so slow motion stretches it.
-            // A second use before it ends schedules a second call, and the first one to fire ends
-            // the boost.
+            // A second use before it ends replaces the pending end, so the boost runs its full time.
+            CancelInvoke("ReturnMagnet");
             Invoke("ReturnMagnet", _specialItemManager.MagnetUpgrade[_specialItemManager.MagnetcurrentUpgrade].timeUsing);
         }
     }
@@ -979,6 +979,7 @@ public class Player : MonoBehaviour
             SetCountUtils(imgCountDoubleCoinUtil, _shopManager.countDoubleCoin);
             bDoubleCoin = true;
             _DoubleCoinEffect.SetActive(true);
+            CancelInvoke("ReturnDoubleCoin");
             Invoke("ReturnDoubleCoin", _specialItemManager.DoubleCoinUpgrade[_specialItemManager.DoubleCoinCurrentUpgrade].timeUsing);
         }
     }
@@ -1190,9 +1191,9 @@ public class Player : MonoBehaviour
             Invoke("ReturnWarning", 0.1f);
             float damage = _damage;
             // Armor scales incoming damage down. Example: a 20-damage asteroid against Armor 0.25
-            // takes 20 × 0.75 = 15 health. The armor is read by the ShipManager.SelectedShip
-            // index.
-            damage *= 1 - ShipManager.CollectionShip[ShipManager.SelectedShip].Armor;
+            // takes 20 × 0.75 = 15 health. The armor is the ship flown, ShipUsing, which is not
+            // the selected one when an expired trial fell back to the last owned ship.
+            damage *= 1 - ShipManager.CollectionShip[ShipUsing].Armor;
             health -= damage;
             health = Mathf.Clamp(health, 0, 100);
             // The displayed number rounds down but never shows 0 while the ship is alive. Example:

@@ -60,6 +60,10 @@ public class RandomBoneRotate : MonoBehaviour {
         for (int i = 0; i < listBone.Count; i++) {
             listBone [i].bone_Tranform.DOKill ();
         }   
+        // A sequence started while another ran ends here too, so one idle loop replaces the other.
+        if (_coroutineIdle != null) {
+            StopCoroutine (_coroutineIdle);
+        }
         _coroutineIdle = StartCoroutine (BoneIdle ());
 
     }

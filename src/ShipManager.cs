@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 using System.Xml;
 using DG.Tweening;
 using UnityEngine.UI;
@@ -200,9 +201,8 @@ public class ShipManager : MonoBehaviour
         AllShipDataUpgrade[currentship].PriceUnlock = int.Parse(parentNode.Attributes[0].InnerText);
         AllShipDataUpgrade[currentship].Star = int.Parse(parentNode.Attributes[1].InnerText);
         AllShipDataUpgrade[currentship].MaxUpGrade = int.Parse(parentNode.Attributes[2].InnerText);
-		// float.Parse uses the device culture, so on a locale with a comma decimal separator a
-		// value written with a dot can fail to parse or parse wrongly.
-		AllShipDataUpgrade[currentship].PriceIAP = float.Parse(parentNode.Attributes[3].InnerText);
+		// Decimals are read with a dot whatever the device's culture, as the files are written.
+		AllShipDataUpgrade[currentship].PriceIAP = float.Parse(parentNode.Attributes[3].InnerText, CultureInfo.InvariantCulture);
         // lay node(level) --- nay -- grand child
         foreach (XmlNode node in parentNode)
         {
@@ -218,11 +218,11 @@ public class ShipManager : MonoBehaviour
 					break;
 
 				case 1:
-					temp.Speed = float.Parse(child.Attributes[0].InnerText);
+					temp.Speed = float.Parse(child.Attributes[0].InnerText, CultureInfo.InvariantCulture);
 					break;
 
 				case 2:
-					temp.Armor = float.Parse(child.Attributes[0].InnerText);
+					temp.Armor = float.Parse(child.Attributes[0].InnerText, CultureInfo.InvariantCulture);
 					break;
 
 				case 3:

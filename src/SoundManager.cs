@@ -377,7 +377,8 @@ public class SoundManager : MonoBehaviour
         normalshoot2_.mute = false;
         normalshoot.mute = false;
         missile.mute = false;
-        startgame.mute = false;
+        if (startgame != null)
+            startgame.mute = false;
         clickeffect.mute = false;
         heartbeat.mute = false;
         explosionboss.mute = false;
@@ -408,7 +409,8 @@ public class SoundManager : MonoBehaviour
         normalshoot2_.mute = true;
         normalshoot.mute = true;
         missile.mute = true;
-        startgame.mute = true;
+        if (startgame != null)
+            startgame.mute = true;
         clickeffect.mute = true;
         heartbeat.mute = true;
         explosionboss.mute = true;
@@ -438,7 +440,8 @@ public class SoundManager : MonoBehaviour
     {
         mainmusic.mute = false;
         win_default.mute = false;
-        gameplay_music.mute = false;
+        if (gameplay_music != null)
+            gameplay_music.mute = false;
         gameover_default.mute = false;
         bgmusic2.mute = false;
         gameplay_level11.mute = false;
@@ -448,7 +451,8 @@ public class SoundManager : MonoBehaviour
     {
         mainmusic.mute = true;
         win_default.mute = true;
-        gameplay_music.mute = true;
+        if (gameplay_music != null)
+            gameplay_music.mute = true;
         gameover_default.mute = true;
         bgmusic2.mute = true;
         gameplay_level11.mute = true;

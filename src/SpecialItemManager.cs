@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Globalization;
 using System.Xml;
 
 /// <summary>
@@ -106,10 +107,10 @@ public class SpecialItemManager : MonoBehaviour
                 switch (val)
                 {
                     case 0:
-                        MagnetUpgrade[idx].timeUsing = float.Parse(item.Attributes[0].InnerText);
+                        MagnetUpgrade[idx].timeUsing = float.Parse(item.Attributes[0].InnerText, CultureInfo.InvariantCulture);
                         break;
                     case 1:
-                        MagnetUpgrade[idx].range = float.Parse(item.Attributes[0].InnerText);
+                        MagnetUpgrade[idx].range = float.Parse(item.Attributes[0].InnerText, CultureInfo.InvariantCulture);
                         break;
                     case 2:
                         MagnetUpgrade[idx].priceUpgrade = int.Parse(item.Attributes[0].InnerText);
@@ -145,7 +146,7 @@ public class SpecialItemManager : MonoBehaviour
                 switch (val)
                 {
                     case 0:
-                        DoubleCoinUpgrade[idx].timeUsing = float.Parse(item.Attributes[0].InnerText);
+                        DoubleCoinUpgrade[idx].timeUsing = float.Parse(item.Attributes[0].InnerText, CultureInfo.InvariantCulture);
                         break;
                     case 1:
                         DoubleCoinUpgrade[idx].priceUpgrade = int.Parse(item.Attributes[0].InnerText);
@@ -180,7 +181,7 @@ public class SpecialItemManager : MonoBehaviour
                 switch (val)
                 {
                     case 0:
-                        ShieldUpgrade[idx].timeUsing = float.Parse(item.Attributes[0].InnerText);
+                        ShieldUpgrade[idx].timeUsing = float.Parse(item.Attributes[0].InnerText, CultureInfo.InvariantCulture);
                         break;
                     case 1:
                         ShieldUpgrade[idx].priceUpgrade = int.Parse(item.Attributes[0].InnerText);

@@ -35,9 +35,7 @@ public class TwinBunkerController : MonoBehaviour {
         // It stops at y -6 and never reaches the target of -8, so it is despawned while still
         // short of the end point.
         while (m_transform.position.y > -6) {
-            // Steps by fixedDeltaTime on every rendered frame, so the actual speed grows with
-            // frame rate.
-            m_transform.position = Vector3.MoveTowards (m_transform.position, new Vector3 (0, -8, 0), speed * Time.fixedDeltaTime);
+            m_transform.position = Vector3.MoveTowards (m_transform.position, new Vector3 (0, -8, 0), speed * Time.deltaTime);
             yield return null;
         }
         SimplePool.Despawn (gameObject);

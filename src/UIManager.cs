@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -388,11 +389,11 @@ public class UIManager : MonoBehaviour
 
         else if (EventName == "okquit")
         {
-            // Level 11 stores the quit time as local time text in the current culture's format,
+            // Level 11 stores the quit time as local time text in the invariant culture's format,
             // and whatever reads "lastplaybonus" must parse it in that same format.
             if (LevelManager.SelectedLevel == 11)
             {
-                PlayerPrefs.SetString("lastplaybonus", System.DateTime.Now.ToString());
+                PlayerPrefs.SetString("lastplaybonus", System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
             }
             MapManager.showrate = true;
             LoadSelectedScene("Map");
@@ -472,7 +473,7 @@ public class UIManager : MonoBehaviour
 
         if (LevelManager.SelectedLevel == 11)
         {
-            PlayerPrefs.SetString("lastplaybonus", System.DateTime.Now.ToString());
+            PlayerPrefs.SetString("lastplaybonus", System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
         }
 
         if (eventname == "map")

@@ -9,6 +9,7 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 up => new Vector2(0, 1);
+        public static Vector2 down => new Vector2(0, -1);
         public float sqrMagnitude => x * x + y * y;
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
         public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? new Vector2(x / m, y / m) : zero; } }
@@ -214,6 +215,11 @@ namespace UnityEngine
         public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
         public static float Repeat(float t, float length) => Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
+        public static float DeltaAngle(float current, float target)
+        {
+            float d = Repeat(target - current, 360f);
+            return d > 180f ? d - 360f : d;
+        }
         public static float PingPong(float t, float length)
         {
             t = Repeat(t, length * 2f);

@@ -31,6 +31,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => World.invokes.Add(new World.Timer(this, methodName, time));
         public void CancelInvoke() => World.invokes.ForEach(t => { if (t.owner == this) t.cancelled = true; });
+        public void CancelInvoke(string methodName) => World.invokes.ForEach(t => { if (t.owner == this && t.method == methodName) t.cancelled = true; });
     }
 
     public class YieldInstruction { }
