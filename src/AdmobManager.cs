@@ -134,7 +134,10 @@ public class AdmobManager : MonoBehaviour
     double SecondsSinceLastBox()
     {
         string last = PlayerPrefs.GetString("lastopenbox");
-        return last == string.Empty ? double.MaxValue : DateTime.Now.Subtract(DateTime.Parse(last, CultureInfo.InvariantCulture)).TotalSeconds;
+        // A time saved in a device language's own format before reads as long ago.
+        DateTime at;
+        DateTime.TryParse(last, CultureInfo.InvariantCulture, DateTimeStyles.None, out at);
+        return last == string.Empty ? double.MaxValue : DateTime.Now.Subtract(at).TotalSeconds;
     }
 
     IEnumerator TimeToSpinCountDown()

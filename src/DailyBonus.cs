@@ -108,7 +108,8 @@ public class DailyBonus : MonoBehaviour
         DaysCount = PlayerPrefs.GetInt(DAYSCOURT);
         if (PlayerPrefs.HasKey(LASTGIFTDATETIME))
         {
-            this.LastGiftDateTime = DateTime.Parse(PlayerPrefs.GetString(LASTGIFTDATETIME), CultureInfo.InvariantCulture);
+            // A date saved in a device language's own format before reads as no claim yet.
+            DateTime.TryParse(PlayerPrefs.GetString(LASTGIFTDATETIME), CultureInfo.InvariantCulture, DateTimeStyles.None, out this.LastGiftDateTime);
         }
         DefineFunctions.SetTextFormat(PlayerPrefs.GetInt(Tags.prefs_total_coin), txtTotalDailyCoin);
     }

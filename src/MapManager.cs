@@ -260,8 +260,10 @@ public class MapManager : MonoBehaviour
         }
         else
         {
-            // Parses with the invariant culture it was stored in, whatever the device's language.
-            var getdatelastplaybonus = System.DateTime.Parse(PlayerPrefs.GetString("lastplaybonus"), CultureInfo.InvariantCulture);
+            // Parses with the invariant culture it was stored in, whatever the device's language; a
+            // time saved in a language's own format before reads as long ago.
+            System.DateTime getdatelastplaybonus;
+            System.DateTime.TryParse(PlayerPrefs.GetString("lastplaybonus"), CultureInfo.InvariantCulture, DateTimeStyles.None, out getdatelastplaybonus);
             var getdatenow = System.DateTime.Now;
             var delta = getdatenow.Subtract(getdatelastplaybonus);
             if (delta.TotalSeconds >= TimeToNextOpenBonus)

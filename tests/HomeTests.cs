@@ -104,6 +104,19 @@ public class HomeTests : World
     }
 
     [Fact]
+    public void ADailyBonusClaimIsStillReadAfterTheDeviceLanguageChanges()
+    {
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        Do("wait 2.2", "click Collect", "click CloseDaily");
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+        Do("tap TapPlay", "wait 1", "click home", "wait 2.2");
+        Assert.False(Shown("DailyBonusView"));
+        Do("tap TapDailyBonus");
+        Assert.True(Shown("Day1Collected"));
+        Assert.Equal(1, PlayerPrefs.GetInt("DaysCount"));
+    }
+
+    [Fact]
     public void SettingsSaveAndApply()
     {
         Do("wait 2", "click CloseDaily", "tap TapSettings");

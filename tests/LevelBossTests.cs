@@ -205,8 +205,31 @@ public class LevelBossTests : World
         Assert.True(b.Find("HomingWeapon0").gameObject.activeSelf);
         Assert.Equal(6, Active("Bom").Count);
         Assert.Equal(Tags.bullet_torque_enemy, Active("Bom")[0].tag);
-        Fight(2.4f, 14, () => b.Find("DiffuseWeapon0").gameObject.activeSelf);
+        // the bombs drift 2 s, then fall at 2 and go when they leave the screen; reused, they start falling at 1 again
+        Fight(2.4f, 3.1f);
+        Assert.All(Active("Bom"), m => Assert.Equal(-2, m.GetComponent<Rigidbody2D>().velocity.y));
+        bool rising = false;
+        Fight(2.4f, 14, () =>
+        {
+            rising |= Active("Bom").Any(m => m.GetComponent<Rigidbody2D>().velocity.y > 0);
+            return b.Find("DiffuseWeapon0").gameObject.activeSelf;
+        });
         Assert.True(b.Find("DiffuseWeapon0").GetComponent<DiffuseWeapon_boss6>().bIncreasePower);
+        Assert.False(rising);
+        Assert.DoesNotContain(Active("Bom"), m => m.transform.position.y < -5.5f);
+    }
+
+    [Fact]
+    public void Boss6HoldsItsLaserSpotWhenHitsPassThreeStagesAtOnce()
+    {
+        HealthBossManager boss = ToBoss(25);
+        boss.DecreaseHealthBoss(boss.Health - 74000);
+        boss.DecreaseHealthBoss(boss.Health - 49000);
+        GameObject laser = boss.transform.Find("UltraLaser").gameObject;
+        Fight(2.4f, 6, () => laser.activeSelf);
+        Fight(2.4f, 2);
+        Assert.True(laser.activeSelf);
+        Near(new Vector3(0, 3, 0), boss.transform.position);
     }
 
     [Fact]

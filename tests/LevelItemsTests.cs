@@ -132,6 +132,18 @@ public class LevelItemsTests : World
     }
 
     [Fact]
+    public void OnADeviceWithACommaDecimalTheItemShipAndLevelFilesReadAsWritten()
+    {
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        Open(1, 0);
+        SpecialItemManager items = Obj("SpecialItemManager").GetComponent<SpecialItemManager>();
+        Assert.Equal(1.5f, items.MagnetUpgrade[0].range);
+        Assert.Equal(3.5f, items.ShieldUpgrade[1].timeUsing);
+        Assert.Equal(0.1f, ShipManager.CollectionShip[0].Armor);
+        Assert.Equal(0.3f, Obj("Levelmanager").GetComponent<LevelManager>().Wave[0].ListOrbit[0].timeDelay);
+    }
+
+    [Fact]
     public void PauseStopsTimeResumeHidesItQuitAndRestartAskFirst()
     {
         Open(1);

@@ -175,6 +175,19 @@ public class LevelTests : World
     }
 
     [Fact]
+    public void AShipWhoseTrialEndedFallsBackToTheLastOwnedOneAndItsArmor()
+    {
+        PlayerPrefs.SetInt(Tags.prefs_selected_ship, 1);
+        PlayerPrefs.SetInt(Tags.prefs_currentupgrade_ship + 1, 4);
+        PlayerPrefs.SetInt(Tags.prefs_start_trial_ship + 1, 1);
+        PlayerPrefs.SetInt(Tags.prefs_total_trial_ship + 1, 4);
+        Play(1);
+        Assert.True(Ship.ChosenShips[0].activeSelf);
+        Ship.DecreaseDamage(50);
+        Assert.Equal(55f, Ship.healthBar.value, 3);  // ship 0's armor 0.1, not ship 1's 0.18
+    }
+
+    [Fact]
     public void WinningUnlocksTheNextLevelAndBanksCoinsAndHealth()
     {
         PlayerPrefs.SetInt(Tags.prefs_total_coin, 700);

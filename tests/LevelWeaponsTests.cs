@@ -204,6 +204,26 @@ public class LevelWeaponsTests : World
     }
 
     [Fact]
+    public void IceBulletsHomeOnTheEnemyAboveAndFlyStraightOnceItIsGone()
+    {
+        Player p = PlayShip(0);
+        Pick(p, 1);
+        Target(p, 0, out GameObject enemy);
+        enemy.transform.position += new Vector3(0.3f, 4, 0);
+        System.Func<IEnumerable<Rigidbody2D>> ice = () => Host.Objects.Where(o => o.activeInHierarchy && o.GetComponent<IceBullet>() != null).Select(o => o.GetComponent<Rigidbody2D>());
+        bool turning = false;
+        for (int i = 0; i < 60; i++)
+        {
+            Host.Frame();
+            turning |= ice().Any(b => b.angularVelocity != 0);
+        }
+        Assert.True(turning);
+        Object.Destroy(enemy);
+        Do("wait 0.1");
+        Assert.All(ice(), b => Assert.Equal(0, b.angularVelocity));
+    }
+
+    [Fact]
     public void HomingMissilesFromLevelSevenSeekEnemies()
     {
         Player p = PlayShip(1);
