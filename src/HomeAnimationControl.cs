@@ -148,7 +148,6 @@ public class HomeAnimationControl : MonoBehaviour {
 			rewardbox1.transform.localPosition = new Vector3 (0, 1.39f, 0);
 			rewardbox2.transform.localPosition = new Vector3 (-0.02f, 1.33f, 0);
 			rewardbox3.transform.localPosition = new Vector3 (-0.06f, 1.57f, 0);
-			// The last opening grew a box to 1.5, so its scale is reset as well.
 			rewardbox1.transform.localScale = Vector3.one; rewardbox2.transform.localScale = Vector3.one; rewardbox3.transform.localScale = Vector3.one;
 			lidbox1.SetActive (true); lidbox2.SetActive (true); lidbox3.SetActive (true);
 			LuckyBox.SetActive (true);
