@@ -105,14 +105,14 @@ public class LevelManager : MonoBehaviour
         XmlDocument xmlDocument = new XmlDocument();
         xmlDocument.LoadXml(textAsset.text);
         XmlNode documentElement = xmlDocument.DocumentElement;
-        foreach (XmlNode item in documentElement)
+        foreach (XmlNode waveNode in documentElement)
         {
             totalwave++;
             WaveData waveData = new WaveData();
-            waveData.totalItem = int.Parse(item.Attributes[0].InnerText);
+            waveData.totalItem = int.Parse(waveNode.Attributes[0].InnerText);
             try
             {
-                waveData.BonusUpgrade = int.Parse(item.Attributes[1].InnerText);
+                waveData.BonusUpgrade = int.Parse(waveNode.Attributes[1].InnerText);
             }
             catch
             {
@@ -120,7 +120,7 @@ public class LevelManager : MonoBehaviour
             }
             try
             {
-                waveData.BonusWeapon = int.Parse(item.Attributes[2].InnerText);
+                waveData.BonusWeapon = int.Parse(waveNode.Attributes[2].InnerText);
             }
             catch
             {
@@ -128,21 +128,21 @@ public class LevelManager : MonoBehaviour
             }
             try
             {
-                waveData.Superweapon = int.Parse(item.Attributes[3].InnerText);
+                waveData.Superweapon = int.Parse(waveNode.Attributes[3].InnerText);
             }
             catch
             {
                 waveData.Superweapon = 0;
             }
-            foreach (XmlNode item2 in item)
+            foreach (XmlNode orbitNode in waveNode)
             {
                 OrbitData orbitData = new OrbitData();
-                orbitData.OrbitType = int.Parse(item2.Attributes[0].InnerText);
-                orbitData.timeStart = float.Parse(item2.Attributes[1].InnerText, CultureInfo.InvariantCulture);
-                orbitData.timeDelay = float.Parse(item2.Attributes[2].InnerText, CultureInfo.InvariantCulture);
+                orbitData.OrbitType = int.Parse(orbitNode.Attributes[0].InnerText);
+                orbitData.timeStart = float.Parse(orbitNode.Attributes[1].InnerText, CultureInfo.InvariantCulture);
+                orbitData.timeDelay = float.Parse(orbitNode.Attributes[2].InnerText, CultureInfo.InvariantCulture);
                 try
                 {
-                    orbitData.miniwave = int.Parse(item2.Attributes[3].InnerText);
+                    orbitData.miniwave = int.Parse(orbitNode.Attributes[3].InnerText);
                 }
                 catch
                 {
@@ -150,7 +150,7 @@ public class LevelManager : MonoBehaviour
                 }
                 try
                 {
-                    orbitData.blackhole = int.Parse(item2.Attributes[4].InnerText);
+                    orbitData.blackhole = int.Parse(orbitNode.Attributes[4].InnerText);
                 }
                 catch
                 {
@@ -159,20 +159,20 @@ public class LevelManager : MonoBehaviour
                 // Orbit type indexes into the orbit list of the matching ListWaveOrbit entry, so
                 // ListWaveOrbit needs at least as many entries as the file has waves.
                 orbitData.orbitclass = ListWaveOrbit[totalwave - 1].orbit[orbitData.OrbitType].GetComponent<OrBit>();
-                foreach (XmlNode item3 in item2)
+                foreach (XmlNode enemyNode in orbitNode)
                 {
                     // Each enemy node adds one entry to each of ChickenType, ListChild and
                     // listEnemyLink, so the three lists share indexes; the entry of the other kind
                     // (no children, no link) is never read.
-                    orbitData.ChickenType.Add(int.Parse(item3.Attributes[0].InnerText));
+                    orbitData.ChickenType.Add(int.Parse(enemyNode.Attributes[0].InnerText));
                     // Type 17 is an egg: its attributes 1 to 4 name up to four child enemy types,
                     // with -1 meaning no child in that slot.
-                    if (int.Parse(item3.Attributes[0].InnerText) == 17)
+                    if (int.Parse(enemyNode.Attributes[0].InnerText) == 17)
                     {
                         ChildEgg childEgg = new ChildEgg();
                         try
                         {
-                            childEgg.enemyChild[0] = int.Parse(item3.Attributes[1].InnerText);
+                            childEgg.enemyChild[0] = int.Parse(enemyNode.Attributes[1].InnerText);
                         }
                         catch
                         {
@@ -180,7 +180,7 @@ public class LevelManager : MonoBehaviour
                         }
                         try
                         {
-                            childEgg.enemyChild[1] = int.Parse(item3.Attributes[2].InnerText);
+                            childEgg.enemyChild[1] = int.Parse(enemyNode.Attributes[2].InnerText);
                         }
                         catch
                         {
@@ -188,7 +188,7 @@ public class LevelManager : MonoBehaviour
                         }
                         try
                         {
-                            childEgg.enemyChild[2] = int.Parse(item3.Attributes[3].InnerText);
+                            childEgg.enemyChild[2] = int.Parse(enemyNode.Attributes[3].InnerText);
                         }
                         catch
                         {
@@ -196,7 +196,7 @@ public class LevelManager : MonoBehaviour
                         }
                         try
                         {
-                            childEgg.enemyChild[3] = int.Parse(item3.Attributes[4].InnerText);
+                            childEgg.enemyChild[3] = int.Parse(enemyNode.Attributes[4].InnerText);
                         }
                         catch
                         {
@@ -213,7 +213,7 @@ public class LevelManager : MonoBehaviour
                         EnemyLinking enemyLinking = new EnemyLinking();
                         try
                         {
-                            enemyLinking._Orbit = int.Parse(item3.Attributes[1].InnerText);
+                            enemyLinking._Orbit = int.Parse(enemyNode.Attributes[1].InnerText);
                         }
                         catch
                         {
@@ -221,7 +221,7 @@ public class LevelManager : MonoBehaviour
                         }
                         try
                         {
-                            enemyLinking.indexInOrbit = int.Parse(item3.Attributes[2].InnerText);
+                            enemyLinking.indexInOrbit = int.Parse(enemyNode.Attributes[2].InnerText);
                         }
                         catch
                         {
@@ -229,7 +229,7 @@ public class LevelManager : MonoBehaviour
                         }
                         try
                         {
-                            enemyLinking.delayConnect = float.Parse(item3.Attributes[3].InnerText, CultureInfo.InvariantCulture);
+                            enemyLinking.delayConnect = float.Parse(enemyNode.Attributes[3].InnerText, CultureInfo.InvariantCulture);
                         }
                         catch
                         {
@@ -267,28 +267,28 @@ public class LevelManager : MonoBehaviour
         XmlNode documentElement = xmlDocument.DocumentElement;
         // Children are read by position: the first is base health, the second bullet damage, the
         // third the per-wave health growth rate. Extra children are ignored.
-        int num = 0;
-        foreach (XmlNode item in documentElement)
+        int typeIndex = 0;
+        foreach (XmlNode typeNode in documentElement)
         {
-            QType[num] = default(QTypeData);
-            int num2 = 0;
-            foreach (XmlNode item2 in item)
+            QType[typeIndex] = default(QTypeData);
+            int valueIndex = 0;
+            foreach (XmlNode valueNode in typeNode)
             {
-                switch (num2)
+                switch (valueIndex)
                 {
                     case 0:
-                        QType[num].BaseHealth = int.Parse(item2.Attributes[0].InnerText);
+                        QType[typeIndex].BaseHealth = int.Parse(valueNode.Attributes[0].InnerText);
                         break;
                     case 1:
-                        QType[num].BulletDamage = float.Parse(item2.Attributes[0].InnerText, CultureInfo.InvariantCulture);
+                        QType[typeIndex].BulletDamage = float.Parse(valueNode.Attributes[0].InnerText, CultureInfo.InvariantCulture);
                         break;
                     case 2:
-                        QType[num].IncreaseHealth = float.Parse(item2.Attributes[0].InnerText, CultureInfo.InvariantCulture);
+                        QType[typeIndex].IncreaseHealth = float.Parse(valueNode.Attributes[0].InnerText, CultureInfo.InvariantCulture);
                         break;
                 }
-                num2++;
+                valueIndex++;
             }
-            num++;
+            typeIndex++;
         }
     }
 
@@ -309,7 +309,7 @@ public class LevelManager : MonoBehaviour
         rangey = Camera.main.orthographicSize;
         // Horizontal half-extent of the view minus a one-unit margin; for example size 5 on
         // 1920x1080 gives 5*1.778-1 ≈ 7.89. Bonus items spawn within ±rangex.
-        rangex = rangey * (float)Screen.width / (float)Screen.height - 1f;
+        rangex = rangey * Screen.width / Screen.height - 1f;
         DOTween.Clear();
         GetLevelData();
         _player = GameObject.FindWithTag(Tags.player).GetComponent<Player>();
@@ -328,15 +328,15 @@ public class LevelManager : MonoBehaviour
             yield return new WaitForSeconds(0.2f);
             if (1f / Time.deltaTime < 40f)
             {
-                Screen.SetResolution(Mathf.RoundToInt((float)Screen.currentResolution.width / 1.5f), Mathf.RoundToInt((float)Screen.currentResolution.height / 1.5f), true);
+                Screen.SetResolution(Mathf.RoundToInt(Screen.currentResolution.width / 1.5f), Mathf.RoundToInt(Screen.currentResolution.height / 1.5f), true);
             }
             if (1f / Time.deltaTime < 30f)
             {
-                Screen.SetResolution(Mathf.RoundToInt((float)Screen.currentResolution.width / 1.7f), Mathf.RoundToInt((float)Screen.currentResolution.height / 1.7f), true);
+                Screen.SetResolution(Mathf.RoundToInt(Screen.currentResolution.width / 1.7f), Mathf.RoundToInt(Screen.currentResolution.height / 1.7f), true);
             }
             if (1f / Time.deltaTime < 20f)
             {
-                Screen.SetResolution(Mathf.RoundToInt((float)Screen.currentResolution.width / 2f), Mathf.RoundToInt((float)Screen.currentResolution.height / 2f), true);
+                Screen.SetResolution(Mathf.RoundToInt(Screen.currentResolution.width / 2f), Mathf.RoundToInt(Screen.currentResolution.height / 2f), true);
             }
         }
     }
@@ -385,7 +385,7 @@ public class LevelManager : MonoBehaviour
                 deltaySpawnBonus++;
                 if (Wave[currentwave].BonusUpgrade > 0)
                 {
-                    SimplePool.Spawn(ItemPrefabs[6], new Vector3(Random.Range(0f - rangex, rangex), rangey + 0.7f * (float)deltaySpawnBonus), Quaternion.identity);
+                    SimplePool.Spawn(ItemPrefabs[6], new Vector3(Random.Range(-rangex, rangex), rangey + 0.7f * deltaySpawnBonus), Quaternion.identity);
                     // The countdown decrements the stored WaveData, so replaying this wave in the
                     // same session drops no upgrades.
                     Wave[currentwave].BonusUpgrade--;
@@ -403,7 +403,7 @@ public class LevelManager : MonoBehaviour
                     for (int i = 0; i < Wave[currentwave].BonusWeapon; i++)
                     {
                         int temp_index = Random.Range(0, temp_list.Count);
-                        SimplePool.Spawn(ItemPrefabs[temp_list[temp_index]], new Vector3(Random.Range(0f - rangex, rangex), rangey + 0.7f * (float)deltaySpawnBonus), Quaternion.identity);
+                        SimplePool.Spawn(ItemPrefabs[temp_list[temp_index]], new Vector3(Random.Range(-rangex, rangex), rangey + 0.7f * deltaySpawnBonus), Quaternion.identity);
                         temp_list.RemoveAt(temp_index);
                         deltaySpawnBonus++;
                     }
@@ -499,8 +499,7 @@ public class LevelManager : MonoBehaviour
                 temp_obj.GetComponent<TwinBunkerController>().m_levelManager = this;
             }
             yield return new WaitForSeconds(_orbit.timeDelay);
-            int num = i + 1;
-            i = num;
+            i++;
         }
     }
 
@@ -683,11 +682,11 @@ public class LevelManager : MonoBehaviour
             {
                 // Medium enemies are left out of the flying count and never report a stop. This
                 // branch has no timeDelay wait, so consecutive medium enemies appear in the same frame.
-                MediumEnemyManager component = enemy_temp.GetComponent<MediumEnemyManager>();
-                component.m_levelManager = this;
-                component.m_orbit = _orbit.orbitclass;
-                component.indexSpawn = j;
-                component.StartMoving();
+                MediumEnemyManager _mediumClass = enemy_temp.GetComponent<MediumEnemyManager>();
+                _mediumClass.m_levelManager = this;
+                _mediumClass.m_orbit = _orbit.orbitclass;
+                _mediumClass.indexSpawn = j;
+                _mediumClass.StartMoving();
                 _orbit.enemyInOrbit.Add(enemy_temp);
                 if (_orbit.ChickenType[j] != 17 && _orbit.listEnemyLink[j]._Orbit >= 0)
                 {
@@ -760,11 +759,11 @@ public class LevelManager : MonoBehaviour
                 // 172 becomes 258.
                 if (_orbit.ChickenType[j] >= 13 && _orbit.ChickenType[j] <= 15)
                 {
-                    _enemyclass.Health = (_enemyclass.startHealth = Mathf.RoundToInt((float)_enemyclass.Health * 1.5f));
+                    _enemyclass.Health = (_enemyclass.startHealth = Mathf.RoundToInt(_enemyclass.Health * 1.5f));
                 }
                 if (_orbit.ChickenType[j] == 17)
                 {
-                    _enemyclass.Health = (_enemyclass.startHealth = Mathf.RoundToInt((float)_enemyclass.Health * 1.5f));
+                    _enemyclass.Health = (_enemyclass.startHealth = Mathf.RoundToInt(_enemyclass.Health * 1.5f));
                 }
                 _orbit.enemyInOrbit.Add(enemy_temp);
                 if (_blackholeClass != null)
@@ -782,8 +781,7 @@ public class LevelManager : MonoBehaviour
                 }
                 yield return new WaitForSeconds(_orbit.timeDelay);
             }
-            int num = j + 1;
-            j = num;
+            j++;
         }
         yield return null;
     }
@@ -854,31 +852,31 @@ public class LevelManager : MonoBehaviour
     {
         // Every object tagged as an enemy must carry an Enemy component; only the shield ones are
         // despawned.
-        GameObject[] array = GameObject.FindGameObjectsWithTag(Tags.chicken);
-        for (int i = 0; i < array.Length; i++)
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag(Tags.chicken);
+        for (int i = 0; i < enemies.Length; i++)
         {
-            if (array[i].GetComponent<Enemy>().ShieldEnemy)
+            if (enemies[i].GetComponent<Enemy>().ShieldEnemy)
             {
-                SimplePool.Despawn(array[i]);
+                SimplePool.Despawn(enemies[i]);
             }
         }
     }
 
     private void CollectBlackHole()
     {
-        GameObject[] array = GameObject.FindGameObjectsWithTag(Tags.blackhole);
-        for (int i = 0; i < array.Length; i++)
+        GameObject[] blackHoles = GameObject.FindGameObjectsWithTag(Tags.blackhole);
+        for (int i = 0; i < blackHoles.Length; i++)
         {
-            SimplePool.Despawn(array[i]);
+            SimplePool.Despawn(blackHoles[i]);
         }
     }
 
     private void CollecLine()
     {
-        GameObject[] array = GameObject.FindGameObjectsWithTag(Tags.lineEnemy);
-        for (int i = 0; i < array.Length; i++)
+        GameObject[] lines = GameObject.FindGameObjectsWithTag(Tags.lineEnemy);
+        for (int i = 0; i < lines.Length; i++)
         {
-            SimplePool.Despawn(array[i]);
+            SimplePool.Despawn(lines[i]);
         }
     }
 
@@ -889,7 +887,7 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     public void SpawnEnemyEgg(Vector3 EggPos, int[] listchildegg)
     {
-        BlackHoleControl component = null;
+        BlackHoleControl _blackholeClass = null;
         for (int i = 0; i < listchildegg.Length; i++)
         {
             if (listchildegg[i] == -1)
@@ -912,73 +910,73 @@ public class LevelManager : MonoBehaviour
                         break;
                 }
             }
-            GameObject gameObject = SimplePool.Spawn(ChickenPrefabs[listchildegg[i]], EggPos, Quaternion.identity);
+            GameObject enemy_temp = SimplePool.Spawn(ChickenPrefabs[listchildegg[i]], EggPos, Quaternion.identity);
             if (listchildegg[i] == 16)
             {
-                component = gameObject.GetComponent<BlackHoleControl>();
-                allBlackHole.Add(gameObject);
-                component.blackholeobject = allBlackHole;
-                component.StartMoving();
+                _blackholeClass = enemy_temp.GetComponent<BlackHoleControl>();
+                allBlackHole.Add(enemy_temp);
+                _blackholeClass.blackholeobject = allBlackHole;
+                _blackholeClass.StartMoving();
                 continue;
             }
-            Enemy component2 = gameObject.GetComponent<Enemy>();
-            component2.isChildBoss = false;
-            component2._levelmanager = this;
+            Enemy _enemyclass = enemy_temp.GetComponent<Enemy>();
+            _enemyclass.isChildBoss = false;
+            _enemyclass._levelmanager = this;
             // indexSpawn here is the slot within the egg, not an orbit position.
-            component2.indexSpawn = i;
+            _enemyclass.indexSpawn = i;
             if (SelectedLevel == 1 || SelectedLevel == 2)
             {
-                component2.QType = Random.Range(0, 2);
+                _enemyclass.QType = Random.Range(0, 2);
             }
             else if (SelectedLevel == 3 || SelectedLevel == 4)
             {
-                component2.QType = Random.Range(1, 3);
+                _enemyclass.QType = Random.Range(1, 3);
             }
             else if (SelectedLevel >= 5 && SelectedLevel < 8)
             {
-                component2.QType = Random.Range(2, 4);
+                _enemyclass.QType = Random.Range(2, 4);
             }
             else if (SelectedLevel >= 8 && SelectedLevel < 11)
             {
-                component2.QType = Random.Range(3, 5);
+                _enemyclass.QType = Random.Range(3, 5);
             }
             else if (SelectedLevel == 11)
             {
-                component2.QType = 0;
+                _enemyclass.QType = 0;
             }
             else if (SelectedLevel > 11 && SelectedLevel < 25)
             {
-                component2.QType = 5;
+                _enemyclass.QType = 5;
             }
             else if (SelectedLevel >= 25)
             {
-                component2.QType = 6;
+                _enemyclass.QType = 6;
             }
             if (CurrentWave == 0)
             {
-                component2.Health = component2.BaseHealth = (component2.startHealth = QType[component2.QType].BaseHealth);
+                _enemyclass.Health = _enemyclass.BaseHealth = (_enemyclass.startHealth = QType[_enemyclass.QType].BaseHealth);
             }
             else
             {
-                component2.Health = (component2.startHealth = (int)(QType[component2.QType].BaseHealth * Mathf.Pow(1f + QType[component2.QType].IncreaseHealth, CurrentWave)));
+                _enemyclass.Health = (_enemyclass.startHealth = (int)(QType[_enemyclass.QType].BaseHealth * Mathf.Pow(1f + QType[_enemyclass.QType].IncreaseHealth, CurrentWave)));
             }
-            component2.BulletEnemy.GetComponent<BulletEnemy>().Damage = QType[component2.QType].BulletDamage;
-            if (gameObject.GetComponent<EnemySpawnBullet>() != null)
+            _enemyclass.BulletEnemy.GetComponent<BulletEnemy>().Damage = QType[_enemyclass.QType].BulletDamage;
+            if (enemy_temp.GetComponent<EnemySpawnBullet>() != null)
             {
-                gameObject.GetComponent<EnemySpawnBullet>().SingleBullet.GetComponent<BulletEnemySpecial>().Damage = QType[component2.QType].BulletDamage;
-                if (gameObject.GetComponent<EnemySpawnBullet>().SingleBullet.GetComponent<BulletEnemySpecial>().miniBullet != null)
+                enemy_temp.GetComponent<EnemySpawnBullet>().SingleBullet.GetComponent<BulletEnemySpecial>().Damage = QType[_enemyclass.QType].BulletDamage;
+                if (enemy_temp.GetComponent<EnemySpawnBullet>().SingleBullet.GetComponent<BulletEnemySpecial>().miniBullet != null)
                 {
-                    gameObject.GetComponent<EnemySpawnBullet>().SingleBullet.GetComponent<BulletEnemySpecial>().miniBullet.GetComponent<BulletEnemySpecial>().Damage = QType[component2.QType].BulletDamage;
+                    enemy_temp.GetComponent<EnemySpawnBullet>().SingleBullet.GetComponent<BulletEnemySpecial>().miniBullet.GetComponent<BulletEnemySpecial>().Damage = QType[_enemyclass.QType].BulletDamage;
                 }
             }
-            if (component != null)
+            if (_blackholeClass != null)
             {
-                component.enemyinhole.Add(gameObject);
-                gameObject.SetActive(false);
+                _blackholeClass.enemyinhole.Add(enemy_temp);
+                enemy_temp.SetActive(false);
             }
             else
             {
-                component2.FlyRandom();
+                _enemyclass.FlyRandom();
             }
         }
     }
