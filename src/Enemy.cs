@@ -78,11 +78,11 @@ public class Enemy : MonoBehaviour
 		this.Health -= (int)damage;
 		// Egg crack stages are based on startHealth. With startHealth 90, the egg shows sprite 1
 		// below 60 and sprite 2 below 30. Both checks run, so the later sprite wins.
-		if (this.Egg && (float)this.Health < (float)(this.startHealth * 2) / 3f)
+		if (this.Egg && this.Health < this.startHealth * 2 / 3f)
 		{
 			base.GetComponentInChildren<SpriteRenderer>().sprite = this.EggBreakSprite[1];
 		}
-		if (this.Egg && (float)this.Health < (float)this.startHealth / 3f)
+		if (this.Egg && this.Health < this.startHealth / 3f)
 		{
 			base.GetComponentInChildren<SpriteRenderer>().sprite = this.EggBreakSprite[2];
 		}
@@ -305,13 +305,13 @@ public class Enemy : MonoBehaviour
 		// Scales whatever Health holds at call time by size/20 and stores the result in BaseHealth
 		// too. For example, Health 10 with size 40 gives 20. With size from 30 to 59 the factor
 		// runs from 1.5 to 2.95, and the (int) cast truncates.
-		this.Health = (this.BaseHealth = (int)((float)size / 20f * (float)this.Health));
-		base.transform.localScale = new Vector3((float)size / 100f, (float)size / 100f, 1f);
+		this.Health = (this.BaseHealth = (int)(size / 20f * this.Health));
+		base.transform.localScale = new Vector3(size / 100f, size / 100f, 1f);
 		Vector3[] path = this._Orbit.MainOrbit.wps.ToArray();
 		for (int i = 0; i < this.particleMeteor.Count; i++)
 		{
 			ParticleSystem.MainModule main = this.particleMeteor[i].main;
-			main.startSize = (float)size / 100f;
+			main.startSize = size / 100f;
 		}
 		// A random vertical shift of up to ±0.7 is applied to every waypoint so meteors don't
 		// share a lane.
@@ -321,7 +321,7 @@ public class Enemy : MonoBehaviour
 			path[j] += new Vector3(0f, offset, 0f);
 		}
 		// Start delay of 0 to 2.4 s, in 0.1 s steps.
-		offset = (float)UnityEngine.Random.Range(0, 25) / 10f;
+		offset = UnityEngine.Random.Range(0, 25) / 10f;
 		// Duration is drawn from the orbit's duration minus 2 up to plus 0.5, and the path runs
 		// once before despawning.
 		this._transform.DOPath(path, UnityEngine.Random.Range(this._Orbit.MainOrbit.duration - 2f, this._Orbit.MainOrbit.duration + 0.5f), this._Orbit.MainOrbit.pathType, this._Orbit.MainOrbit.pathMode, this._Orbit.MainOrbit.pathResolution, null).SetOptions(this._Orbit.MainOrbit.isClosedPath, AxisConstraint.None, AxisConstraint.None).SetDelay(offset).SetLoops(1).SetEase(Ease.Linear).SetLookAt(0f, Vector3.right, null).OnComplete(new TweenCallback(this.DeSpawnGameobject));
@@ -623,19 +623,19 @@ public class Enemy : MonoBehaviour
 			if (direction == 0)
 			{
 				// Each hop moves 1.0 to 1.9 units on both axes in one of four diagonal directions.
-				points[i] = points[i - 1] + new Vector3((float)UnityEngine.Random.Range(10, 20) / 10f, (float)UnityEngine.Random.Range(10, 20) / 10f, 0f);
+				points[i] = points[i - 1] + new Vector3(UnityEngine.Random.Range(10, 20) / 10f, UnityEngine.Random.Range(10, 20) / 10f, 0f);
 			}
 			else if (direction == 1)
 			{
-				points[i] = points[i - 1] + new Vector3((float)(-(float)UnityEngine.Random.Range(10, 20)) / 10f, (float)UnityEngine.Random.Range(10, 20) / 10f, 0f);
+				points[i] = points[i - 1] + new Vector3(-UnityEngine.Random.Range(10, 20) / 10f, UnityEngine.Random.Range(10, 20) / 10f, 0f);
 			}
 			else if (direction == 2)
 			{
-				points[i] = points[i - 1] + new Vector3((float)UnityEngine.Random.Range(10, 20) / 10f, (float)(-(float)UnityEngine.Random.Range(10, 20)) / 10f, 0f);
+				points[i] = points[i - 1] + new Vector3(UnityEngine.Random.Range(10, 20) / 10f, -UnityEngine.Random.Range(10, 20) / 10f, 0f);
 			}
 			else if (direction == 3)
 			{
-				points[i] = points[i - 1] + new Vector3((float)(-(float)UnityEngine.Random.Range(10, 20)) / 10f, (float)(-(float)UnityEngine.Random.Range(10, 20)) / 10f, 0f);
+				points[i] = points[i - 1] + new Vector3(-UnityEngine.Random.Range(10, 20) / 10f, -UnityEngine.Random.Range(10, 20) / 10f, 0f);
 			}
 			// Keeps each point inside the view. x stays 0.5 in from the sides, and y runs from 2
 			// above the bottom to a quarter below the top. With y half extent 5, that range is
@@ -710,7 +710,7 @@ public class Enemy : MonoBehaviour
 		{
 			// Eleven points step down one unit each, from y 4 to y -6, with x jittered by up to ±1
 			// and clamped to the view width.
-			points[i] = new Vector3(Mathf.Clamp(UnityEngine.Random.Range(points[i - 1].x - 1f, points[i - 1].x + 1f), -this.RangeCamera.x, this.RangeCamera.x), (float)(startY - i), 0f);
+			points[i] = new Vector3(Mathf.Clamp(UnityEngine.Random.Range(points[i - 1].x - 1f, points[i - 1].x + 1f), -this.RangeCamera.x, this.RangeCamera.x), startY - i, 0f);
 		}
 		if (this.EnemyFlip)
 		{
@@ -724,9 +724,8 @@ public class Enemy : MonoBehaviour
 
 	private void RandomType2()
 	{
-		Vector3 target = default(Vector3);
 		// Integer Range(-10, 10) yields -10..9, so each axis offset is -2.0 to 1.8 units.
-		target = base.transform.position + new Vector3((float)UnityEngine.Random.Range(-10, 10) / 10f * 2f, (float)UnityEngine.Random.Range(-10, 10) / 10f * 2f, 0f);
+		Vector3 target = base.transform.position + new Vector3(UnityEngine.Random.Range(-10, 10) / 10f * 2f, UnityEngine.Random.Range(-10, 10) / 10f * 2f, 0f);
 		// y stays at least 1.5 above the bottom edge.
 		target = new Vector3(Mathf.Clamp(target.x, -this.RangeCamera.x, this.RangeCamera.x), Mathf.Clamp(target.y, -this.RangeCamera.y + 1.5f, this.RangeCamera.y), 0f);
 		// Chains itself, so the move, pause, move sequence repeats indefinitely.
