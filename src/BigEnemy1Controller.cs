@@ -20,24 +20,24 @@ public class BigEnemy1Controller : MonoBehaviour
 
         yield return new WaitForSeconds( 2f );
 
-        int duration = 3;
+        int shotsPerVolley = 3;
         while ( true ) {
 
-            for ( int i = 0; i < duration; i++ ) {
+            for ( int i = 0; i < shotsPerVolley; i++ ) {
                 SpawnBullet();
                 yield return delay;
             }
 
             yield return new WaitForSeconds( 1f );
 
-            for ( int i = 0; i < duration; i++ ) {
+            for ( int i = 0; i < shotsPerVolley; i++ ) {
                 SpawnBullet();
                 yield return delay;
             }
             
             yield return new WaitForSeconds( 1f );
 
-            for ( int i = 0; i < duration; i++ ) {
+            for ( int i = 0; i < shotsPerVolley; i++ ) {
                 SpawnBullet();
                 yield return delay;
             }

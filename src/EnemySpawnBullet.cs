@@ -153,8 +153,8 @@ public class EnemySpawnBullet : MonoBehaviour {
     }
 
     /// <summary>
-    /// No caller appears here; it has the same on-screen rule as the loops and fires from
-    /// tailScorpion's position and rotation.
+    /// Fires with the same on-screen rule as the loops, from tailScorpion's position and
+    /// rotation.
     /// </summary>
     void ScorpionBullet ()
     {

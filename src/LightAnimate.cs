@@ -16,7 +16,7 @@ public class LightAnimate : MonoBehaviour
         while (true)
         {
             // Random.Range on ints excludes 50, so the gap is 2.0 to 4.9 seconds in 0.1 s steps.
-            yield return new WaitForSeconds((float)Random.Range(20, 50) / 10f);
+            yield return new WaitForSeconds(Random.Range(20, 50) / 10f);
             _animator.Play("Light", 0, 0f);
         }
     }

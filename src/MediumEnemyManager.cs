@@ -113,10 +113,10 @@ public class MediumEnemyManager : MonoBehaviour {
         // Int Range, so the angle is between -50 and 49 degrees.
         float angle = Random.Range (-50, 50);
         // Duration grows with the size of the turn: 40° gives about 4 s, clamped to 0.5–7 s.
-        float speedRotate = Mathf.Abs (angle / 10 + Random.Range (-.5f, .5f));
-        speedRotate = Mathf.Clamp (speedRotate, .5f, 7);
+        float rotateDuration = Mathf.Abs (angle / 10 + Random.Range (-.5f, .5f));
+        rotateDuration = Mathf.Clamp (rotateDuration, .5f, 7);
         // Reads the world eulerAngles but sets a local rotation.
-        bunkertranform.DOLocalRotate (new Vector3 (0, 0, bunkertranform.eulerAngles.z + angle), speedRotate)
+        bunkertranform.DOLocalRotate (new Vector3 (0, 0, bunkertranform.eulerAngles.z + angle), rotateDuration)
             .SetEase (Ease.InOutSine)
             .OnComplete (RandomRotateBunker);
     }
@@ -173,17 +173,17 @@ public class MediumEnemyManager : MonoBehaviour {
             //spawn coin
             prefab_spawncoin._spawnCoin (Random.Range (0, 3), Random.Range (15, 25), m_transform.position);
             //Spawning Parts
-            bool isSpawning = false;
+            bool itemSpawned = false;
             // 80% chance of the super item while any are left, and it takes priority over normal
             // items.
-            if (m_levelManager.totalSuperSpawn > 0 && Random.Range (0, 100) < 80 && !isSpawning) {
+            if (m_levelManager.totalSuperSpawn > 0 && Random.Range (0, 100) < 80 && !itemSpawned) {
                 m_levelManager.totalSuperSpawn--;
                 SimplePool.Spawn (m_levelManager.ItemPrefabs[7], this.transform.position, Quaternion.identity);
-                isSpawning = true;
+                itemSpawned = true;
             }
             // Chance is totalItemSpawn out of totalenemyonrwave; totalenemyonrwave must be above
             // 0.
-            if (Random.Range (0, m_levelManager.totalenemyonrwave) < m_levelManager.totalItemSpawn && !isSpawning && m_levelManager.totalItemSpawn > 0) {
+            if (Random.Range (0, m_levelManager.totalenemyonrwave) < m_levelManager.totalItemSpawn && !itemSpawned && m_levelManager.totalItemSpawn > 0) {
                 m_levelManager.totalItemSpawn--;
                 // Half of these drops use item 6; otherwise items 0–5, and from level 20 there is
                 // a 30% chance of item 8 instead.
@@ -200,7 +200,7 @@ public class MediumEnemyManager : MonoBehaviour {
                         }
                     }
                 }
-                isSpawning = true;
+                itemSpawned = true;
             }
             // The level is told about the kill before the boss goes back to the pool.
             m_levelManager.CheckTotalChicken ();
