@@ -42,7 +42,7 @@ public class Bullet_Torque : MonoBehaviour
 
 
     private void OnTriggerEnter2D(Collider2D _object) {
-        if (_object.CompareTag("Player")) {
+        if (_object.CompareTag(Tags.player)) {
 
             SimplePool.Spawn(prefab_explosion, transform.position, Quaternion.identity);
             SimplePool.Despawn(gameObject);
@@ -57,13 +57,13 @@ public class Bullet_Torque : MonoBehaviour
 
 
 
-        float _interval= 2f;
-        while (_interval > 0) {
+        float driftTime= 2f;
+        while (driftTime > 0) {
             // Steps 0.1 units per frame, so the drift speed depends on frame rate.
             transform.position = Vector3.MoveTowards(this.transform.position, target_point, 0.1f);
 
             // Any yielded value that is not a yield instruction waits one frame.
-            yield return _interval -= Time.deltaTime;
+            yield return driftTime -= Time.deltaTime;
         }
 
         moveSpeed = 2.0f;
