@@ -31,7 +31,7 @@ public class MissileBoss : MonoBehaviour
         {
             waypoints.Add(path.wps[i]);
         }
-        Vector3 vtmPlayer = GameObject.FindWithTag(Tags.player).transform.position;
+        Vector3 playerPosition = GameObject.FindWithTag(Tags.player).transform.position;
         if (missileLeft)
         {
             // Waypoints are offsets from the spawn point. For a right-side missile they are
@@ -50,11 +50,11 @@ public class MissileBoss : MonoBehaviour
         }
         // With last waypoint L = (0,4) and player P = (0,0), this appends (0,2), (0,3) before it,
         // then (0,1), P, and an overshoot to (0,-4), which is 4× the last step past the player.
-        waypoints.Add((vtmPlayer + waypoints[waypoints.Count - 1]) * 0.5f);
+        waypoints.Add((playerPosition + waypoints[waypoints.Count - 1]) * 0.5f);
         waypoints.Insert(waypoints.Count - 1, (waypoints[waypoints.Count - 2] + waypoints[waypoints.Count - 1]) * 0.5f);
-        waypoints.Add((vtmPlayer + waypoints[waypoints.Count - 1]) * 0.5f);
-        waypoints.Add(vtmPlayer);
-        waypoints.Add(vtmPlayer + (waypoints[waypoints.Count - 1] - waypoints[waypoints.Count - 2]) * 4f);
+        waypoints.Add((playerPosition + waypoints[waypoints.Count - 1]) * 0.5f);
+        waypoints.Add(playerPosition);
+        waypoints.Add(playerPosition + (waypoints[waypoints.Count - 1] - waypoints[waypoints.Count - 2]) * 4f);
         waypoints.Insert(0, transform.position);
 
         // Three seconds with linear ease. Vector3.left is treated as the sprite's forward, so it

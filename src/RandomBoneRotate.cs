@@ -34,11 +34,11 @@ public class RandomBoneRotate : MonoBehaviour {
 
     IEnumerator BoneIdle() {
         while (true) {
-            float deltaAngle = 0;
+            float idleAngle = 0;
             for (int i = 0; i < listBone.Count; i++) {
                 // Each value is an absolute local z angle, not added to the current one.
-                deltaAngle = Random.Range (listBone[i].minAngle, listBone[i].maxAngle);
-                listBone [i].bone_Tranform.DOLocalRotate(new Vector3(0f,0f,deltaAngle),listBone[i].timeRotate);
+                idleAngle = Random.Range (listBone[i].minAngle, listBone[i].maxAngle);
+                listBone [i].bone_Tranform.DOLocalRotate(new Vector3(0f,0f,idleAngle),listBone[i].timeRotate);
             }    
             yield return new WaitForSeconds (timeDelayIdle);
         }
