@@ -256,10 +256,10 @@ public class BOOS_4_Manager : MonoBehaviour
     IEnumerator ShootNormal()
     {
         WaitForSeconds delay = new WaitForSeconds(0.1f);
-        int duration = 5;
-        while (duration > 0)
+        int shotsLeft = 5;
+        while (shotsLeft > 0)
         {
-            duration--;
+            shotsLeft--;
             SoundManager.instance.PlayEnemyShot3();
             SimplePool.Spawn(prefab_bullet_normal, fire_point_normal1.position, fire_point_normal1.rotation);
             SimplePool.Spawn(prefab_bullet_normal, fire_point_normal2.position, fire_point_normal2.rotation);
@@ -288,15 +288,15 @@ public class BOOS_4_Manager : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         // The int overload of Random.Range excludes the upper bound, so this spawns 5 to 7
         // children, 0.5 s apart.
-        int duration=Random.Range(5,8);
-        while(duration>0){
+        int childrenLeft=Random.Range(5,8);
+        while(childrenLeft>0){
             GameObject m_enemy=SimplePool.Spawn(_levelData.EnemyPrefabs[1],spawnChildPoint.position,Quaternion.identity);
             var enemyClass=m_enemy.GetComponent<Enemy>();
             enemyClass._levelmanager=m_levelmanager;
             enemyClass.isChildBoss=true;
             enemyClass.Health=enemyClass.startHealth;
             enemyClass.FlyRandom();
-            duration--;
+            childrenLeft--;
             yield return new WaitForSeconds(0.5f);
         }
         _tailManager.tailClose();

@@ -252,10 +252,10 @@ public class BOSS_4_3_Manager : MonoBehaviour
     IEnumerator ShootNormal(bool isRight)
     {
         WaitForSeconds delay = new WaitForSeconds(0.1f);
-        int duration = 4;
-        while (duration > 0)
+        int roundsLeft = 4;
+        while (roundsLeft > 0)
         {
-            duration--;
+            roundsLeft--;
             if (isRight)
             {
                 SoundManager.Play(Tags.audio_shoot);
@@ -437,12 +437,12 @@ public class BOSS_4_3_Manager : MonoBehaviour
     /// 15, the rings land at offsets 0, 5, 10, 15, 20 and 25, filling each 30 degree gap in 5
     /// degree steps.
     /// </summary>
-    IEnumerator coroutineShootAround(int amplitude){
-         ShootAround(amplitude);
+    IEnumerator coroutineShootAround(int angleOffset){
+         ShootAround(angleOffset);
         yield return new WaitForSeconds(0.1f);
-         ShootAround(5 + amplitude);
+         ShootAround(5 + angleOffset);
         yield return new WaitForSeconds(0.1f);
-         ShootAround(10 + amplitude);
+         ShootAround(10 + angleOffset);
         yield return new WaitForSeconds(0.5f);
     }
     /// <summary>
