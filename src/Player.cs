@@ -1326,14 +1326,14 @@ public class Player : MonoBehaviour
             DecreaseDamage(20);
         }
     }
-    void OnTriggerEnter2D(Collider2D item)
+    void OnTriggerEnter2D(Collider2D other)
     {
-        if (item.CompareTag(Tags.item))
+        if (other.CompareTag(Tags.item))
         {
             AddScore(50);
-            SimplePool.Spawn(AddScoreEffect, item.transform.position, Quaternion.identity);
+            SimplePool.Spawn(AddScoreEffect, other.transform.position, Quaternion.identity);
             SoundManager.Play(Tags.audio_eatitem);
-            ItemManager _item = item.gameObject.GetComponent<ItemManager>();
+            ItemManager _item = other.gameObject.GetComponent<ItemManager>();
             if (_item.TypeOfItem == ItemManager.ItemType.weapon1)
             {
                 if (WeaponType == 1)
@@ -1427,60 +1427,60 @@ public class Player : MonoBehaviour
                 coroutineSupperPower = SupperPower();
                 StartCoroutine(coroutineSupperPower);
             }
-            SimplePool.Despawn(item.gameObject);
+            SimplePool.Despawn(other.gameObject);
         }
         
-        else if (item.CompareTag(Tags.bulletenemy))
+        else if (other.CompareTag(Tags.bulletenemy))
         {
             // Bullets without a BulletEnemy component are read as BulletEnemySpecial instead.
-            if (item.gameObject.GetComponent<BulletEnemy>() != null)
+            if (other.gameObject.GetComponent<BulletEnemy>() != null)
             {
-                DecreaseDamage(item.gameObject.GetComponent<BulletEnemy>().Damage);
+                DecreaseDamage(other.gameObject.GetComponent<BulletEnemy>().Damage);
             }
             else
             {
-                DecreaseDamage(item.gameObject.GetComponent<BulletEnemySpecial>().Damage);
+                DecreaseDamage(other.gameObject.GetComponent<BulletEnemySpecial>().Damage);
             }
         }
-        else if (item.CompareTag(Tags.bulletenemy2))
+        else if (other.CompareTag(Tags.bulletenemy2))
         {
-            DecreaseDamage(item.gameObject.GetComponent<Bullet_bossC1_1>().Damage);
+            DecreaseDamage(other.gameObject.GetComponent<Bullet_bossC1_1>().Damage);
         }
-        else if (item.CompareTag(Tags.bullet_torque_enemy))
+        else if (other.CompareTag(Tags.bullet_torque_enemy))
         {
-            DecreaseDamage(item.gameObject.GetComponent<Bullet_Torque>().Damage);
+            DecreaseDamage(other.gameObject.GetComponent<Bullet_Torque>().Damage);
         }
         
-        else if (item.CompareTag(Tags.rocket_enemy))
+        else if (other.CompareTag(Tags.rocket_enemy))
         {
-            Homing_Missile_boss4_3 homing_boss = item.gameObject.GetComponent<Homing_Missile_boss4_3>();
+            Homing_Missile_boss4_3 homing_boss = other.gameObject.GetComponent<Homing_Missile_boss4_3>();
             if (homing_boss != null)
             {
                 DecreaseDamage(homing_boss.Damage);
             }
             else
             {
-                DecreaseDamage(item.gameObject.GetComponent<Random_Missile_boss4_3>().Damage);
+                DecreaseDamage(other.gameObject.GetComponent<Random_Missile_boss4_3>().Damage);
             }
         }
  
-        else if (item.CompareTag(Tags.chicken))
+        else if (other.CompareTag(Tags.chicken))
         {
             DecreaseDamage(10);
         }
-        else if (item.CompareTag(Tags.Enemy))
+        else if (other.CompareTag(Tags.Enemy))
         {
             DecreaseDamage(15);
         }
-        else if (item.CompareTag(Tags.asteriod))
+        else if (other.CompareTag(Tags.asteriod))
         {
             DecreaseDamage(20);
         }
 
 
-        else if (item.CompareTag(Tags.coin))
+        else if (other.CompareTag(Tags.coin))
         {
-            Coins _coin = item.GetComponent<Coins>();
+            Coins _coin = other.GetComponent<Coins>();
             int multi = 1;
             if (bDoubleCoin)
             {
@@ -1529,16 +1529,16 @@ public class Player : MonoBehaviour
         }
 
 
-        else if (item.CompareTag(Tags.blackhole))
+        else if (other.CompareTag(Tags.blackhole))
         {
             // 1000 damage kills outright unless armor is at least 0.9 or the shield is up.
             DecreaseDamage(1000);
         }
-        else if (item.CompareTag(Tags.ultra_laser_boss))
+        else if (other.CompareTag(Tags.ultra_laser_boss))
         {
             DecreaseDamage(50);
         }
-        else if (item.CompareTag(Tags.laser_boss))
+        else if (other.CompareTag(Tags.laser_boss))
         {
             DecreaseDamage(10);
         }
