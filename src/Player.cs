@@ -213,7 +213,7 @@ public class Player : MonoBehaviour
         lefttoIdle = righttoIdle = false;
         if (WeaponType == 8)
         {
-            GameObject shield = Instantiate(AllWeapon[7], transform.position, Quaternion.identity) as GameObject;
+            GameObject shield = Instantiate(AllWeapon[7], transform.position, Quaternion.identity);
             shield.transform.SetParent(transform);
             shield.transform.localPosition = Vector3.zero;
         }
