@@ -1198,16 +1198,16 @@ public class Player : MonoBehaviour
             health = Mathf.Clamp(health, 0, 100);
             // The displayed number rounds down but never shows 0 while the ship is alive. Example:
             // health 0.4 shows "1", and only health 0 shows "0".
-            int heal = (int)health;
+            int shownHealth = (int)health;
             if (health <= 0)
             {
-                heal = 0;
+                shownHealth = 0;
             }
-            else if (heal == 0)
+            else if (shownHealth == 0)
             {
-                heal = 1;
+                shownHealth = 1;
             }
-            txtHealth.text = heal.ToString();
+            txtHealth.text = shownHealth.ToString();
             healthBar.value = health;
             if (health <= 0)
             {
