@@ -682,7 +682,7 @@ public class Player : MonoBehaviour
     bool useItem;
     Coroutine _checkTouchMove;
     bool startDelay = false;
-    float delta_t;
+    float touchSpeed;
     float delaytimeTouch = 0.5f;
     public bool allowControll;
     public GameObject _DoubleCoinEffect;
@@ -766,7 +766,7 @@ public class Player : MonoBehaviour
         // In the default mode the ship speed starts at 1 and grows ×1.5 each frame up to
         // moveSpeed. 1, 1.5, 2.25 and so on reaches the cap of 50 after about 10 frames. The value
         // is in world units per second because it is multiplied by deltaTime.
-        delta_t = 1;
+        touchSpeed = 1;
         while (allowControll)
         {
             if (ManagerGame.TouchMore)
@@ -829,8 +829,8 @@ public class Player : MonoBehaviour
                 if (Input.touchCount == 1)
                 {
                     mousePos = main_camera.ScreenToWorldPoint(Input.mousePosition) + distanceToFinger;
-                    delta_t *= 1.5f;
-                    delta_t = Mathf.Clamp(delta_t, 0, moveSpeed);
+                    touchSpeed *= 1.5f;
+                    touchSpeed = Mathf.Clamp(touchSpeed, 0, moveSpeed);
                     if (Input.GetMouseButton(0) && Time.timeScale != 0)
                     {
                         if (Mathf.Abs(mousePos.x - _myTransform.position.x) < 0.1f)
@@ -845,7 +845,7 @@ public class Player : MonoBehaviour
                         else
                             TurnLeft();
 
-                        _myTransform.position = Vector2.MoveTowards(_myTransform.position, mousePos, delta_t * Time.deltaTime);
+                        _myTransform.position = Vector2.MoveTowards(_myTransform.position, mousePos, touchSpeed * Time.deltaTime);
 
                     }
                 }
