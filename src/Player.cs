@@ -867,7 +867,7 @@ public class Player : MonoBehaviour
         // Control and the first weapon only come on once the fly-in reaches y -3. WeaponType 1
         // also enables pickups and upgrades.
         allowControll = true;
-        WeaponType = 1;
+        WeaponType = GameConfig.DEFAULT_WEAPON;
         Weapons[0].SetActive(true);
     }
     public void StartGame()
@@ -885,7 +885,7 @@ public class Player : MonoBehaviour
         SetCountUtils(imgCountMagnetUtil, _shopManager.countMagnet);
         ShopNow.SetActive(false);
         btnStartGame.SetActive(false);
-        _levelManager.SpawnEnemyWave(0);
+        _levelManager.SpawnEnemyWave(GameConfig.BEGIN_WAVE);
         _getEventTouchObj.SetActive(true);
         // Snapshot of item counts at level start, compared against the remaining counts on the win
         // and lose screens.
