@@ -213,7 +213,7 @@ public class Player : MonoBehaviour
         lefttoIdle = righttoIdle = false;
         if (WeaponType == 8)
         {
-            GameObject shield = Instantiate(AllWeapon[7], transform.position, Quaternion.identity) as GameObject;
+            GameObject shield = Instantiate(AllWeapon[7], transform.position, Quaternion.identity);
             shield.transform.SetParent(transform);
             shield.transform.localPosition = Vector3.zero;
         }
@@ -682,7 +682,7 @@ public class Player : MonoBehaviour
     bool useItem;
     Coroutine _checkTouchMove;
     bool startDelay = false;
-    float delta_t;
+    float touchSpeed;
     float delaytimeTouch = 0.5f;
     public bool allowControll;
     public GameObject _DoubleCoinEffect;
@@ -766,7 +766,7 @@ public class Player : MonoBehaviour
         // In the default mode the ship speed starts at 1 and grows ×1.5 each frame up to
         // moveSpeed. 1, 1.5, 2.25 and so on reaches the cap of 50 after about 10 frames. The value
         // is in world units per second because it is multiplied by deltaTime.
-        delta_t = 1;
+        touchSpeed = 1;
         while (allowControll)
         {
             if (ManagerGame.TouchMore)
@@ -829,8 +829,8 @@ public class Player : MonoBehaviour
                 if (Input.touchCount == 1)
                 {
                     mousePos = main_camera.ScreenToWorldPoint(Input.mousePosition) + distanceToFinger;
-                    delta_t *= 1.5f;
-                    delta_t = Mathf.Clamp(delta_t, 0, moveSpeed);
+                    touchSpeed *= 1.5f;
+                    touchSpeed = Mathf.Clamp(touchSpeed, 0, moveSpeed);
                     if (Input.GetMouseButton(0) && Time.timeScale != 0)
                     {
                         if (Mathf.Abs(mousePos.x - _myTransform.position.x) < 0.1f)
@@ -845,7 +845,7 @@ public class Player : MonoBehaviour
                         else
                             TurnLeft();
 
-                        _myTransform.position = Vector2.MoveTowards(_myTransform.position, mousePos, delta_t * Time.deltaTime);
+                        _myTransform.position = Vector2.MoveTowards(_myTransform.position, mousePos, touchSpeed * Time.deltaTime);
 
                     }
                 }
@@ -867,7 +867,7 @@ public class Player : MonoBehaviour
         // Control and the first weapon only come on once the fly-in reaches y -3. WeaponType 1
         // also enables pickups and upgrades.
         allowControll = true;
-        WeaponType = 1;
+        WeaponType = GameConfig.DEFAULT_WEAPON;
         Weapons[0].SetActive(true);
     }
     public void StartGame()
@@ -885,7 +885,7 @@ public class Player : MonoBehaviour
         SetCountUtils(imgCountMagnetUtil, _shopManager.countMagnet);
         ShopNow.SetActive(false);
         btnStartGame.SetActive(false);
-        _levelManager.SpawnEnemyWave(0);
+        _levelManager.SpawnEnemyWave(GameConfig.BEGIN_WAVE);
         _getEventTouchObj.SetActive(true);
         // Snapshot of item counts at level start, compared against the remaining counts on the win
         // and lose screens.
@@ -1198,16 +1198,16 @@ public class Player : MonoBehaviour
             health = Mathf.Clamp(health, 0, 100);
             // The displayed number rounds down but never shows 0 while the ship is alive. Example:
             // health 0.4 shows "1", and only health 0 shows "0".
-            int heal = (int)health;
+            int shownHealth = (int)health;
             if (health <= 0)
             {
-                heal = 0;
+                shownHealth = 0;
             }
-            else if (heal == 0)
+            else if (shownHealth == 0)
             {
-                heal = 1;
+                shownHealth = 1;
             }
-            txtHealth.text = heal.ToString();
+            txtHealth.text = shownHealth.ToString();
             healthBar.value = health;
             if (health <= 0)
             {
@@ -1326,14 +1326,14 @@ public class Player : MonoBehaviour
             DecreaseDamage(20);
         }
     }
-    void OnTriggerEnter2D(Collider2D item)
+    void OnTriggerEnter2D(Collider2D other)
     {
-        if (item.CompareTag(Tags.item))
+        if (other.CompareTag(Tags.item))
         {
             AddScore(50);
-            SimplePool.Spawn(AddScoreEffect, item.transform.position, Quaternion.identity);
+            SimplePool.Spawn(AddScoreEffect, other.transform.position, Quaternion.identity);
             SoundManager.Play(Tags.audio_eatitem);
-            ItemManager _item = item.gameObject.GetComponent<ItemManager>();
+            ItemManager _item = other.gameObject.GetComponent<ItemManager>();
             if (_item.TypeOfItem == ItemManager.ItemType.weapon1)
             {
                 if (WeaponType == 1)
@@ -1427,60 +1427,60 @@ public class Player : MonoBehaviour
                 coroutineSupperPower = SupperPower();
                 StartCoroutine(coroutineSupperPower);
             }
-            SimplePool.Despawn(item.gameObject);
+            SimplePool.Despawn(other.gameObject);
         }
         
-        else if (item.CompareTag(Tags.bulletenemy))
+        else if (other.CompareTag(Tags.bulletenemy))
         {
             // Bullets without a BulletEnemy component are read as BulletEnemySpecial instead.
-            if (item.gameObject.GetComponent<BulletEnemy>() != null)
+            if (other.gameObject.GetComponent<BulletEnemy>() != null)
             {
-                DecreaseDamage(item.gameObject.GetComponent<BulletEnemy>().Damage);
+                DecreaseDamage(other.gameObject.GetComponent<BulletEnemy>().Damage);
             }
             else
             {
-                DecreaseDamage(item.gameObject.GetComponent<BulletEnemySpecial>().Damage);
+                DecreaseDamage(other.gameObject.GetComponent<BulletEnemySpecial>().Damage);
             }
         }
-        else if (item.CompareTag(Tags.bulletenemy2))
+        else if (other.CompareTag(Tags.bulletenemy2))
         {
-            DecreaseDamage(item.gameObject.GetComponent<Bullet_bossC1_1>().Damage);
+            DecreaseDamage(other.gameObject.GetComponent<Bullet_bossC1_1>().Damage);
         }
-        else if (item.CompareTag(Tags.bullet_torque_enemy))
+        else if (other.CompareTag(Tags.bullet_torque_enemy))
         {
-            DecreaseDamage(item.gameObject.GetComponent<Bullet_Torque>().Damage);
+            DecreaseDamage(other.gameObject.GetComponent<Bullet_Torque>().Damage);
         }
         
-        else if (item.CompareTag(Tags.rocket_enemy))
+        else if (other.CompareTag(Tags.rocket_enemy))
         {
-            Homing_Missile_boss4_3 homing_boss = item.gameObject.GetComponent<Homing_Missile_boss4_3>();
+            Homing_Missile_boss4_3 homing_boss = other.gameObject.GetComponent<Homing_Missile_boss4_3>();
             if (homing_boss != null)
             {
                 DecreaseDamage(homing_boss.Damage);
             }
             else
             {
-                DecreaseDamage(item.gameObject.GetComponent<Random_Missile_boss4_3>().Damage);
+                DecreaseDamage(other.gameObject.GetComponent<Random_Missile_boss4_3>().Damage);
             }
         }
  
-        else if (item.CompareTag(Tags.chicken))
+        else if (other.CompareTag(Tags.chicken))
         {
             DecreaseDamage(10);
         }
-        else if (item.CompareTag(Tags.Enemy))
+        else if (other.CompareTag(Tags.Enemy))
         {
             DecreaseDamage(15);
         }
-        else if (item.CompareTag(Tags.asteriod))
+        else if (other.CompareTag(Tags.asteriod))
         {
             DecreaseDamage(20);
         }
 
 
-        else if (item.CompareTag(Tags.coin))
+        else if (other.CompareTag(Tags.coin))
         {
-            Coins _coin = item.GetComponent<Coins>();
+            Coins _coin = other.GetComponent<Coins>();
             int multi = 1;
             if (bDoubleCoin)
             {
@@ -1529,16 +1529,16 @@ public class Player : MonoBehaviour
         }
 
 
-        else if (item.CompareTag(Tags.blackhole))
+        else if (other.CompareTag(Tags.blackhole))
         {
             // 1000 damage kills outright unless armor is at least 0.9 or the shield is up.
             DecreaseDamage(1000);
         }
-        else if (item.CompareTag(Tags.ultra_laser_boss))
+        else if (other.CompareTag(Tags.ultra_laser_boss))
         {
             DecreaseDamage(50);
         }
-        else if (item.CompareTag(Tags.laser_boss))
+        else if (other.CompareTag(Tags.laser_boss))
         {
             DecreaseDamage(10);
         }
