@@ -68,16 +68,16 @@ public class Bullet2 : MonoBehaviour
     {
       totaltrigger--;
       firsttrigger = false;
-      var manga = chicken.GetComponent<MediumEnemyManager>();
-      manga.DecreaseHealth(Damage);
+      var enemy = chicken.GetComponent<MediumEnemyManager>();
+      enemy.DecreaseHealth(Damage);
       SimplePool.Spawn(EffectExplore, m_transform.position, Quaternion.identity);
     }
     else if (chicken.CompareTag(Tags.Boss) && totaltrigger >= 0)
     {
       totaltrigger--;
       firsttrigger = false;
-      var pig = chicken.GetComponent<HealthBossManager>();
-      pig.DecreaseHealthBoss(Damage);
+      var boss = chicken.GetComponent<HealthBossManager>();
+      boss.DecreaseHealthBoss(Damage);
       SimplePool.Spawn(EffectExplore, m_transform.position, Quaternion.identity);
     }
   }
