@@ -40,27 +40,27 @@ public class Bullet1 : MonoBehaviour
     }
 
 
-    private void OnTriggerEnter2D(Collider2D chicken)
+    private void OnTriggerEnter2D(Collider2D other)
     {
-        if (chicken.CompareTag(Tags.chicken) && firsttrigger)
+        if (other.CompareTag(Tags.chicken) && firsttrigger)
         {
             // Cleared first so another overlap in the same frame cannot hit again.
             firsttrigger = false;
             SimplePool.Spawn(EffectExplore, m_transform.position, Quaternion.identity);   
             SimplePool.Despawn(gameObject);       
         }
-        else if(chicken.CompareTag(Tags.Enemy) && firsttrigger)
+        else if(other.CompareTag(Tags.Enemy) && firsttrigger)
         {
             firsttrigger = false;
-            MediumEnemyManager enemy = chicken.GetComponent<MediumEnemyManager>();
+            MediumEnemyManager enemy = other.GetComponent<MediumEnemyManager>();
             enemy.DecreaseHealth(Damage);
             SimplePool.Spawn(EffectExplore, m_transform.position, Quaternion.identity);
             SimplePool.Despawn(gameObject);
         }
-        else if(chicken.CompareTag(Tags.Boss) && firsttrigger)
+        else if(other.CompareTag(Tags.Boss) && firsttrigger)
         {
             firsttrigger = false;
-            HealthBossManager boss = chicken.GetComponent<HealthBossManager>();
+            HealthBossManager boss = other.GetComponent<HealthBossManager>();
             boss.DecreaseHealthBoss(Damage);
             SimplePool.Spawn(EffectExplore, m_transform.position, Quaternion.identity);
             SimplePool.Despawn(gameObject);

@@ -53,30 +53,30 @@ public class Bullet2 : MonoBehaviour
   {
     SimplePool.Despawn(this.gameObject);
   }
-  private void OnTriggerEnter2D(Collider2D chicken)
+  private void OnTriggerEnter2D(Collider2D other)
   {
     // Passes at counts 3, 2, 1 and 0, so four hits land; at -1 later contacts are ignored.
-    if (chicken.CompareTag(Tags.chicken) && totaltrigger >= 0)
+    if (other.CompareTag(Tags.chicken) && totaltrigger >= 0)
     {
       totaltrigger--;
       firsttrigger = false;
-      chicken.GetComponent<Enemy>().DecreaseHealth(Damage);
+      other.GetComponent<Enemy>().DecreaseHealth(Damage);
       SimplePool.Spawn(EffectExplore, m_transform.position, Quaternion.identity);
 
     }
-    else if (chicken.CompareTag(Tags.Enemy) && totaltrigger >= 0)
+    else if (other.CompareTag(Tags.Enemy) && totaltrigger >= 0)
     {
       totaltrigger--;
       firsttrigger = false;
-      var enemy = chicken.GetComponent<MediumEnemyManager>();
+      var enemy = other.GetComponent<MediumEnemyManager>();
       enemy.DecreaseHealth(Damage);
       SimplePool.Spawn(EffectExplore, m_transform.position, Quaternion.identity);
     }
-    else if (chicken.CompareTag(Tags.Boss) && totaltrigger >= 0)
+    else if (other.CompareTag(Tags.Boss) && totaltrigger >= 0)
     {
       totaltrigger--;
       firsttrigger = false;
-      var boss = chicken.GetComponent<HealthBossManager>();
+      var boss = other.GetComponent<HealthBossManager>();
       boss.DecreaseHealthBoss(Damage);
       SimplePool.Spawn(EffectExplore, m_transform.position, Quaternion.identity);
     }

@@ -76,29 +76,29 @@ public class BulletSin : MonoBehaviour {
 		SimplePool.Despawn(gameObject);
 		yield return null;
 	}
-    void OnTriggerEnter2D(Collider2D chicken) {
+    void OnTriggerEnter2D(Collider2D other) {
 
-		if (chicken.CompareTag(Tags.chicken) && firsttrigger) {
+		if (other.CompareTag(Tags.chicken) && firsttrigger) {
 			
 			firsttrigger = false;
-			chicken.GetComponent<Enemy>().DecreaseHealth(Damage);
+			other.GetComponent<Enemy>().DecreaseHealth(Damage);
 			SimplePool.Spawn(EffectExplore,m_transform.position, Quaternion.identity);
 			SimplePool.Despawn(gameObject);
 		}
-		if(chicken.CompareTag(Tags.Enemy) && firsttrigger) {
+		if(other.CompareTag(Tags.Enemy) && firsttrigger) {
 
 		firsttrigger = false;
 			
-			MediumEnemyManager enemy = chicken.GetComponent<MediumEnemyManager>();
+			MediumEnemyManager enemy = other.GetComponent<MediumEnemyManager>();
 			enemy.DecreaseHealth(Damage);
 			SimplePool.Spawn(EffectExplore,m_transform.position, Quaternion.identity);
 			SimplePool.Despawn(gameObject);
 		}
-		if(chicken.CompareTag(Tags.Boss)  && firsttrigger) {
+		if(other.CompareTag(Tags.Boss)  && firsttrigger) {
 
 			firsttrigger = false;
 			
-			HealthBossManager enemy = chicken.GetComponent<HealthBossManager>();
+			HealthBossManager enemy = other.GetComponent<HealthBossManager>();
 			enemy.DecreaseHealthBoss(Damage);
 			SimplePool.Spawn(EffectExplore,m_transform.position, Quaternion.identity);
 			SimplePool.Despawn(gameObject);

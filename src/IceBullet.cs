@@ -60,28 +60,28 @@ public class IceBullet : MonoBehaviour {
 		myRigid.velocity = m_transform.right * moveSpeed;
 	}
 
-	void OnTriggerEnter2D (Collider2D chicken)
+	void OnTriggerEnter2D (Collider2D other)
 	{
-		if ((chicken.CompareTag (Tags.chicken) == true) && firsttrigger)
+		if ((other.CompareTag (Tags.chicken) == true) && firsttrigger)
 		{
 			firsttrigger = false;
 			SimplePool.Spawn(EffectExplore, m_transform.position, Quaternion.identity);
 			SimplePool.Despawn(this.gameObject);
 		}
-		else if ((chicken.CompareTag (Tags.Enemy) == true) && firsttrigger)
+		else if ((other.CompareTag (Tags.Enemy) == true) && firsttrigger)
 		{
 			firsttrigger = false;
-			MediumEnemyManager enemy = (MediumEnemyManager)chicken.GetComponent(typeof(MediumEnemyManager));
+			MediumEnemyManager enemy = (MediumEnemyManager)other.GetComponent(typeof(MediumEnemyManager));
 			enemy.DecreaseHealth(Damage);
 
 			//Effect Explorement
 			SimplePool.Spawn(EffectExplore, m_transform.position, Quaternion.identity);
 			SimplePool.Despawn(this.gameObject);
 		}
-		else if ((chicken.CompareTag (Tags.Boss) == true) && firsttrigger)
+		else if ((other.CompareTag (Tags.Boss) == true) && firsttrigger)
 		{
 			firsttrigger = false;
-			HealthBossManager enemy = (HealthBossManager)chicken.GetComponent(typeof(HealthBossManager));
+			HealthBossManager enemy = (HealthBossManager)other.GetComponent(typeof(HealthBossManager));
 			enemy.DecreaseHealthBoss(Damage);
 
 			//Effect Explorement

@@ -79,9 +79,9 @@ public class Missile : MonoBehaviour
         SimplePool.Despawn(gameObject);
         yield return null;
     }
-    private void OnTriggerEnter2D(Collider2D chicken)
+    private void OnTriggerEnter2D(Collider2D other)
     {
-        if (chicken.CompareTag(Tags.chicken) || chicken.CompareTag(Tags.Boss) || chicken.CompareTag(Tags.asteriod) || chicken.CompareTag(Tags.Enemy))
+        if (other.CompareTag(Tags.chicken) || other.CompareTag(Tags.Boss) || other.CompareTag(Tags.asteriod) || other.CompareTag(Tags.Enemy))
         {
             // Locks only the first enemy while no target is held. Later overlaps do not switch
             // targets.
@@ -89,7 +89,7 @@ public class Missile : MonoBehaviour
             {
                 if (NoEnemyInRange)
                 {
-                    target = chicken.gameObject;
+                    target = other.gameObject;
                     NoEnemyInRange = false;
                 }
             }
