@@ -60,7 +60,7 @@ public class GreenWeapon : MonoBehaviour
 	void Shoot(int value)
 	{
 		//Shoot Effect
-		GameObject effectShoot = SimplePool.Spawn (_audioShoot, Vector3.zero, Quaternion.identity);
+		SimplePool.Spawn (_audioShoot, Vector3.zero, Quaternion.identity);
 		switch (value)
 		{
 		case (int)ShootState.Nomal:

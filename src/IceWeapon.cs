@@ -86,7 +86,7 @@ public class IceWeapon : MonoBehaviour {
 	void Shoot(int value)
 	{
 		//Shoot Effect
-		GameObject effectShoot = SimplePool.Spawn (Shoot2, Vector3.zero, Quaternion.identity);
+		SimplePool.Spawn (Shoot2, Vector3.zero, Quaternion.identity);
 		switch (value)
 		{
 		case (int)ShootState.Nomal:
