@@ -19,7 +19,7 @@ public class PlasmaBall : MonoBehaviour
     {
         if(_rigibody == null)
         {
-            _rigibody = GetComponent<Rigidbody2D>() as Rigidbody2D;
+            _rigibody = GetComponent<Rigidbody2D>();
         }
     }
 
