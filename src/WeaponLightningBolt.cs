@@ -96,9 +96,9 @@ public class WeaponLightningBolt : MonoBehaviour
     {
         timeCheckEnemy = 0.5F;
         // check distance
-        var distance = 100f;
-        float temp = 0;
-        int pointMetCloset = -1;
+        var nearestDistance = 100f;
+        float enemyDistance = 0;
+        int nearestIndex = -1;
         // remove not active
         for (int i = EnemyInRange.Count - 1; i >= 0; i--)
         {
@@ -109,11 +109,11 @@ public class WeaponLightningBolt : MonoBehaviour
         }
         for (int i = 0; i < EnemyInRange.Count; i++)
         {
-            temp = Vector2.Distance(EnemyInRange[i].transform.position, transform.position);
-            if (temp <= distance)
+            enemyDistance = Vector2.Distance(EnemyInRange[i].transform.position, transform.position);
+            if (enemyDistance <= nearestDistance)
             {
-                pointMetCloset = i;
-                distance = temp;
+                nearestIndex = i;
+                nearestDistance = enemyDistance;
             }
         }
         if (_CoroutineAttackEnemy != null)
@@ -122,13 +122,13 @@ public class WeaponLightningBolt : MonoBehaviour
             StopCoroutine(_CoroutineAttackMediumEnemy);
         if (_CoroutineAttackBoss != null)
             StopCoroutine(_CoroutineAttackBoss);
-        if (pointMetCloset > -1)
+        if (nearestIndex > -1)
         {
-            if (EnemyInRange[pointMetCloset] != null && EnemyInRange[pointMetCloset].activeSelf)
+            if (EnemyInRange[nearestIndex] != null && EnemyInRange[nearestIndex].activeSelf)
             {
                 // Parenting the beam end to the target makes it follow the target until
                 // SetDefaultEndPoint takes it back.
-                EndPos.parent = EnemyInRange[pointMetCloset].transform;
+                EndPos.parent = EnemyInRange[nearestIndex].transform;
                 EndPos.localPosition = Vector3.zero;
             }
             else
@@ -137,7 +137,7 @@ public class WeaponLightningBolt : MonoBehaviour
             }
             // Targets above y = 5 get the beam attached but take no damage. The previous attack
             // has already been stopped at this point.
-            if (EnemyInRange[pointMetCloset].transform.position.y > 5)
+            if (EnemyInRange[nearestIndex].transform.position.y > 5)
             {
                 return;
             }
@@ -146,21 +146,21 @@ public class WeaponLightningBolt : MonoBehaviour
                 return;
             // Order matters: Enemy is tried first, then MediumEnemyManager. Anything else is
             // handled as a boss point, and its parentBoss takes the damage.
-            if (EnemyInRange[pointMetCloset].GetComponent<Enemy>() != null)
+            if (EnemyInRange[nearestIndex].GetComponent<Enemy>() != null)
             {
-                _CoroutineAttackEnemy = AttackEnemy(EnemyInRange[pointMetCloset]);
+                _CoroutineAttackEnemy = AttackEnemy(EnemyInRange[nearestIndex]);
                 StartCoroutine(_CoroutineAttackEnemy);
                 return;
             }
-            if (EnemyInRange[pointMetCloset].GetComponent<MediumEnemyManager>() != null)
+            if (EnemyInRange[nearestIndex].GetComponent<MediumEnemyManager>() != null)
             {
-                _CoroutineAttackMediumEnemy = AttackMediumEnemy(EnemyInRange[pointMetCloset]);
+                _CoroutineAttackMediumEnemy = AttackMediumEnemy(EnemyInRange[nearestIndex]);
                 StartCoroutine(_CoroutineAttackMediumEnemy);
                 return;
             }
-            if (EnemyInRange[pointMetCloset].GetComponent<BossPointManager>().parentBoss.GetComponent<HealthBossManager>() != null)
+            if (EnemyInRange[nearestIndex].GetComponent<BossPointManager>().parentBoss.GetComponent<HealthBossManager>() != null)
             {
-                _CoroutineAttackBoss = AttackBoss(EnemyInRange[pointMetCloset].GetComponent<BossPointManager>().parentBoss);
+                _CoroutineAttackBoss = AttackBoss(EnemyInRange[nearestIndex].GetComponent<BossPointManager>().parentBoss);
                 StartCoroutine(_CoroutineAttackBoss);
                 return;
             }
@@ -174,9 +174,9 @@ public class WeaponLightningBolt : MonoBehaviour
     void CheckMediumEnemyNeareat()
     {
         // check distance
-        var distance = 100f;
-        float temp = 0;
-        int pointMetCloset = -1;
+        var nearestDistance = 100f;
+        float enemyDistance = 0;
+        int nearestIndex = -1;
         // remove not active
         for (int i = EnemyInRange.Count - 1; i >= 0; i--)
         {
@@ -187,27 +187,27 @@ public class WeaponLightningBolt : MonoBehaviour
         }
         for (int i = 0; i < EnemyInRange.Count; i++)
         {
-            temp = Vector2.Distance(EnemyInRange[i].transform.position, transform.position);
-            if (temp <= distance)
+            enemyDistance = Vector2.Distance(EnemyInRange[i].transform.position, transform.position);
+            if (enemyDistance <= nearestDistance)
             {
-                pointMetCloset = i;
-                distance = temp;
+                nearestIndex = i;
+                nearestDistance = enemyDistance;
             }
         }
         if (_CoroutineAttackMediumEnemy != null)
             StopCoroutine(_CoroutineAttackMediumEnemy);
-        if (pointMetCloset > -1)
+        if (nearestIndex > -1)
         {
-            if (EnemyInRange[pointMetCloset] != null && EnemyInRange[pointMetCloset].activeSelf)
+            if (EnemyInRange[nearestIndex] != null && EnemyInRange[nearestIndex].activeSelf)
             {
-                EndPos.parent = EnemyInRange[pointMetCloset].transform;
+                EndPos.parent = EnemyInRange[nearestIndex].transform;
                 EndPos.localPosition = Vector3.zero;
             }
             else
             {
                 SetDefaultEndPoint();
             }
-            _CoroutineAttackMediumEnemy = AttackMediumEnemy(EnemyInRange[pointMetCloset]);
+            _CoroutineAttackMediumEnemy = AttackMediumEnemy(EnemyInRange[nearestIndex]);
             StartCoroutine(_CoroutineAttackMediumEnemy);
         }
         else
