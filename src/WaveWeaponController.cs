@@ -20,21 +20,21 @@ public class WaveWeaponController : MonoBehaviour
     {
         // One cycle is a 1.5s charge, three shots 0.35s apart, then a 2s rest.
         WaitForSeconds delay = new WaitForSeconds(0.35f);
-        WaitForSeconds delay2 = new WaitForSeconds(2f);
-        WaitForSeconds delay3 = new WaitForSeconds(1.5f);
+        WaitForSeconds restDelay = new WaitForSeconds(2f);
+        WaitForSeconds chargeDelay = new WaitForSeconds(1.5f);
         while (true)
         {
             // The energy effect plays through the charge and the shots and stops only after the
             // last one.
             partEnergy.Play();
-            yield return delay3;
+            yield return chargeDelay;
             for (int i = 0; i < 3; i++)
             {
                 Fire();
                 yield return delay;
             }
             partEnergy.Stop();
-            yield return delay2;
+            yield return restDelay;
         }
     }
     private void Fire()

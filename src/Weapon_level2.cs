@@ -32,7 +32,7 @@ public class Weapon_level2 : MonoBehaviour
     private IEnumerator threadShoot()
     {
         WaitForSeconds delay = new WaitForSeconds(0.6f);
-        WaitForSeconds delay2 = new WaitForSeconds(3f);
+        WaitForSeconds restDelay = new WaitForSeconds(3f);
         // The fixed 3s plus the per-instance delayTime staggers the first burst.
         yield return new WaitForSeconds(3);
         yield return new WaitForSeconds(delayTime);
@@ -43,7 +43,7 @@ public class Weapon_level2 : MonoBehaviour
                 Shoot();
                 yield return delay;
             }
-            yield return delay2;
+            yield return restDelay;
         }
     }
 
