@@ -781,19 +781,19 @@ public class ShipManager : MonoBehaviour
 
 	/// <summary>
 	/// A ship with no colour object has no colour choices, so the tick is hidden and nothing is
-	/// saved. Otherwise colorShip must be a valid index into both ColorPos and listColor.
+	/// saved. Otherwise colorindex must be a valid index into both ColorPos and listColor.
 	/// </summary>
-	private void SetColorShip(int Ship, int colorShip)
+	private void SetColorShip(int currentship, int colorindex)
 	{
-        if(gameObjectColorShip[Ship]==null)
+        if(gameObjectColorShip[currentship]==null)
         {
             Tick.SetActive(false);
             return;
         }
         Tick.SetActive(true);
-        Tick.GetComponent<RectTransform>().anchoredPosition = ListColorShip[Ship].ColorPos[colorShip].anchoredPosition;
-		ShipImage[Ship].GetComponent<Image>().sprite = ListColorShip[Ship].listColor[colorShip];
-		PlayerPrefs.SetInt(Tags.prefs_color_ship+Ship.ToString(), colorShip);
+        Tick.GetComponent<RectTransform>().anchoredPosition = ListColorShip[currentship].ColorPos[colorindex].anchoredPosition;
+		ShipImage[currentship].GetComponent<Image>().sprite = ListColorShip[currentship].listColor[colorindex];
+		PlayerPrefs.SetInt(Tags.prefs_color_ship+currentship.ToString(), colorindex);
 	}
 
     public void BuyShipUsingGold(int price)
