@@ -206,52 +206,52 @@ public class ShipManager : MonoBehaviour
         // lay node(level) --- nay -- grand child
         foreach (XmlNode node in parentNode)
         {
-            ShipUpgradeData temp = new ShipUpgradeData();
+            ShipUpgradeData upgradeData = new ShipUpgradeData();
             // lay node child
-            int count1 = 0;
+            int childIndex = 0;
             foreach (XmlNode child in node)
             {
-				switch (count1)
+				switch (childIndex)
 				{
 				case 0:
-					temp.BasePower = int.Parse(child.Attributes[0].InnerText);
+					upgradeData.BasePower = int.Parse(child.Attributes[0].InnerText);
 					break;
 
 				case 1:
-					temp.Speed = float.Parse(child.Attributes[0].InnerText, CultureInfo.InvariantCulture);
+					upgradeData.Speed = float.Parse(child.Attributes[0].InnerText, CultureInfo.InvariantCulture);
 					break;
 
 				case 2:
-					temp.Armor = float.Parse(child.Attributes[0].InnerText, CultureInfo.InvariantCulture);
+					upgradeData.Armor = float.Parse(child.Attributes[0].InnerText, CultureInfo.InvariantCulture);
 					break;
 
 				case 3:
-					temp.MaxUpGrade = int.Parse(child.Attributes[0].InnerText);
+					upgradeData.MaxUpGrade = int.Parse(child.Attributes[0].InnerText);
 					break;
 
                 case 4:
-                    temp.PriceUpgrade = int.Parse(child.Attributes[0].InnerText);
+                    upgradeData.PriceUpgrade = int.Parse(child.Attributes[0].InnerText);
                     break;
 
 				case 5:
-					temp.Powerbar = int.Parse(child.Attributes[0].InnerText);
+					upgradeData.Powerbar = int.Parse(child.Attributes[0].InnerText);
 					break;
 
 				case 6:
-					temp.SpeedBar = int.Parse(child.Attributes[0].InnerText);
+					upgradeData.SpeedBar = int.Parse(child.Attributes[0].InnerText);
 					break;
 
 				case 7:
-					temp.ArmorBar = int.Parse(child.Attributes[0].InnerText);
+					upgradeData.ArmorBar = int.Parse(child.Attributes[0].InnerText);
 					break;
 
 				case 8:
-					temp.MaxupgradeBar = int.Parse(child.Attributes[0].InnerText);
+					upgradeData.MaxupgradeBar = int.Parse(child.Attributes[0].InnerText);
 					break;
 				}
-                count1++;
+                childIndex++;
             }
-            AllShipDataUpgrade[currentship].allUpgrade.Add(temp);
+            AllShipDataUpgrade[currentship].allUpgrade.Add(upgradeData);
         }
     }
 
