@@ -91,20 +91,20 @@ public class SpecialItemManager : MonoBehaviour
         // With no resolver, DTDs and external entities named in the file are never fetched.
         doc.XmlResolver = null;
         doc.LoadXml(textasset.text);
-        XmlNode Item = doc.DocumentElement;
+        XmlNode root = doc.DocumentElement;
         int idx = 0;
         // Each child of the root is one level, in document order. Fields are assigned by child
         // position, not by element name: the first child is timeUsing, the second range, the third
         // priceUpgrade. Each value is read from its element's first attribute. Extra children are
         // ignored, and a child without attributes throws.
-        foreach (XmlNode itemData in Item)
+        foreach (XmlNode itemData in root)
         {
             MagnetUpgrade[idx] = new MagnetData();
-            int val = 0;
+            int fieldIndex = 0;
             foreach (XmlNode item in itemData)
             {
 
-                switch (val)
+                switch (fieldIndex)
                 {
                     case 0:
                         MagnetUpgrade[idx].timeUsing = float.Parse(item.Attributes[0].InnerText, CultureInfo.InvariantCulture);
@@ -117,7 +117,7 @@ public class SpecialItemManager : MonoBehaviour
                         break;
 
                 }
-                val++;
+                fieldIndex++;
             }
             idx++;
         }
@@ -134,16 +134,16 @@ public class SpecialItemManager : MonoBehaviour
         XmlDocument doc = new XmlDocument();
         doc.XmlResolver = null;
         doc.LoadXml(textasset.text);
-        XmlNode Item = doc.DocumentElement;
+        XmlNode root = doc.DocumentElement;
         int idx = 0;
-        foreach (XmlNode itemData in Item)
+        foreach (XmlNode itemData in root)
         {
             DoubleCoinUpgrade[idx] = new DoubleCoinData();
-            int val = 0;
+            int fieldIndex = 0;
             foreach (XmlNode item in itemData)
             {
 
-                switch (val)
+                switch (fieldIndex)
                 {
                     case 0:
                         DoubleCoinUpgrade[idx].timeUsing = float.Parse(item.Attributes[0].InnerText, CultureInfo.InvariantCulture);
@@ -153,7 +153,7 @@ public class SpecialItemManager : MonoBehaviour
                         break;
 
                 }
-                val++;
+                fieldIndex++;
             }
             idx++;
         }
@@ -169,16 +169,16 @@ public class SpecialItemManager : MonoBehaviour
         XmlDocument doc = new XmlDocument();
         doc.XmlResolver = null;
         doc.LoadXml(textasset.text);
-        XmlNode Item = doc.DocumentElement;
+        XmlNode root = doc.DocumentElement;
         int idx = 0;
-        foreach (XmlNode itemData in Item)
+        foreach (XmlNode itemData in root)
         {
             ShieldUpgrade[idx] = new ShieldData();
-            int val = 0;
+            int fieldIndex = 0;
             foreach (XmlNode item in itemData)
             {
 
-                switch (val)
+                switch (fieldIndex)
                 {
                     case 0:
                         ShieldUpgrade[idx].timeUsing = float.Parse(item.Attributes[0].InnerText, CultureInfo.InvariantCulture);
@@ -188,7 +188,7 @@ public class SpecialItemManager : MonoBehaviour
                         break;
 
                 }
-                val++;
+                fieldIndex++;
             }
             idx++;
         }
@@ -204,16 +204,16 @@ public class SpecialItemManager : MonoBehaviour
         XmlDocument doc = new XmlDocument();
         doc.XmlResolver = null;
         doc.LoadXml(textasset.text);
-        XmlNode Item = doc.DocumentElement;
+        XmlNode root = doc.DocumentElement;
         int idx = 0;
-        foreach (XmlNode itemData in Item)
+        foreach (XmlNode itemData in root)
         {
             BombUpgrade[idx] = new BombData();
-            int val = 0;
+            int fieldIndex = 0;
             foreach (XmlNode item in itemData)
             {
 
-                switch (val)
+                switch (fieldIndex)
                 {
                     case 0:
                         BombUpgrade[idx].damage = int.Parse(item.Attributes[0].InnerText);
@@ -223,7 +223,7 @@ public class SpecialItemManager : MonoBehaviour
                         break;
 
                 }
-                val++;
+                fieldIndex++;
             }
             idx++;
         }
