@@ -17,7 +17,7 @@ public class FireBaseLogEvent : MonoBehaviour {
     {
         // The float is widened to double to match the Firebase LogEvent overload for numeric
         // values.
-        FirebaseAnalytics.LogEvent(eventName, parameterName, (double)floatValue);
+        FirebaseAnalytics.LogEvent(eventName, parameterName, floatValue);
     }
 
     public static void LogEventStringParameter(string eventName, string parameterName, string stringValue)
