@@ -206,52 +206,52 @@ public class ShipManager : MonoBehaviour
         // lay node(level) --- nay -- grand child
         foreach (XmlNode node in parentNode)
         {
-            ShipUpgradeData temp = new ShipUpgradeData();
+            ShipUpgradeData upgradeData = new ShipUpgradeData();
             // lay node child
-            int count1 = 0;
+            int childIndex = 0;
             foreach (XmlNode child in node)
             {
-				switch (count1)
+				switch (childIndex)
 				{
 				case 0:
-					temp.BasePower = int.Parse(child.Attributes[0].InnerText);
+					upgradeData.BasePower = int.Parse(child.Attributes[0].InnerText);
 					break;
 
 				case 1:
-					temp.Speed = float.Parse(child.Attributes[0].InnerText, CultureInfo.InvariantCulture);
+					upgradeData.Speed = float.Parse(child.Attributes[0].InnerText, CultureInfo.InvariantCulture);
 					break;
 
 				case 2:
-					temp.Armor = float.Parse(child.Attributes[0].InnerText, CultureInfo.InvariantCulture);
+					upgradeData.Armor = float.Parse(child.Attributes[0].InnerText, CultureInfo.InvariantCulture);
 					break;
 
 				case 3:
-					temp.MaxUpGrade = int.Parse(child.Attributes[0].InnerText);
+					upgradeData.MaxUpGrade = int.Parse(child.Attributes[0].InnerText);
 					break;
 
                 case 4:
-                    temp.PriceUpgrade = int.Parse(child.Attributes[0].InnerText);
+                    upgradeData.PriceUpgrade = int.Parse(child.Attributes[0].InnerText);
                     break;
 
 				case 5:
-					temp.Powerbar = int.Parse(child.Attributes[0].InnerText);
+					upgradeData.Powerbar = int.Parse(child.Attributes[0].InnerText);
 					break;
 
 				case 6:
-					temp.SpeedBar = int.Parse(child.Attributes[0].InnerText);
+					upgradeData.SpeedBar = int.Parse(child.Attributes[0].InnerText);
 					break;
 
 				case 7:
-					temp.ArmorBar = int.Parse(child.Attributes[0].InnerText);
+					upgradeData.ArmorBar = int.Parse(child.Attributes[0].InnerText);
 					break;
 
 				case 8:
-					temp.MaxupgradeBar = int.Parse(child.Attributes[0].InnerText);
+					upgradeData.MaxupgradeBar = int.Parse(child.Attributes[0].InnerText);
 					break;
 				}
-                count1++;
+                childIndex++;
             }
-            AllShipDataUpgrade[currentship].allUpgrade.Add(temp);
+            AllShipDataUpgrade[currentship].allUpgrade.Add(upgradeData);
         }
     }
 
@@ -781,19 +781,19 @@ public class ShipManager : MonoBehaviour
 
 	/// <summary>
 	/// A ship with no colour object has no colour choices, so the tick is hidden and nothing is
-	/// saved. Otherwise colorShip must be a valid index into both ColorPos and listColor.
+	/// saved. Otherwise colorindex must be a valid index into both ColorPos and listColor.
 	/// </summary>
-	private void SetColorShip(int Ship, int colorShip)
+	private void SetColorShip(int currentship, int colorindex)
 	{
-        if(gameObjectColorShip[Ship]==null)
+        if(gameObjectColorShip[currentship]==null)
         {
             Tick.SetActive(false);
             return;
         }
         Tick.SetActive(true);
-        Tick.GetComponent<RectTransform>().anchoredPosition = ListColorShip[Ship].ColorPos[colorShip].anchoredPosition;
-		ShipImage[Ship].GetComponent<Image>().sprite = ListColorShip[Ship].listColor[colorShip];
-		PlayerPrefs.SetInt(Tags.prefs_color_ship+Ship.ToString(), colorShip);
+        Tick.GetComponent<RectTransform>().anchoredPosition = ListColorShip[currentship].ColorPos[colorindex].anchoredPosition;
+		ShipImage[currentship].GetComponent<Image>().sprite = ListColorShip[currentship].listColor[colorindex];
+		PlayerPrefs.SetInt(Tags.prefs_color_ship+currentship.ToString(), colorindex);
 	}
 
     public void BuyShipUsingGold(int price)
