@@ -36,12 +36,12 @@ public class WaveSound : MonoBehaviour {
         yield return null;
     }
 
-    void OnTriggerEnter2D(Collider2D chicken)
+    void OnTriggerEnter2D(Collider2D other)
     {
-        if (chicken.gameObject.tag == "chicken" && firsttrigger)
+        if (other.gameObject.tag == Tags.chicken && firsttrigger)
         {
             firsttrigger = false;
-            chicken.gameObject.GetComponent<Enemy>().DecreaseHealth(Damage);
+            other.gameObject.GetComponent<Enemy>().DecreaseHealth(Damage);
             SimplePool.Spawn(EffectExplore, transform.position + new Vector3(0, 0.3f, 0), Quaternion.identity);
         }
     }
