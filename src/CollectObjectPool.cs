@@ -10,38 +10,38 @@ public class CollectObjectPool : MonoBehaviour {
     }
 
     void CollectGameobject () {
-        GameObject[] listchicken = GameObject.FindGameObjectsWithTag (Tags.chicken);
-        for (int i = 0; i < listchicken.Length; i++) {
-            SimplePool.Despawn (listchicken[i]);
+        GameObject[] objs = GameObject.FindGameObjectsWithTag (Tags.chicken);
+        for (int i = 0; i < objs.Length; i++) {
+            SimplePool.Despawn (objs[i]);
         }
-        listchicken = GameObject.FindGameObjectsWithTag (Tags.coin);
-        for (int i = 0; i < listchicken.Length; i++) {
-            SimplePool.Despawn (listchicken[i]);
+        objs = GameObject.FindGameObjectsWithTag (Tags.coin);
+        for (int i = 0; i < objs.Length; i++) {
+            SimplePool.Despawn (objs[i]);
         }
-        listchicken = GameObject.FindGameObjectsWithTag (Tags.bullet_player);
-        for (int i = 0; i < listchicken.Length; i++) {
-            SimplePool.Despawn (listchicken[i]);
+        objs = GameObject.FindGameObjectsWithTag (Tags.bullet_player);
+        for (int i = 0; i < objs.Length; i++) {
+            SimplePool.Despawn (objs[i]);
         }
-        listchicken = GameObject.FindGameObjectsWithTag (Tags.bullet_ice_player);
-        for (int i = 0; i < listchicken.Length; i++) {
-            SimplePool.Despawn (listchicken[i]);
+        objs = GameObject.FindGameObjectsWithTag (Tags.bullet_ice_player);
+        for (int i = 0; i < objs.Length; i++) {
+            SimplePool.Despawn (objs[i]);
         }
-        listchicken = GameObject.FindGameObjectsWithTag (Tags.bullet_sin_player);
-        for (int i = 0; i < listchicken.Length; i++) {
-            SimplePool.Despawn (listchicken[i]);
+        objs = GameObject.FindGameObjectsWithTag (Tags.bullet_sin_player);
+        for (int i = 0; i < objs.Length; i++) {
+            SimplePool.Despawn (objs[i]);
         }
-        listchicken = GameObject.FindGameObjectsWithTag (Tags.laser_player);
-        for (int i = 0; i < listchicken.Length; i++) {
-            SimplePool.Despawn (listchicken[i]);
+        objs = GameObject.FindGameObjectsWithTag (Tags.laser_player);
+        for (int i = 0; i < objs.Length; i++) {
+            SimplePool.Despawn (objs[i]);
         }
-        listchicken = GameObject.FindGameObjectsWithTag (Tags.bulletenemy);
-        for (int i = 0; i < listchicken.Length; i++) {
-            SimplePool.Despawn (listchicken[i]);
+        objs = GameObject.FindGameObjectsWithTag (Tags.bulletenemy);
+        for (int i = 0; i < objs.Length; i++) {
+            SimplePool.Despawn (objs[i]);
         }
         // This tag is a string literal, unlike the others.
-        listchicken = GameObject.FindGameObjectsWithTag ("explorebullet");
-        for (int i = 0; i < listchicken.Length; i++) {
-            SimplePool.Despawn (listchicken[i]);
+        objs = GameObject.FindGameObjectsWithTag ("explorebullet");
+        for (int i = 0; i < objs.Length; i++) {
+            SimplePool.Despawn (objs[i]);
         }
     }
 }
