@@ -99,13 +99,13 @@ public class MapManager : MonoBehaviour
     {
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         // Casts 50 units along the camera ray, so stage colliders must lie within that depth.
-        RaycastHit2D hit = Physics2D.GetRayIntersection(ray, 50, (int)levelmask);
+        RaycastHit2D hit = Physics2D.GetRayIntersection(ray, 50, levelmask);
         if (hit)
         {
             // Assumes every collider on the level mask carries ButtonSelectedName. Without it,
             // GetComponent returns null and this throws.
             LevelManager.SelectedLevel = hit.collider.gameObject.GetComponent<ButtonSelectedName>().name;
-            if (LevelManager.SelectedLevel == 30)
+            if (LevelManager.SelectedLevel == GameConfig.LevelComingSoon)
             {
                 ToastAndroid.getDevelopmentInfo();
                 return;
