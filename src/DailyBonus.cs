@@ -133,8 +133,7 @@ public class DailyBonus : MonoBehaviour
                 state = 2;
 
             //lay diem so trong từng item idaily bonus.
-            int goldScore = 0;
-            goldScore = golds[i];
+            int goldScore = golds[i];
             
             if (bClose)
             {
