@@ -1,8 +1,8 @@
 namespace Utilities
 {
     /// <summary>
-    /// The names shared between scripts and scenes; each value is the constant's own name unless a
-    /// literal in the scripts fixes it ("Player" in Bullet_Torque, "selectedship" in MapManager).
+    /// The names shared between scripts and scenes; each value is the constant's own name, but for
+    /// Unity's own "Player" tag and the "selectedship" key that MapManager also reads as a literal.
     /// </summary>
     public static class Tags
     {
