@@ -40,37 +40,37 @@ public class CyanWeapon2 : MonoBehaviour{
         // One sound plays per volley. Levels outside 0 to 10 play it but fire no bullets.
         SimplePool.Spawn(_audioShoot, Vector3.zero, Quaternion.identity);
 		switch(value){
-			case 0:
+			case (int)ShootState.Nomal:
 				Nomal(transform.position );
 				break;
-			case 1:
+			case (int)ShootState.Update1:
 				Update1(transform.position );
 				break;
-			case 2:
+			case (int)ShootState.Update2:
 				Update2(transform.position );
 				break;
-			case 3:
+			case (int)ShootState.Update3:
 				Update3(transform.position );
 				break;
-			case 4:
+			case (int)ShootState.Update4:
 				Update4(transform.position );
 				break;
-			case 5:
+			case (int)ShootState.Update5:
 				Update5(transform.position );
 				break;
-			case 6:
+			case (int)ShootState.Update6:
 				Update6(transform.position );
 				break;
-			case 7:
+			case (int)ShootState.Update7:
 				Update7(transform.position );
 				break;
-			case 8:
+			case (int)ShootState.Update8:
 				Update8(transform.position );
 				break;
-			case 9:
+			case (int)ShootState.Update9:
 				Update9(transform.position );
 				break;
-			case 10:
+			case (int)ShootState.Update10:
 				Update10(transform.position );
 				break;
 			default:

@@ -57,38 +57,38 @@ public class WeaponPlasma : MonoBehaviour
         SimplePool.Spawn(_audioShoot, Vector3.zero, Quaternion.identity);
         switch (value)
         {
-            case 0:
+            case (int)ShootState.Nomal:
                 // Every pattern spawns one unit behind the ship along z.
                 Nomal(m_transform.position + Vector3.back);
                 break;
-            case 1:
+            case (int)ShootState.Update1:
                 Update1(m_transform.position + Vector3.back);
                 break;
-            case 2:
+            case (int)ShootState.Update2:
                 Update2(m_transform.position + Vector3.back);
                 break;
-            case 3:
+            case (int)ShootState.Update3:
                 Update3(m_transform.position + Vector3.back);
                 break;
-            case 4:
+            case (int)ShootState.Update4:
                 Update4(m_transform.position + Vector3.back);
                 break;
-            case 5:
+            case (int)ShootState.Update5:
                 Update5(m_transform.position + Vector3.back);
                 break;
-            case 6:
+            case (int)ShootState.Update6:
                 Update6(m_transform.position + Vector3.back);
                 break;
-            case 7:
+            case (int)ShootState.Update7:
                 Update7(m_transform.position + Vector3.back);
                 break;
-            case 8:
+            case (int)ShootState.Update8:
                 Update8(m_transform.position + Vector3.back);
                 break;
-            case 9:
+            case (int)ShootState.Update9:
                 Update9(m_transform.position + Vector3.back);
                 break;
-            case 10:
+            case (int)ShootState.Update10:
                 SuperPlasma(m_transform.position + Vector3.back);
                 break;
         }
