@@ -690,7 +690,7 @@ public class LevelManager : MonoBehaviour
                 _orbit.enemyInOrbit.Add(enemy_temp);
                 if (_orbit.ChickenType[j] != 17 && _orbit.listEnemyLink[j]._Orbit >= 0)
                 {
-                    StartCoroutine(SpawnLineConnectEnemy2(0f, enemy_temp, _orbit.listEnemyLink[j]._Orbit, _orbit.listEnemyLink[j].indexInOrbit, _orbit.listEnemyLink[j].delayConnect));
+                    StartCoroutine(SpawnLineConnectEnemy(0f, enemy_temp, _orbit.listEnemyLink[j]._Orbit, _orbit.listEnemyLink[j].indexInOrbit, _orbit.listEnemyLink[j].delayConnect));
                 }
             }
             else
@@ -777,7 +777,7 @@ public class LevelManager : MonoBehaviour
                 }
                 if (_orbit.ChickenType[j] != 17 && _orbit.listEnemyLink[j]._Orbit >= 0)
                 {
-                    StartCoroutine(SpawnLineConnectEnemy2(0f, enemy_temp, _orbit.listEnemyLink[j]._Orbit, _orbit.listEnemyLink[j].indexInOrbit, _orbit.listEnemyLink[j].delayConnect));
+                    StartCoroutine(SpawnLineConnectEnemy(0f, enemy_temp, _orbit.listEnemyLink[j]._Orbit, _orbit.listEnemyLink[j].indexInOrbit, _orbit.listEnemyLink[j].delayConnect));
                 }
                 yield return new WaitForSeconds(_orbit.timeDelay);
             }
@@ -791,7 +791,7 @@ public class LevelManager : MonoBehaviour
     /// index errors while it has not spawned yet, then waits delaytime and spawns a beam with fixed
     /// damage 5 between the two enemies.
     /// </summary>
-    private IEnumerator SpawnLineConnectEnemy2(float timeDelay, GameObject target1, int orbitPos, int indexInOrbit, float delaytime)
+    private IEnumerator SpawnLineConnectEnemy(float timeDelay, GameObject target1, int orbitPos, int indexInOrbit, float delaytime)
     {
         GameObject target2 = null;
         while (true)
